@@ -1,0 +1,8 @@
+using BabySleepTracker.Infrastructure.Pages;
+
+namespace BabySleepTracker.Areas.Billing
+{
+    public partial class BillingPage : SleepTrackerPage
+    {
+    }
+}

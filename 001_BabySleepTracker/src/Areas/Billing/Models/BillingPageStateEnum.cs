@@ -1,0 +1,8 @@
+namespace BabySleepTracker.Areas.Billing.Models
+{
+    public enum BillingPageStateEnum
+    {
+        Default,
+        Error
+    }
+}

@@ -1,0 +1,14 @@
+namespace BabySleepTracker.Areas.Events.List.Models;
+
+public enum EventParentTypeEnum
+{
+    Day,
+
+    Night,
+
+    DayWake,
+
+    NightWake,
+
+    None
+}

@@ -1,0 +1,8 @@
+namespace BabySleepTracker.Areas.Events.List.Models;
+
+public enum EventTimeParentDurationTypeEnum
+{
+    FromStart,
+
+    ToEnd
+}

@@ -1,0 +1,13 @@
+using BabySleepTracker.Infrastructure.ViewModels;
+
+namespace BabySleepTracker.Areas.Popups.Common;
+
+public sealed class ConfirmationPopupViewModel : PopupViewModelBase<bool>
+{
+    public override bool GetResult()
+    {
+        return true;
+    }
+
+    public override bool IsModified => true;
+}

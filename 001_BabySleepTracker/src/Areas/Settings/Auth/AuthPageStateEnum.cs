@@ -1,0 +1,8 @@
+namespace BabySleepTracker.Areas.Settings.Auth;
+
+public enum AuthPageStateEnum
+{
+    NewUser,
+    ExistedUser,
+    LoggedUser
+}

@@ -1,0 +1,11 @@
+using BabySleepTracker.Infrastructure.ViewModels;
+
+namespace BabySleepTracker.Areas.Settings.Auth
+{
+    public sealed class AuthViewModel : ViewModelBase
+    {
+        public AuthViewModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BabySleepTracker.Const
+{
+    public static class DatabaseNames
+    {
+        public static string TrackerDbName => "babydreamdb";
+    }
+}

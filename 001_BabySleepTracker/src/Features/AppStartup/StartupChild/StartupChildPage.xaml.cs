@@ -1,0 +1,28 @@
+using BabySleepTracker.Infrastructure.Extensions;
+using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Infrastructure.Pages;
+using Xamarin.Forms.Xaml;
+
+namespace BabySleepTracker.Features.AppStartup.StartupChild;
+
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class StartupChildPage : SleepTrackerPage
+{
+    protected override void OnAppearing()
+    {
+        txtName.Focus();
+        base.OnAppearing();
+    }
+
+    public StartupChildPage() : base()
+    {
+        InitializeComponent();
+
+        if( DeviceHelper.IsIos )
+        {
+            this.CreateBackButton();
+        }
+
+        btnSave.Margin = PageHelper.GetBottomButtonMargin( this );
+    }
+}

@@ -1,0 +1,23 @@
+using BabySleepTracker.Features.Dashboard;
+using BabySleepTracker.Infrastructure.Extensions;
+using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Infrastructure.Pages;
+
+namespace BabySleepTracker.Features.Billing
+{
+    public partial class BillingPage : SleepTrackerPage
+    {
+        public BillingPage()
+        {
+            // Runs before the back button is added, so the XAML-defined page already exists.
+            InitializeComponent();
+
+            // Only iOS gets an added back button, so other platforms rely on their own back
+            // navigation.
+            if(DeviceHelper.IsIos)
+            {
+                this.CreateBackButton();
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace BabySleepTracker.Features.Reports.Controls.Tags
+{
+    public partial class TagsReportRootView : ReportsControlBase
+    {
+    }
+}

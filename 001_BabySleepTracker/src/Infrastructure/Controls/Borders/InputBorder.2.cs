@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace BabySleepTracker.Infrastructure.Controls.Borders
+{
+    public class InputBorder : Frame
+    {
+    }
+}

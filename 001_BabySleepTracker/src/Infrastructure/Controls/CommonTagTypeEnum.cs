@@ -1,0 +1,10 @@
+namespace BabySleepTracker.Infrastructure.Controls;
+
+public enum CommonTagTypeEnum
+{
+    None,
+
+    SleepPlace,
+
+    Tag
+}

@@ -1,0 +1,34 @@
+using BabySleepTracker.Infrastructure.Extensions;
+using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Resources;
+using System;
+using Xamarin.Forms;
+
+namespace BabySleepTracker.Infrastructure.Factories
+{
+    public static class SpanBuilderFacade
+    {
+        public static Span CreatePrimarySpan(string text, double fontSize, bool bold = false)
+        {
+            var fontAttribute = bold ? FontAttributes.Bold : FontAttributes.None;
+            var span = new Span().Text(text).Font(fontSize, fontAttribute).TextColor(Colors.PrimaryTextLight, Colors.PrimaryTextDark);
+            return span;
+        }
+
+        public static Span CreateSecondarySpan(string text, bool bold = false)
+        {
+            return CreateSecondarySpan(text, FontHelper.SecondaryTextFontSize, bold);
+        }
+
+        public static Span CreateBoldSecondarySpan(string text)
+        {
+            return CreateSecondarySpan(text, FontHelper.SecondaryTextFontSize, true);
+        }
+
+        public static Span CreateSecondarySpan(string text, double fontSize, bool bold = false)
+        {
+            var fontAttribute = bold ? FontAttributes.Bold : FontAttributes.None;
+            return new Span().Text(text).Font(fontSize, fontAttribute).TextColor(Colors.SecondaryTextLight, Colors.SecondaryTextDark);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BabySleepTracker.Infrastructure.Helpers.Statistics;
+
+public enum StatsQueryTimeOfDayEnum
+{
+    Day,
+
+    Night,
+
+    Both
+}

@@ -1,0 +1,6 @@
+namespace BabySleepTracker.Infrastructure.Interfaces;
+
+public interface IAdvInterstitial
+{
+    void Show(string adUnit);
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace BabySleepTracker.Infrastructure.Interfaces;
+
+public interface ISelectableGroup : ISelectable, IUiListItem
+{
+    IReadOnlyCollection<ISelectable> Items { get; set; }
+}

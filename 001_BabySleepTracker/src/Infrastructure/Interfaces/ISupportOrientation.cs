@@ -1,0 +1,6 @@
+namespace BabySleepTracker.Infrastructure.Interfaces;
+
+public interface ISupportOrientation
+{
+    void RaiseOrientationChange();
+}

@@ -1,0 +1,10 @@
+namespace BabySleepTracker.Infrastructure.Interfaces
+{
+    public interface IUpdatable
+    {
+        /// <summary>
+        /// Reloads shown data on demand.
+        /// </summary>
+        void ForceRefresh();
+    }
+}

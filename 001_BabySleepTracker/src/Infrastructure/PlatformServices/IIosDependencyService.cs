@@ -1,0 +1,7 @@
+namespace BabySleepTracker.Infrastructure.PlatformServices
+{
+    public interface IIosDependencyService
+    {
+        bool IsDeviceWithSafeArea { get; }
+    }
+}

@@ -1,0 +1,7 @@
+using BabySleepTracker.Infrastructure.Services.Abstractions;
+
+namespace BabySleepTracker.Infrastructure.Services;
+
+public sealed partial class DataSyncFacade : IDataSyncFacade
+{
+}

@@ -1,0 +1,6 @@
+namespace BabySleepTracker.Infrastructure.Services.Excel;
+
+public interface IEventsReportService
+{
+    string GenerateExcelFile(EventsReportService.ReportConfig config, int childId);
+}

@@ -1,0 +1,6 @@
+namespace BabySleepTracker.Infrastructure.Services;
+
+public interface IPlanningSleepService
+{
+    void CheckPlanningSleeps(int childId);
+}

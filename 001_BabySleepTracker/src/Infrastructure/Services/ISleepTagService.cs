@@ -1,0 +1,6 @@
+namespace BabySleepTracker.Infrastructure.Services;
+
+public interface ISleepTagService
+{
+    void RemoveTag(int tagId);
+}

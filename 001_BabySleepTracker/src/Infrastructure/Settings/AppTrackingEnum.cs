@@ -1,0 +1,12 @@
+namespace BabySleepTracker.Infrastructure.Settings;
+
+public enum AppTrackingEnum
+{
+    NotDetermined = 0,
+
+    Restricted,
+
+    Denied,
+
+    Authorized
+}

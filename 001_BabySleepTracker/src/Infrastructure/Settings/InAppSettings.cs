@@ -1,0 +1,14 @@
+using System;
+using Xamarin.Essentials;
+
+namespace BabySleepTracker.Infrastructure.Settings
+{
+    public static class InAppSettings
+    {
+        public static DateTime LastInAppCheckDate
+        {
+            get => Preferences.Get(nameof(LastInAppCheckDate), DateTime.MinValue);
+            set => Preferences.Set(nameof(LastInAppCheckDate), value);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Essentials;
+
+namespace BabySleepTracker.Infrastructure.Settings
+{
+    public static class IosSettings
+    {
+        public static AppTrackingEnum AppTrackingType
+        {
+            get => (AppTrackingEnum)Preferences.Get(nameof(AppTrackingType), 0);
+            set => Preferences.Set(nameof(AppTrackingType), (int)value);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Essentials;
+
+namespace BabySleepTracker.Infrastructure.Settings
+{
+    public static class LanguageSettings
+    {
+        public static string SelectedLanguage
+        {
+            get => Preferences.Get(nameof(SelectedLanguage), string.Empty);
+            set => Preferences.Set(nameof(SelectedLanguage), value);
+        }
+    }
+}

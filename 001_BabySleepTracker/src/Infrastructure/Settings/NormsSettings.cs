@@ -1,0 +1,13 @@
+using Xamarin.Essentials;
+
+namespace BabySleepTracker.Infrastructure.Settings
+{
+    public static class NormsSettings
+    {
+        public static bool IsNormsEnabled
+        {
+            get => Preferences.Get(nameof(IsNormsEnabled), true);
+            set => Preferences.Set(nameof(IsNormsEnabled), value);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Essentials;
+
+namespace BabySleepTracker.Infrastructure.Settings
+{
+    public static class SleepPlacesSettings
+    {
+        public static int DefaultSleepPlace
+        {
+            get => Preferences.Get(nameof(DefaultSleepPlace), 0);
+            set => Preferences.Set(nameof(DefaultSleepPlace), value);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * An abstract API record base whose attributes pin the JSON keys regardless of the serializer's
+ * naming policy.
+ */
+using System.Text.Json.Serialization;
+
+namespace BabySleepTracker.Models.Api;
+
+public abstract record ApiModelBase
+{
+    [JsonPropertyName("dbId")]
+    public int DbId { get; set; }
+    [JsonPropertyName("syncId")]
+    public string SyncId { get; set; }
+}

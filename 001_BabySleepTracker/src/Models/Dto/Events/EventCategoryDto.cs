@@ -1,0 +1,30 @@
+/*
+ * Describes an event category with display text, sort order and light and dark colour strings; new
+ * instances start with AppText.other and the default colours.
+ */
+using BabySleepTracker.Infrastructure.Const;
+using BabySleepTracker.Infrastructure.Controls;
+using BabySleepTracker.Localizations;
+
+namespace BabySleepTracker.Models.Dto.Events;
+
+public sealed record EventCategoryDto : DtoBase
+{
+    public EventCategoryDto()
+    {
+        Text = AppText.other;
+    }
+
+    public string Text { get; set; }
+
+    public int Order { get; set; }
+
+    public string ColorLight { get; set; } = DefaultColors.CategoryLight;
+
+    public string ColorDark { get; set; } = DefaultColors.CategoryDark;
+
+    /// <summary>
+    /// Builds a new LightDarkModel on each read, so colour changes show up.
+    /// </summary>
+    public LightDarkModel ColorModel => new LightDarkModel(ColorLight, ColorDark);
+}

@@ -1,0 +1,9 @@
+namespace BabySleepTracker.Models.Enums
+{
+    public enum ApplicationStateEnum
+    {
+        Trial,
+        TemporaryFull,
+        Full
+    }
+}

@@ -1,0 +1,4 @@
+namespace BabySleepTracker.Models.Messages.Adv;
+
+public sealed class RewardedAdvShowMessage
+{ }

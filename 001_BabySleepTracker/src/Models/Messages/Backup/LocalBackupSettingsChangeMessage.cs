@@ -1,0 +1,4 @@
+namespace BabySleepTracker.Models.Messages.Backup;
+
+public sealed record LocalBackupSettingsChangeMessage
+{ }

@@ -1,0 +1,4 @@
+namespace BabySleepTracker.Models.Messages.Children;
+
+public sealed class ChildSelectionFromListMessage
+{ }

@@ -1,0 +1,4 @@
+namespace BabySleepTracker.Models.Messages;
+
+public sealed class UserProfileUpdateToolbarMessage
+{ }

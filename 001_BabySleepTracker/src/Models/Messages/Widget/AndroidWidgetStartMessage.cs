@@ -1,0 +1,4 @@
+namespace BabySleepTracker.Models.Messages.Widget;
+
+public sealed class AndroidWidgetStartMessage
+{ }

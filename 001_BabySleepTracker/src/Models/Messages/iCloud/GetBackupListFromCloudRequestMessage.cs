@@ -1,0 +1,4 @@
+namespace BabySleepTracker.Models.Messages.iCloud;
+
+public sealed class GetBackupListFromCloudRequestMessage
+{ }

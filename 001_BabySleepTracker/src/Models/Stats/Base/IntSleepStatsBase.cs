@@ -1,0 +1,13 @@
+namespace BabySleepTracker.Models.Stats.Base;
+
+public abstract class IntSleepStatsBase
+    : StatsBase<int>
+{
+    protected IntSleepStatsBase(int innerValue)
+        : base(innerValue)
+    { }
+
+    protected IntSleepStatsBase(int innerValue, DateTime date)
+        : base(innerValue, date)
+    { }
+}

@@ -1,0 +1,12 @@
+namespace BabySleepTracker.Models.Stats.Base;
+
+public enum NormStatusEnum
+{
+    None,
+
+    Equal,
+
+    Less,
+
+    Great
+}

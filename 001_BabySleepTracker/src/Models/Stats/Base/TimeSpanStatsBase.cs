@@ -1,0 +1,13 @@
+namespace BabySleepTracker.Models.Stats.Base;
+
+public abstract class TimeSpanStatsBase
+    : StatsBase<TimeSpan>
+{
+    protected TimeSpanStatsBase(TimeSpan innerValue)
+        : base(innerValue)
+    { }
+
+    protected TimeSpanStatsBase(TimeSpan innerValue, DateTime date)
+        : base(innerValue, date)
+    { }
+}

@@ -1,0 +1,27 @@
+using BabySleepTracker.Areas.Events.List.Models;
+using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Models.Dto.Sleeps;
+
+namespace BabySleepTracker.Models.Stats.Helpers;
+
+public static class SimpleSleepOrWakeHelper
+{
+    public static EventParentTypeEnum GetSleepOrWakeType(ISleepOrWakeDto? parentSleepOrWake, TimeSpan timeOfDay)
+    {
+        return parentSleepOrWake == null
+            ? NightTimeHelper.IsNightTime(timeOfDay)
+                ? EventParentTypeEnum.Night
+                : EventParentTypeEnum.Day
+            : parentSleepOrWake switch
+            {
+                IWakeDto =>
+                    parentSleepOrWake.IsNight
+                        ? EventParentTypeEnum.NightWake
+                        : EventParentTypeEnum.DayWake,
+                ISleepDto =>
+                    parentSleepOrWake.IsNight
+                        ? EventParentTypeEnum.Night
+                        : EventParentTypeEnum.Day
+            };
+    }
+}

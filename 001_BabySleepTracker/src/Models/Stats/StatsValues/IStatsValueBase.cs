@@ -1,0 +1,17 @@
+using System;
+using BabySleepTracker.Models.Stats.Base;
+
+namespace BabySleepTracker.Models.Stats.StatsValues;
+
+public interface IStatsValueBase
+{
+    int Index { get; set; }
+
+    DateTime Date { get; }
+
+    NormStatusEnum NormStatus { get; }
+
+    StatsCalculationTypeEnum CalculationType { get; }
+
+    bool IsActive { get; }
+}

@@ -1,0 +1,18 @@
+namespace BabySleepTracker.Data.Models.Db.Billing
+{
+    /// <summary>
+    /// Возможные состояния покупки
+    /// </summary>
+    public enum PurchaseStateEnum
+    {
+        /// <summary>
+        /// Куплено
+        /// </summary>
+        Purchased = 0, 
+
+        /// <summary>
+        /// В процессе (подробнее см. google)
+        /// </summary>
+        Pending = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace BabySleepTracker.Data.Models.Dto
+{
+	public abstract record DtoBase
+	{
+		public int DbId { get; set; }
+	}
+}

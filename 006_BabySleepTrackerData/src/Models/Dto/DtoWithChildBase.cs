@@ -1,0 +1,7 @@
+namespace BabySleepTracker.Data.Models.Dto
+{
+	public abstract record DtoWithChildBase : DtoBase
+	{
+		public int ChildId { get; set; }
+	}
+}

@@ -1,0 +1,6 @@
+namespace BabySleepTracker.Data.Models.Dto.StatsSettings
+{
+	public sealed record ShortReviewSettingsDto : SettingsItemDtoBase
+	{
+	}
+}

@@ -1,0 +1,13 @@
+/*
+ * Identifies the app store, numbered from zero with GooglePlay first.
+ */
+namespace BabySleepTracker.Data.Models.Enums
+{
+    public enum StoreEnum
+    {
+        GooglePlay = 0,
+        AppGallery,
+        AppStore,
+        RuStore
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Theme choice, numbered from zero with Light first and Auto last.
+ */
+namespace BabySleepTracker.Data.Models.Enums
+{
+    public enum ThemeEnum
+    {
+        Light = 0,
+        Dark,
+        Manual,
+        Auto
+    }
+}

@@ -1,0 +1,18 @@
+namespace BabySleepTracker.Data.Models.Enums
+{
+    /// <summary>
+    /// Режим таймзоны (либо автоматически определить, либо сделать ручной выбор)
+    /// </summary>
+    public enum TimeZoneModeEnum
+    {
+        /// <summary>
+        /// Автоматическое определения таймзоны
+        /// </summary>
+        Auto, 
+        
+        /// <summary>
+        /// Ручное выбор таймзоны
+        /// </summary>
+        Manual
+    }
+}

@@ -1,0 +1,16 @@
+/*
+ * Maps the registration reply, reading the login and uuid as strings from their matching JSON
+ * keys.
+ */
+using System.Text.Json.Serialization;
+
+namespace BabySleepTracker.Rest.Models.Api.Auth.Registration.Response
+{
+    public sealed record RegistrationResponse
+    {
+        [JsonPropertyName("login")]
+        public string Login { get; set; }
+        [JsonPropertyName("uuid")]
+        public string Uuid { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Maps an error body; if the errorCode key is absent, ErrorCode stays null.
+ */
+using System.Text.Json.Serialization;
+
+namespace BabySleepTracker.Rest.Models.Api;
+
+public sealed record ErrorResponse
+{
+    [JsonPropertyName("errorCode")]
+    public string? ErrorCode { get; set; }
+}
