@@ -1,4 +1,3 @@
-using BabySleepTracker.Features.ActivityHistory;
 using BabySleepTracker.Features.Dashboard;
 using BabySleepTracker.Features.Settings;
 using BabySleepTracker.Infrastructure.Pages;

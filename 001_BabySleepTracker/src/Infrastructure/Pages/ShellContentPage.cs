@@ -1,7 +1,6 @@
 using System;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
-using BabySleepTracker.Infrastructure.Sync;
 using BabySleepTracker.Infrastructure.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,17 +1,13 @@
-using BabySleepTracker.Infrastructure.Data.Repositories.Infant;
 using BabySleepTracker.Infrastructure.Data.Repositories.StatsSettings;
 using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
 using BabySleepTracker.Models.Db.StatsSettings;
-using BabySleepTracker.Models.Domain.DataSync;
 using System.Collections.Generic;
 using System.Linq;
-using BabySleepTracker.Infrastructure.Data.Repositories.Common;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Rest.Infrastructure.Converters;
 using BabySleepTracker.Models.Api.Sleep;
 using BabySleepTracker.Models.Api.Stats;
-using BabySleepTracker.Models.Domain.Base;
 using BabySleepTracker.Models.Dto.DataSync;
 using BabySleepTracker.Models.Enums;
 

@@ -5,9 +5,6 @@ using BabySleepTracker.Infrastructure.Data.Repositories.SleepNorms;
 using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
-using BabySleepTracker.Infrastructure.Managers;
-using BabySleepTracker.Infrastructure.Services.Download;
-using BabySleepTracker.Infrastructure.Services.Managers;
 using BabySleepTracker.Models.Api.Norms;
 using BabySleepTracker.Models.Api.Notes;
 using BabySleepTracker.Models.Api.Sleep;
@@ -16,7 +13,6 @@ using BabySleepTracker.Models.Db.Sleeps;
 using BabySleepTracker.Models.Dto.DataSync;
 using BabySleepTracker.Models.Dto.Norms;
 using BabySleepTracker.Models.Dto.Sleep;
-using BabySleepTracker.Presentation.Views.Main.Norms;
 
 namespace BabySleepTracker.Infrastructure.Services
 {

@@ -3,8 +3,6 @@ using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Preferences;
-using BabySleepTracker.Mappers.Api;
-using BabySleepTracker.Mappers.Db;
 using BabySleepTracker.Models.Api.Event;
 using BabySleepTracker.Models.Api.Sleep;
 using BabySleepTracker.Models.Common.Settings;

@@ -1,4 +1,3 @@
-using BabySleepTracker.Features.Norms.NormsEditor.Pages;
 using BabySleepTracker.Infrastructure;
 using BabySleepTracker.Infrastructure.Data.Repositories.Children;
 using BabySleepTracker.Infrastructure.Data.Repositories.SleepNorms;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using BabySleepTracker.Features.Popups.Common;
 using BabySleepTracker.Features.Popups.Models;
-using BabySleepTracker.Features.Settings.Common;
 using BabySleepTracker.Infrastructure.Controls.Popups;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;

@@ -1,5 +1,4 @@
 using System;
-using BabySleepTracker.Infrastructure.Validation.FutureSleeps;
 
 namespace BabySleepTracker.Features.Sleeps.Infrastructure
 {

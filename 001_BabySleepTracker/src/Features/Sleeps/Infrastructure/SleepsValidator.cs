@@ -1,7 +1,6 @@
 using System;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
-using BabySleepTracker.Infrastructure.Validation.Sleeps;
 
 namespace BabySleepTracker.Features.Sleeps.Infrastructure
 {

@@ -1,4 +1,3 @@
-using BabySleepTracker.Features.Sleeps.SleepLog;
 using BabySleepTracker.Infrastructure.Pages;
 using System;
 using System.Data.Common;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BabySleepTracker.Features.Stats.Interfaces;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Models.Common.Stats.Base;
 using BabySleepTracker.Models.Common.Stats.StatsValues;

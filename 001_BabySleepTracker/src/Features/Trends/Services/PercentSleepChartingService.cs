@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using BabySleepTracker.Features.Trends.ViewModels;
-using BabySleepTracker.Features.Trends.ViewModels.Charts;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Services;
-using BabySleepTracker.Infrastructure.Services.Analytics;
 using NodaTime;
 
 namespace BabySleepTracker.Features.Trends.Services

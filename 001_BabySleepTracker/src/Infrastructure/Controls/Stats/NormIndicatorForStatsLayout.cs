@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using BabySleepTracker.Models.Common.Base;
 using BabySleepTracker.Models.Common.Stats.Base;
 using BabySleepTracker.Models.Common;
 using BabySleepTracker.Resources;

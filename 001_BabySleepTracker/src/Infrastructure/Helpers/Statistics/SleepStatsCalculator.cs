@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BabySleepTracker.Infrastructure.Extensions;
-using BabySleepTracker.Models.Dto.Activities;
 using BabySleepTracker.Models.Dto.Sleep;
 using BabySleepTracker.Models.Enums;
 using BabySleepTracker.Models.Extensions;

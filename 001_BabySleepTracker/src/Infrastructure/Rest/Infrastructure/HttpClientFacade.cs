@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
-using BabySleepTracker.Infrastructure.Rest.Infrastructure.Handlers;
 
 namespace BabySleepTracker.Infrastructure.Rest.Infrastructure
 {

@@ -4,7 +4,6 @@
  */
 using BabySleepTracker.Infrastructure.Const;
 using BabySleepTracker.Infrastructure.Controls;
-using BabySleepTracker.Localizations;
 
 namespace BabySleepTracker.Models.Dto.Events;
 

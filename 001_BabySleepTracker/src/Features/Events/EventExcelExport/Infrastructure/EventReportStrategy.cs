@@ -19,7 +19,6 @@ using BabySleepTracker.Models.Dto.StatsSettings;
 using BabySleepTracker.Models.Extensions;
 using BabySleepTracker.Models.Rest.Excel.Request;
 using BabySleepTracker.Resources;
-using BabySleepTracker.Settings;
 
 namespace BabySleepTracker.Features.Events.EventExcelExport.Infrastructure
 {

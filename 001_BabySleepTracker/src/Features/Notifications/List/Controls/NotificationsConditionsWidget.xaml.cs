@@ -3,8 +3,6 @@
  * the current list page, so the button sits clear of the bottom edge.
  */
 using System.Collections.Generic;
-using BabySleepTracker.Features.Home.Controls;
-using BabySleepTracker.Features.Home.ViewModels;
 using BabySleepTracker.Features.Notifications.List.Pages;
 using BabySleepTracker.Features.Notifications.List.ViewModels;
 using BabySleepTracker.Infrastructure.Helpers;

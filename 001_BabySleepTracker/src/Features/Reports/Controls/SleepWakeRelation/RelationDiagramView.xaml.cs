@@ -1,9 +1,7 @@
 using BabySleepTracker.Features.Reports.Infrastructure;
 using BabySleepTracker.Features.Reports.ViewModels.RelationDiagram;
-using BabySleepTracker.Features.Stats.ViewModels.Relation.Items;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Helpers.Statistics;
-using BabySleepTracker.Infrastructure.Ui;
 using BabySleepTracker.Infrastructure.ViewModels.Items;
 using BabySleepTracker.Infrastructure.ViewModels.Items.Base;
 using BabySleepTracker.Models.Dto.Sleep;

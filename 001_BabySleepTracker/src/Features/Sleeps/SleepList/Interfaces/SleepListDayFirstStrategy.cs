@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BabySleepTracker.Features.Sleeps.SleepList.Models;
 using BabySleepTracker.Features.Sleeps.SleepList.ViewModels.Items;
 using BabySleepTracker.Infrastructure.Const;
 using BabySleepTracker.Infrastructure.Controls;
