@@ -5,7 +5,6 @@ using BabySleepTracker.Infrastructure.Factories;
 using Microsoft.Extensions.DependencyInjection;
 using Xamarin.Forms;
 using BabySleepTracker.Infrastructure.Helpers;
-using Xamarin.Essentials.Interfaces;
 
 namespace BabySleepTracker.Infrastructure.Converters
 {

@@ -4,7 +4,6 @@ using BabySleepTracker.Infrastructure.Factories;
 using Microsoft.Extensions.DependencyInjection;
 using Xamarin.Forms;
 using BabySleepTracker.Infrastructure.Helpers;
-using Xamarin.Essentials.Interfaces;
 using BabySleepTracker.Resources;
 
 namespace BabySleepTracker.Infrastructure.Converters
