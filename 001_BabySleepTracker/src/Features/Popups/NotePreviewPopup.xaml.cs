@@ -10,7 +10,6 @@ using static BabySleepTracker.Infrastructure.Helpers.I18nHelper;
 
 namespace BabySleepTracker.Features.Popups
 {
-    [XamlFilePath("Features/Popups/NotePreviewPopup.xaml")]
     public partial class NotePreviewPopup
     {
         private readonly NoteDto _dto;

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.Popups.Common;
 
-[XamlFilePath("Features/Popups/Common/SingleSelectionPopup.xaml")]
 public partial class SingleSelectionPopup : Infrastructure.Controls.Popups.PopupBaseWithResult<ISelectable>
 {
     public SingleSelectionPopup(SingleSelectionPopupConfig config)

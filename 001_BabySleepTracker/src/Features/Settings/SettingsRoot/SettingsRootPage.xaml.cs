@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.Settings.SettingsRoot
 {
-    [XamlFilePath("Features/Settings/SettingsRoot/SettingsRootPage.xaml")]
     public partial class SettingsRootPage : PageWithBanner
     {
         public SettingsRootPage()

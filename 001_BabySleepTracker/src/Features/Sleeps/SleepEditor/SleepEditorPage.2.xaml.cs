@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.Sleeps.SleepEditor
 {
-    [XamlFilePath("Features/Sleeps/SleepEditor/SleepEditorPage.xaml")]
     public partial class SleepEditorPage : PageWithBanner
     {
         /// <summary>

@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.Stats.Controls
 {
-    [XamlFilePath("Features/Stats/Controls/StatsTextShortInfoWidget.xaml")]
     public partial class StatsTextShortInfoWidget : NormIndicatorForStatsLayout
     {
         private readonly IStatsValue _value;

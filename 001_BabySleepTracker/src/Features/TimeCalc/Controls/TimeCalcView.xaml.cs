@@ -15,7 +15,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.TimeCalc.Controls
 {
-    [XamlFilePath("Features/TimeCalc/Controls/TimeCalcView.xaml")]
     public partial class TimeCalcView : Grid
     {
         private bool _isInit = false;

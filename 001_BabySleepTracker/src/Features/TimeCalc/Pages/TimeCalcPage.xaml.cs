@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.TimeCalc.Pages
 {
-    [XamlFilePath("Features/TimeCalc/Pages/TimeCalcPage.xaml")]
     public partial class TimeCalcPage
     {
         public static TimeCalcPage Current { get; set; }

@@ -22,7 +22,6 @@ using BabySleepTracker.Models.Common.Stats.StatsValues;
 
 namespace BabySleepTracker.Features.Reports.Controls.Chart
 {
-    [XamlFilePath("Features/Reports/Controls/Chart/ChartRootControl.xaml")]
     public partial class ChartRootControl : ReportsControlBase
     {
         public static readonly BindableProperty ChartDataProperty =

@@ -18,7 +18,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.Reports.Controls.SleepWakeRelation
 {
-    [XamlFilePath("Features/Reports/Controls/SleepWakeRelation/RelationDiagramCell.xaml")]
     public partial class RelationDiagramCell : StackLayout
     {
         public static readonly BindableProperty DataProperty =

@@ -22,7 +22,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.Reports.Controls.Tags
 {
-	[XamlFilePath("Features/Reports/Controls/Tags/TagsReportRootView.xaml")]
 	public partial class TagsReportRootView : ReportsControlBase
 	{
 		#region Fields

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.Settings.SettingsBackup.Cells
 {
-    [XamlFilePath("Features/Settings/SettingsBackup/Cells/LocalBackupCell.xaml")]
     public partial class LocalBackupCell : Xamarin.Forms.ContentView
     {
         public LocalBackupCell()

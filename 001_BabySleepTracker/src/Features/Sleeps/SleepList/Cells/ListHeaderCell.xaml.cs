@@ -10,7 +10,6 @@ namespace BabySleepTracker.Features.Sleeps.SleepList.Cells {
     using Xamarin.Forms.Xaml;
     
     
-    [XamlFilePath("Features/Sleeps/SleepList/Cells/ListHeaderCell.xaml")]
     public partial class ListHeaderCell : ContentView {
         
         public ListHeaderCell() {
