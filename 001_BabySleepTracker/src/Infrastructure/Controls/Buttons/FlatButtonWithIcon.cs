@@ -3,7 +3,6 @@ using Xamarin.CommunityToolkit.Markup;
 using Xamarin.Forms;
 using XamarinForms.Core.Controls;
 using XamarinForms.Core.Controls.Buttons;
-using XamarinForms.Core.Controls.Layouts;
 
 namespace BabySleepTracker.Infrastructure.Controls.Buttons;
 
