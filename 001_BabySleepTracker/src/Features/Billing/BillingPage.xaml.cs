@@ -2,9 +2,13 @@ using BabySleepTracker.Features.Dashboard;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Pages;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.Billing
 {
+    [Preserve(AllMembers = true)]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BillingPage : SleepTrackerPage
     {
         public BillingPage()

@@ -17,12 +17,8 @@ namespace BabySleepTracker.Features.Events.EventEditor
         /// (times, end time, type and comment) inside a scroll view. Every control binds by name to
         /// an EventEditorViewModel, so the page only works once its BindingContext is one.
         /// </summary>
-        public EventEditorPage()
+        private void BuildForm()
         {
-            // This must run first, because it creates grdRoot and btnAction from the XAML. Both
-            // are used below and would be null before it.
-            InitializeComponent();
-
             // The outer grid has three rows: a fixed 55 for the top, a star row that takes all
             // remaining height, and an auto row sized to its content. Only row 1 is filled here,
             // with the scrollable form. A long form scrolls inside that row instead of pushing the

@@ -13,6 +13,9 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport;
 
 public partial class SleepExcelExportPage : PageWithBanner
 {
+	private Grid grdRoot;
+	private StackLayout stkContent;
+
 	/// <summary>
 	/// The binding context must be set before the toolbar and child bindings resolve against the
 	/// view model.

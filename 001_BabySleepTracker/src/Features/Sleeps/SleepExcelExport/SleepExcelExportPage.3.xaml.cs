@@ -8,11 +8,6 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport
 {
     public partial class SleepExcelExportPage : PageWithBanner
     {
-        public SleepExcelExportPage()
-        {
-            BuildLayout();
-        }
-
         /// <summary>
         /// Builds the whole visual tree in code; every control binds by property name to
         /// SleepExcelExportViewModel, so renaming a view-model property must keep these nameof

@@ -24,10 +24,6 @@ namespace BabySleepTracker.Features.Reports.Controls.Chart
 {
     public partial class ChartRootControl : ReportsControlBase
     {
-        public static readonly BindableProperty ChartDataProperty =
-            BindableProperty.Create(nameof(ChartData), typeof(ObservableCollection<ChartDataItem>),
-                typeof(ChartRootControl));
-        
         public ObservableCollection<ChartDataItem> ChartData
         {
             get => (ObservableCollection<ChartDataItem>) GetValue(ChartDataProperty);
