@@ -1,6 +1,6 @@
 using BabySleepTracker.Infrastructure.Interfaces;
 
-namespace BabySleepTracker.Models;
+namespace BabySleepTracker.Models.Common;
 
 public interface IContextMenuItem : ISelectable, IUiListItem
 {

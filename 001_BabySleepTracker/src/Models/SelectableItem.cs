@@ -6,6 +6,7 @@
  */
 using System.Windows.Input;
 using BabySleepTracker.Infrastructure.Interfaces;
+using BabySleepTracker.Models.Common;
 
 namespace BabySleepTracker.Models;
 

@@ -578,7 +578,7 @@ namespace BabySleepTracker.Models.Common
     }
 
     public sealed class ContextMenuSelectableItem
-        : BabySleepTracker.Models.Common.SelectableItem, BabySleepTracker.Infrastructure.Interfaces.IContextMenuItem
+        : BabySleepTracker.Models.Common.SelectableItem, BabySleepTracker.Models.Common.IContextMenuItem
     {
         public ContextMenuSelectableItem(string text, bool isDestruction = false) : base(text)
         {
@@ -591,7 +591,7 @@ namespace BabySleepTracker.Models.Common
 
 namespace BabySleepTracker.Models.Common.Timer
 {
-    public sealed class FutureSleepTimerTask : BabySleepTracker.Infrastructure.Interfaces.IAppTimerTask
+    public sealed class FutureSleepTimerTask : BabySleepTracker.Models.Common.Timer.IAppTimerTask
     {
         private readonly BabySleepTracker.Infrastructure.Services.IFutureSleepFacade _futureSleepFacade = BabySleepTracker.Infrastructure.DependencyContainer.Current.Resolve<BabySleepTracker.Infrastructure.Services.IFutureSleepFacade>();
         private readonly BabySleepTracker.Features.Notifications.Infrastructure.INotificationsFacade _notificationsFacade = BabySleepTracker.Infrastructure.DependencyContainer.Current.Resolve<BabySleepTracker.Features.Notifications.Infrastructure.INotificationsFacade>();
