@@ -1,4 +1,3 @@
-using BabySleepTracker.Features.Dashboard;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Pages;

@@ -1,4 +1,3 @@
-using BabySleepTracker.Features.Dashboard;
 using BabySleepTracker.Features.Settings;
 using BabySleepTracker.Infrastructure.Pages;
 using Xamarin.Forms;

@@ -10,7 +10,6 @@ using BabySleepTracker.Infrastructure.Factories;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Permissions;
 using BabySleepTracker.Infrastructure.Services;
-using BabySleepTracker.Infrastructure.Validators;
 using BabySleepTracker.Infrastructure.ViewModels;
 using BabySleepTracker.Models.Common.EventAggregator.Widget;
 using BabySleepTracker.Models.Dto.Children;

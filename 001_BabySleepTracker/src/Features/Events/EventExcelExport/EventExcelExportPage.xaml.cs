@@ -3,7 +3,6 @@ using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Pages;
 using BabySleepTracker.Infrastructure.Resources;
-using BabySleepTracker.Infrastructure.Validators;
 using BabySleepTracker.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

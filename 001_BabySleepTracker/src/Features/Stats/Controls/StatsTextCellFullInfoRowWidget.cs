@@ -5,7 +5,6 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using BabySleepTracker.Infrastructure.Attributes;
 using BabySleepTracker.Infrastructure.Controls.Stats;
 using BabySleepTracker.Infrastructure.Data.Converters;
 using BabySleepTracker.Infrastructure.Factories;

@@ -5,7 +5,6 @@
  * An integer value is shown as a bare count. Null or inactive values reset NormStatus to None and
  * show nothing.
  */
-using BabySleepTracker.Infrastructure.Attributes;
 using BabySleepTracker.Infrastructure.Controls;
 using BabySleepTracker.Infrastructure.Controls.Stats;
 using BabySleepTracker.Infrastructure.Data.Converters;

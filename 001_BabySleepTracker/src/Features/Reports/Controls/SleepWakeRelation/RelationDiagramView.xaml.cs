@@ -12,7 +12,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BabySleepTracker.Infrastructure.ViewModels.Items.Common;
 
 namespace BabySleepTracker.Features.Reports.Controls.SleepWakeRelation
 {

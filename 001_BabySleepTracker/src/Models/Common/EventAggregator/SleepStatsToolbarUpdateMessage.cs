@@ -1,0 +1,4 @@
+namespace BabySleepTracker.Models.Common.EventAggregator;
+
+public sealed class SleepStatsToolbarUpdateMessage
+{ }

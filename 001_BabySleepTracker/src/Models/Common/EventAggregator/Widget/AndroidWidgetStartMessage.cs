@@ -1,0 +1,4 @@
+namespace BabySleepTracker.Models.Common.EventAggregator.Widget;
+
+public sealed class AndroidWidgetStartMessage
+{ }

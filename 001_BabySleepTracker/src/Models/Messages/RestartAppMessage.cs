@@ -1,4 +1,0 @@
-namespace BabySleepTracker.Models.Messages;
-
-public sealed class RestartAppMessage
-{ }

@@ -1,4 +1,0 @@
-namespace BabySleepTracker.Models.Messages.Widget;
-
-public sealed class AndroidEventsWidgetUpdateMessage
-{ }
