@@ -12,5 +12,13 @@ namespace BabySleepTracker.Infrastructure.Helpers
 				collection.Remove(element);
 			}
 		}
+
+		public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+		{
+			foreach (var item in items)
+			{
+				collection.Add(item);
+			}
+		}
 	}
 }

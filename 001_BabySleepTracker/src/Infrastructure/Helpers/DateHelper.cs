@@ -64,7 +64,7 @@ public static class DateHelper
     /// Compares the year first, then the month. For example, 2023-12 against 2024-01 is true by
     /// year alone, and any two days in the same month compare as true.
     /// </summary>
-    public static bool IsLessOrEqualsByYearAndMonth(DateTime date1, DateTime date2)
+    public static bool IsLessOrEqualsByYearAndMonth(this DateTime date1, DateTime date2)
     {
         var result = false;
         if (date1.Year < date2.Year)
@@ -82,7 +82,7 @@ public static class DateHelper
     /// <summary>
     /// Same rule for DateTimeOffset, using each value's own clock year and month rather than UTC.
     /// </summary>
-    public static bool IsLessOrEqualsByYearAndMonth(DateTimeOffset date1, DateTimeOffset date2)
+    public static bool IsLessOrEqualsByYearAndMonth(this DateTimeOffset date1, DateTimeOffset date2)
     {
         var result = false;
         if (date1.Year < date2.Year)

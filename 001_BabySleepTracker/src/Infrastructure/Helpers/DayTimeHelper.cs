@@ -43,12 +43,12 @@ public static class DayTimeHelper
         return time > DayTimeEnd;
     }
         
-    public static DateTime DayStart(DateTime date)
+    public static DateTime DayStart(this DateTime date)
     {
         return date.Date.Add(DayTimeStart);
     }
 
-    public static DateTime DayEnd(DateTime date)
+    public static DateTime DayEnd(this DateTime date)
     {
         return date.Date.Add(DayTimeEnd);
     }

@@ -19,11 +19,11 @@ public static class NodaTimeHelper
 
     public static DateTime Today => Now.Date;
 
-    public static bool IsToday(DateTime date) => date.Date == Today;
+    public static bool IsToday(this DateTime date) => date.Date == Today;
 
-    public static bool IsYesterday(DateTime date) => date.Date == Today.AddDays(-1);
+    public static bool IsYesterday(this DateTime date) => date.Date == Today.AddDays(-1);
 
-    public static bool IsTomorrow(DateTime date) => date.Date == Today.AddDays(1);
+    public static bool IsTomorrow(this DateTime date) => date.Date == Today.AddDays(1);
 
     /// <summary>
     /// The device's own UTC offset at this moment, daylight saving included.

@@ -11,7 +11,7 @@ namespace BabySleepTracker.Infrastructure.Helpers
         /// </summary>
         /// <param name="selectedItem">A selected item.</param>
         /// <param name="items">All items.</param>
-        public static void SetSelection(ISelectable selectedItem, IEnumerable<ISelectable> items)
+        public static void SetSelection(this ISelectable selectedItem, IEnumerable<ISelectable> items)
         {
             foreach (var item in items)
             {

@@ -93,7 +93,7 @@ namespace BabySleepTracker.Infrastructure.Helpers
         /// 5 min 40 s. withZeroMessage decides whether spans under a minute, zero spans or negative
         /// spans get a placeholder or an empty string.
         /// </summary>
-        public static string GetDurationString(TimeSpan duration, bool withZeroMessage = true)
+        public static string GetDurationString(this TimeSpan duration, bool withZeroMessage = true)
         {
             var sb = new StringBuilder();
             if (duration.IsGreatThanZero())
@@ -176,7 +176,7 @@ namespace BabySleepTracker.Infrastructure.Helpers
             return sb.ToString();
         }
 
-        public static IList<Span> GetDurationSpans(TimeSpan time, double primaryFontSize, double secondaryFontSize)
+        public static IList<Span> GetDurationSpans(this TimeSpan time, double primaryFontSize, double secondaryFontSize)
         {
             // Capacity 7 fits the largest case: three spans for hours (number, space, unit), one
             // separating space, then three spans for minutes.

@@ -11,7 +11,7 @@ namespace BabySleepTracker.Infrastructure.Helpers;
 
 public static class TimeSpanHelper
 {
-    public static TimeSpan StringToTimeSpan(string value)
+    public static TimeSpan StringToTimeSpan(this string value)
     {
         if (string.IsNullOrWhiteSpace(value))
             return TimeSpan.Zero;
@@ -21,7 +21,7 @@ public static class TimeSpanHelper
             : TimeSpan.Zero;
     }
 
-    public static string TimeSpanToString(TimeSpan value) =>
+    public static string TimeSpanToString(this TimeSpan value) =>
         (value < TimeSpan.Zero ? "-" : string.Empty) + value.ToString(@"hh\:mm", CultureInfo.InvariantCulture);
 
     /// <summary>
@@ -44,9 +44,9 @@ public static class TimeSpanHelper
     public static string ToTimeString(TimeSpan? value, string empty = null) =>
         value is null ? empty : value.Value.ToString(@"hh\:mm", CultureInfo.InvariantCulture);
 
-    public static TimeSpan GetDuration(DateTimeOffset start, DateTimeOffset end) => end - start;
+    public static TimeSpan GetDuration(this DateTimeOffset start, DateTimeOffset end) => end - start;
 
-    public static TimeSpan GetDuration(DateTime start, DateTime end) => end - start;
+    public static TimeSpan GetDuration(this DateTime start, DateTime end) => end - start;
 
     /// <summary>
     /// With withBounds true, start and end count as inside; with false, they are excluded.

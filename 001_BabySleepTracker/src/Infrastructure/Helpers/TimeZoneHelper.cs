@@ -86,7 +86,7 @@ namespace BabySleepTracker.Infrastructure.Helpers
             return local;
         }
 
-        public static DateTime FromLocalToUtc(DateTime local, TimeSpan? offset = null)
+        public static DateTime FromLocalToUtc(this DateTime local, TimeSpan? offset = null)
         {
             // The inverse of DateToLocal: 13:00 with +03:00 gives 10:00, which is then marked Utc.
             var utc = local.Add(-(offset ?? SelectedOffset));
@@ -127,7 +127,7 @@ namespace BabySleepTracker.Infrastructure.Helpers
             return result;
         }
 
-        public static string TimeZoneToString(TimeSpan offset)
+        public static string TimeZoneToString(this TimeSpan offset)
         {
             // Writes the sign and the absolute hours as two digits, adding :mm only when minutes
             // are non-zero; the days part is not written.

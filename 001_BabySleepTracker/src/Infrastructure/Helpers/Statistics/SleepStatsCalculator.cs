@@ -19,7 +19,7 @@ public static class SleepStatsCalculator
     /// </summary>
     /// <param name="input"></param>
     /// <returns></returns>
-    public static TimeSpan GetDuration(IEnumerable<ISleepOrWake> input)
+    public static TimeSpan GetDuration(this IEnumerable<ISleepOrWake> input)
     {
         return GetDuration(input, null, null);
     }
@@ -31,7 +31,7 @@ public static class SleepStatsCalculator
     /// <param name="queryType">duration type</param>
     /// <param name="isNight">is night duration</param>
     /// <returns></returns>
-    public static TimeSpan GetDuration(IEnumerable<ISleepOrWake> input, Type queryType, bool? isNight)
+    public static TimeSpan GetDuration(this IEnumerable<ISleepOrWake> input, Type queryType, bool? isNight)
     {
         TimeSpan duration = TimeSpan.Zero;
 
@@ -61,7 +61,7 @@ public static class SleepStatsCalculator
     /// <param name="queryType"></param>
     /// <param name="isNight"></param>
     /// <returns></returns>
-    public static TimeSpan GetAverageDuration(IEnumerable<ISleepOrWake> input, Type queryType, bool isNight)
+    public static TimeSpan GetAverageDuration(this IEnumerable<ISleepOrWake> input, Type queryType, bool isNight)
     {
         TimeSpan duration = TimeSpan.Zero;
 
@@ -85,7 +85,7 @@ public static class SleepStatsCalculator
         return duration;
     }
 
-    public static int GetCount(IEnumerable<ISleepOrWake> input, Type queryType, bool isNight)
+    public static int GetCount(this IEnumerable<ISleepOrWake> input, Type queryType, bool isNight)
     {
         // Counts only items that pass Filter, so undated or zero-length items are not counted.
         return Filter(input, queryType, isNight).Count();
@@ -95,7 +95,7 @@ public static class SleepStatsCalculator
     /// Last wake (include 0 duration) during day / находим дневной сон за сегодня
     /// </summary>
     /// <param name="input">items to search</param>
-    public static TimeSpan GetLastDayWake(IReadOnlyList<ISleepOrWake> input)
+    public static TimeSpan GetLastDayWake(this IReadOnlyList<ISleepOrWake> input)
     {
         return GetLastWakeImpl(input, false);
     }
@@ -104,7 +104,7 @@ public static class SleepStatsCalculator
     /// Last wake (include 0 duration) at night / находим ночную бодрость за сегодня
     /// </summary>
     /// <param name="input">items to search</param>
-    public static TimeSpan GetLastNightWake(IReadOnlyList<ISleepOrWake> input)
+    public static TimeSpan GetLastNightWake(this IReadOnlyList<ISleepOrWake> input)
     {
         return GetLastWakeImpl(input, true);
     }
@@ -113,7 +113,7 @@ public static class SleepStatsCalculator
     /// Get Awakening Time
     /// </summary>
     /// <param name="input">items to search</param>
-    public static TimeSpan GetAwakeningTime(IReadOnlyCollection<ISleepOrWake> input)
+    public static TimeSpan GetAwakeningTime(this IReadOnlyCollection<ISleepOrWake> input)
     {
         TimeSpan result = TimeSpan.Zero;
 
@@ -144,7 +144,7 @@ public static class SleepStatsCalculator
     /// <param name="input">items</param>
     /// <param name="calculationType">wake-ups or total sleeping time</param>
     /// <returns>begin time of night sleep</returns>
-    public static TimeSpan GetNightSleepBeginTime(IReadOnlyList<ISleepOrWake> input, SleepDayCalculationEnum calculationType)
+    public static TimeSpan GetNightSleepBeginTime(this IReadOnlyList<ISleepOrWake> input, SleepDayCalculationEnum calculationType)
     {
         TimeSpan result = TimeSpan.Zero;
 
@@ -191,7 +191,7 @@ public static class SleepStatsCalculator
     /// </summary>
     /// <param name="input">items</param>
     /// <param name="wakeIndex">wake item index (0, 1, 2, ...)</param>
-    public static TimeSpan GetWakeBetweenDaySleeps(IReadOnlyList<ISleepOrWake> input, int wakeIndex)
+    public static TimeSpan GetWakeBetweenDaySleeps(this IReadOnlyList<ISleepOrWake> input, int wakeIndex)
     {
         TimeSpan duration = TimeSpan.Zero;
 
@@ -240,7 +240,7 @@ public static class SleepStatsCalculator
     /// </summary>
     /// <param name="input">items</param>
     /// <param name="wakeIndex">wake item index (0, 1, 2, ...)</param>
-    public static TimeSpan GetWakeBetweenNightSleeps(IReadOnlyList<ISleepOrWake> input, int wakeIndex)
+    public static TimeSpan GetWakeBetweenNightSleeps(this IReadOnlyList<ISleepOrWake> input, int wakeIndex)
     {
         TimeSpan duration = TimeSpan.Zero;
 
@@ -279,7 +279,7 @@ public static class SleepStatsCalculator
         return duration;
     }
 
-    public static TimeSpan GetDaySleepDuration(IEnumerable<ISleepOrWake> input, int index)
+    public static TimeSpan GetDaySleepDuration(this IEnumerable<ISleepOrWake> input, int index)
     {
         // Index counts only filtered day sleeps; an index beyond them gives zero rather than
         // throwing.
@@ -288,14 +288,14 @@ public static class SleepStatsCalculator
         return item?.DurationForStats() ?? TimeSpan.Zero;
     }
 
-    public static TimeSpan GetDaySleepStart(IEnumerable<ISleepOrWake> input, int index)
+    public static TimeSpan GetDaySleepStart(this IEnumerable<ISleepOrWake> input, int index)
     {
         ISleepOrWake item = Filter(input, typeof(ISleep), false).ElementAtOrDefault(index);
 
         return item?.Start.TimeOfDay ?? TimeSpan.Zero;
     }
 
-    public static TimeSpan GetNightSleepStart(IEnumerable<ISleepOrWake> input, int index)
+    public static TimeSpan GetNightSleepStart(this IEnumerable<ISleepOrWake> input, int index)
     {
         // Night sleeps are counted by index after filtering, so an undated sleep shifts later
         // indices.
@@ -304,7 +304,7 @@ public static class SleepStatsCalculator
         return item?.Start.TimeOfDay ?? TimeSpan.Zero;
     }
 
-    public static TimeSpan GetNightSleepDuration(IEnumerable<ISleepOrWake> input, int index)
+    public static TimeSpan GetNightSleepDuration(this IEnumerable<ISleepOrWake> input, int index)
     {
         ISleepOrWake item = Filter(input, typeof(ISleep), true).ElementAtOrDefault(index);
 
@@ -317,7 +317,7 @@ public static class SleepStatsCalculator
     /// <remarks>
     /// final items: non zero duration, have start and end
     /// </remarks>
-    public static IEnumerable<ISleepOrWake> Filter(IEnumerable<ISleepOrWake> items, Type queryType = null, bool? isNight = null)
+    public static IEnumerable<ISleepOrWake> Filter(this IEnumerable<ISleepOrWake> items, Type queryType = null, bool? isNight = null)
     {
         // A queryType other than ISleep or IWake is ignored and all types pass through.
         IEnumerable<ISleepOrWake> returnItems = items;
