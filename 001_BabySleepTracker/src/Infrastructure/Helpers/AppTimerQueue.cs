@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using BabySleepTracker.Infrastructure.Interfaces;
+using BabySleepTracker.Models.Common.Timer;
 using BabySleepTracker.Infrastructure.Services;
 
 namespace BabySleepTracker.Infrastructure.Helpers;
