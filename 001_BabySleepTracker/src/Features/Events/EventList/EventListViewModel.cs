@@ -21,8 +21,7 @@ using BabySleepTracker.Infrastructure.Controls.Pickers;
 using BabySleepTracker.Infrastructure.Controls.Stats.Models;
 using BabySleepTracker.Infrastructure.Data.Repositories.Children;
 using BabySleepTracker.Infrastructure.Data.Repositories.Events;
-using BabySleepTracker.Infrastructure.DependencyContainer;
-using BabySleepTracker.Infrastructure.DependencyContainer.Services.Interfaces;
+using BabySleepTracker.Features.Stats.Views;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Interfaces;
@@ -563,7 +562,7 @@ namespace BabySleepTracker.Features.Events.EventList
                 EventAggregator.SendMessage(new AndroidEventsWidgetUpdateMessage());
                 // The stats page is told to reload the next time it appears, since its data now
                 // includes the new event.
-                NavigationHelper.Add(nameof(PageTag.SleepStatsPage), NeedRefreshDataKey);
+                NavigationHelper.Add(nameof(SleepStatsPage), NeedRefreshDataKey);
             }
             
             InputTransparent = false;
@@ -598,7 +597,7 @@ namespace BabySleepTracker.Features.Events.EventList
 
             await InitAsync();
             EventAggregator.SendMessage(new AndroidEventsWidgetUpdateMessage());
-            NavigationHelper.Add(nameof(PageTag.SleepStatsPage), NeedRefreshDataKey);
+            NavigationHelper.Add(nameof(SleepStatsPage), NeedRefreshDataKey);
         }
 
         private async Task OnChangeStatsMode(bool showAsTiles)

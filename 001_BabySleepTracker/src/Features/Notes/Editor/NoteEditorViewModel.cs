@@ -1,3 +1,5 @@
+using BabySleepTracker.Features.Events.EventList;
+using BabySleepTracker.Features.Sleeps.SleepList.Pages;
 using System.Threading.Tasks;
 using BabySleepTracker.Infrastructure;
 using BabySleepTracker.Infrastructure.Controls;
@@ -183,8 +185,8 @@ namespace BabySleepTracker.Features.Notes.Editor
                 // Each listed page is flagged to reload its data the next time it appears, since
                 // the note or its colours may show there.
                 NavigationHelper.Add(nameof(Notes.Listing.NotesListPage), NeedRefreshDataKey);
-                NavigationHelper.Add(nameof(SleepTracking.Listing.SleepListPage), NeedRefreshDataKey);
-                NavigationHelper.Add(nameof(SleepTracking.Editor.EventListPage), NeedRefreshDataKey);
+                NavigationHelper.Add(nameof(SleepListPage), NeedRefreshDataKey);
+                NavigationHelper.Add(nameof(EventListPage), NeedRefreshDataKey);
                 NavigationHelper.Add(nameof(Stats.SleepStatsPage), NeedRefreshDataKey);
 
                 await Shell.Current.GoBack();
