@@ -12,7 +12,6 @@ using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Preferences;
 using BabySleepTracker.Infrastructure.Rest.Services;
-using BabySleepTracker.Models.Api.Child;
 using BabySleepTracker.Models.Api.Event;
 using BabySleepTracker.Models.Api.Sleep;
 using BabySleepTracker.Models.Api.Stats;

@@ -1,4 +1,3 @@
-using BabySleepTracker.Infrastructure.Services.Abstractions;
 
 namespace BabySleepTracker.Infrastructure.Services;
 

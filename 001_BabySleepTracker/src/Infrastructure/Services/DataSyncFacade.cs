@@ -38,7 +38,6 @@ using BabySleepTracker.Models.Dto.Norms;
 using BabySleepTracker.Models.Dto.Planning;
 using BabySleepTracker.Models.Dto.Sleep;
 using BabySleepTracker.Models.Rest;
-using BabySleepTracker.Models.Rest.Common;
 using BabySleepTracker.Models.Rest.Sync.Request;
 using BabySleepTracker.Models.Rest.Sync.Response;
 using BabySleepTracker.Resources;

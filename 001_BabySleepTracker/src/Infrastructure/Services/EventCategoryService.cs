@@ -3,7 +3,6 @@ using System.Linq;
 using BabySleepTracker.Infrastructure.Data.Repositories.Events;
 using BabySleepTracker.Infrastructure.Data.Repositories.StatsSettings;
 using BabySleepTracker.Infrastructure.Factories;
-using BabySleepTracker.Infrastructure.Services.Abstractions;
 using BabySleepTracker.Models.Db.Events;
 using BabySleepTracker.Models.Db.StatsSettings;
 using BabySleepTracker.Models.Dto.Events;

@@ -1,10 +1,5 @@
 namespace Refit.Implementation
 {
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    [global::System.Diagnostics.DebuggerNonUserCode]
-    [global::BabySleepTrackerRefitInternalGenerated.Preserve]
-    [global::System.Reflection.Obfuscation(Exclude=true)]
-    [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
     static partial class Generated
     {
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -5,9 +5,8 @@
 using System;
 using System.Net;
 using System.Net.Http.Headers;
-using BabySleepTracker.Rest.Models.Api;
 
-namespace BabySleepTracker.Rest.Models;
+namespace BabySleepTracker.Models.Rest;
 
 public class ApiResult
 {

@@ -28,7 +28,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services
         /// </summary>
         /// <param name="request"></param>
         /// <param name="token"></param>
-        public Task<ApiResult<RegistrationResponse>> Register(RegistrationRequest request, CancellationToken token)
+        public Task<ApiResult<RegistrationResponse>> Register(RegistrationRequest request, CancellationToken token = default)
         {
             LogService.Current.Info();
             // Registration goes through the plain call with no sign-in retry, because a new
@@ -41,7 +41,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services
         /// </summary>
         /// <param name="request"></param>
         /// <param name="token"></param>
-        public Task<ApiResult<LoginResponse>> Login(LoginRequest request, CancellationToken token)
+        public Task<ApiResult<LoginResponse>> Login(LoginRequest request, CancellationToken token = default)
         {
             LogService.Current.Info();
             // Login must stay on the plain call: the retry wrapper itself calls Login on a 401, so
@@ -54,7 +54,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services
         /// </summary>
         /// <param name="request"></param>
         /// <param name="token"></param>
-        public Task<ApiResult<string>> Delete(DeleteRequest request, CancellationToken token)
+        public Task<ApiResult<string>> Delete(DeleteRequest request, CancellationToken token = default)
         {
             LogService.Current.Info();
             // On a 401 the wrapper signs in again with the stored login and password, saves the
@@ -67,7 +67,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services
         /// </summary>
         /// <param name="request"></param>
         /// <param name="token"></param>
-        public Task<ApiResult<string>> ResetPassword(ResetPasswordRequest request, CancellationToken token)
+        public Task<ApiResult<string>> ResetPassword(ResetPasswordRequest request, CancellationToken token = default)
         {
             LogService.Current.Info();
             return CallWithRetryAsync(_ => InnerApi.ResetPassword(request), token);
@@ -78,7 +78,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services
         /// </summary>
         /// <param name="request"></param>
         /// <param name="token"></param>
-        public Task<ApiResult<string>> ChangePassword(ChangePasswordRequest request, CancellationToken token)
+        public Task<ApiResult<string>> ChangePassword(ChangePasswordRequest request, CancellationToken token = default)
         {
             LogService.Current.Info();
             return CallWithRetryAsync(_ => InnerApi.ChangePassword(request), token);

@@ -32,7 +32,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services
         /// </summary>
         /// <param name="request"></param>
         /// <param name="token"></param>
-        public Task<ApiResult<CheckResponse>> CheckRelevance(RelevanceRequest request, CancellationToken token)
+        public Task<ApiResult<CheckResponse>> CheckRelevance(RelevanceRequest request, CancellationToken token = default)
         {
             LogService.Current.Info();
             // Goes through the retry wrapper, so an expired session is renewed before the answer
@@ -47,7 +47,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services
         /// </summary>
         /// <param name="request"></param>
         /// <param name="token"></param>
-        public Task<ApiResult<UploadResponse>> UploadToServer(UploadRequest request, CancellationToken token)
+        public Task<ApiResult<UploadResponse>> UploadToServer(UploadRequest request, CancellationToken token = default)
         {
             LogService.Current.Info();
             // The response maps server ids to client ids; the caller must apply that mapping to
@@ -60,7 +60,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services
         /// </summary>
         /// <param name="request"></param>
         /// <param name="token"></param>
-        public Task<ApiResult<string>> Clear(ClearRequest request, CancellationToken token)
+        public Task<ApiResult<string>> Clear(ClearRequest request, CancellationToken token = default)
         {
             LogService.Current.Info();
             // Goes through the retry wrapper, so the clear is sent at most twice: once before and
@@ -73,7 +73,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services
         /// </summary>
         /// <param name="request"></param>
         /// <param name="token"></param>
-        public Task<ApiResult<DownloadResponse>> DownloadFromServer(DownloadRequest request, CancellationToken token)
+        public Task<ApiResult<DownloadResponse>> DownloadFromServer(DownloadRequest request, CancellationToken token = default)
         {
             LogService.Current.Info();
             // Goes through the retry wrapper like the other sync calls.

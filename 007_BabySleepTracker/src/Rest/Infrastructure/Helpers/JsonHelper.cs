@@ -1,7 +1,7 @@
 using System;
 using System.Text.Json;
 
-namespace BabySleepTracker.Rest.Infrastructure.Helpers;
+namespace BabySleepTracker.Infrastructure.Helpers;
 
 /// <summary>
 /// Упрощенный хелпер, переводящий строку в/из json.
@@ -32,7 +32,7 @@ public static class JsonHelper
     /// <typeparam name="T">Тип объекта.</typeparam>
     /// <param name="json">Строка.</param>
     /// <returns></returns>
-    public static T? Deserialize<T>(string? json)
+    public static T? Deserialize<T>(this string? json)
     {
         if (string.IsNullOrWhiteSpace(json)) return default;
         try

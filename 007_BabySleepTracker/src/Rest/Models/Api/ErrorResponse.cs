@@ -3,7 +3,7 @@
  */
 using System.Text.Json.Serialization;
 
-namespace BabySleepTracker.Rest.Models.Api;
+namespace BabySleepTracker.Models.Rest;
 
 public sealed record ErrorResponse
 {

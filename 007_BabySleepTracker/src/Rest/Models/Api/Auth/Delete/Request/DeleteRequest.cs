@@ -1,6 +1,6 @@
 using System.Text.Json.Serialization;
 
-namespace BabySleepTracker.Rest.Models.Api.Auth.Delete.Request;
+namespace BabySleepTracker.Models.Rest.Auth.Delete.Request;
 
 /// <summary>
 /// Запрос на удаление пользователя из системы

@@ -3,7 +3,7 @@
  */
 using System.Text.Json.Serialization;
 
-namespace BabySleepTracker.Rest.Models.Api.Auth.Login.Response
+namespace BabySleepTracker.Models.Rest.Auth.Login.Response
 {
     public sealed record LoginResponse
     {

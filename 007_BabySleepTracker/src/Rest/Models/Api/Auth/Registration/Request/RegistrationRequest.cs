@@ -4,7 +4,7 @@
  */
 using System.Text.Json.Serialization;
 
-namespace BabySleepTracker.Rest.Models.Api.Auth.Registration.Request
+namespace BabySleepTracker.Models.Rest.Auth.Registration.Request
 {
     public sealed record RegistrationRequest
     {

@@ -4,7 +4,7 @@
  */
 using System.Text.Json.Serialization;
 
-namespace BabySleepTracker.Rest.Models.Api.Auth.Registration.Response
+namespace BabySleepTracker.Models.Rest.Auth.Registration.Response
 {
     public sealed record RegistrationResponse
     {
