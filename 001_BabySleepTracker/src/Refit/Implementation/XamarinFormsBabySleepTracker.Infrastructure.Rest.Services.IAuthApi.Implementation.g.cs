@@ -5,7 +5,7 @@ namespace Refit.Implementation
     [global::BabySleepTrackerRefitInternalGenerated.Preserve]
     [global::System.Reflection.Obfuscation(Exclude=true)]
     [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-    static partial class Generated
+    static partial class GeneratedBabySleepTracker
     {
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         [global::System.Diagnostics.DebuggerNonUserCode]

@@ -1,6 +1,6 @@
 namespace Refit.Implementation
 {
-    static partial class Generated
+    static partial class GeneratedBabySleepTracker
     {
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         [global::System.Diagnostics.DebuggerNonUserCode]
