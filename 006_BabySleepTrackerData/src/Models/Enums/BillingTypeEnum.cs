@@ -1,7 +1,7 @@
 /*
  * Purchasable feature levels, numbered 0 to 3 in declaration order.
  */
-namespace BabySleepTracker.Data.Models.Enums
+namespace BabySleepTracker.Models.Enums
 {
     /// <summary>
     /// Возможные типы покупок (от пользователя и до подписки)

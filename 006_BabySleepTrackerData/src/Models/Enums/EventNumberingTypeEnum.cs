@@ -1,4 +1,4 @@
-namespace BabySleepTracker.Data.Models.Enums
+namespace BabySleepTracker.Models.Enums
 {
     /// <summary>
     /// Вовзожные типы нумерации событий

@@ -1,7 +1,7 @@
 /*
  * Identifies the app store, numbered from zero with GooglePlay first.
  */
-namespace BabySleepTracker.Data.Models.Enums
+namespace BabySleepTracker.Models.Enums
 {
     public enum StoreEnum
     {

@@ -1,7 +1,7 @@
 /*
  * Theme choice, numbered from zero with Light first and Auto last.
  */
-namespace BabySleepTracker.Data.Models.Enums
+namespace BabySleepTracker.Models.Enums
 {
     public enum ThemeEnum
     {

@@ -1,4 +1,4 @@
-namespace BabySleepTracker.Data.Models.Enums
+namespace BabySleepTracker.Models.Enums
 {
     /// <summary>
     /// Режим таймзоны (либо автоматически определить, либо сделать ручной выбор)

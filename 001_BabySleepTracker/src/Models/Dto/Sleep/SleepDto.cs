@@ -3,6 +3,9 @@
  * the sleep runs, and both methods measure time from End or Start against the current clock.
  */
 using System.Diagnostics;
+using BabySleepTracker.Infrastructure.Extensions;
+using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Models.Enums;
 
 namespace BabySleepTracker.Models.Dto.Sleep;
 

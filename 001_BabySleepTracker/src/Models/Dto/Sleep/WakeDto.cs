@@ -3,6 +3,7 @@
  * always -1, and only InputDate and TimeState can change afterwards.
  */
 using System.Diagnostics;
+using BabySleepTracker.Models.Enums;
 
 namespace BabySleepTracker.Models.Dto.Sleep;
 

@@ -1,12 +1,13 @@
 /*
  * Shared view of a sleep or wake entry whose default members derive display bounds and duration.
- * In the day-calculation mode other than ByStartTime, an entry that crosses midnight is clipped to
- * the day in PresentationDate. Duration is measured from these clipped bounds, so PresentationDate
+ * In the Midnight day calculation, an entry that crosses midnight is clipped to the day in
+ * PresentationDate. Duration is measured from these clipped bounds, so PresentationDate
  * must be set first.
  */
 using System;
-using BabySleepTracker.Data.Infrastructure.Helpers;
-using BabySleepTracker.Data.Infrastructure.Settings;
+using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Infrastructure.Preferences;
+using BabySleepTracker.Models.Enums;
 
 namespace BabySleepTracker.Models.Dto.Sleeps
 {
@@ -32,7 +33,7 @@ namespace BabySleepTracker.Models.Dto.Sleeps
         {
             get
             {
-                var result = AppSettings.DayCalculation == AppSettings.DayCalculationEnum.ByStartTime
+                var result = AppPreferences.DayCalculation != SleepDayCalculationEnum.Midnight
                     ? Start
                     : Start.Date == PresentationDate.Date
                         ? Start
@@ -50,7 +51,7 @@ namespace BabySleepTracker.Models.Dto.Sleeps
         {
             get
             {
-                var dateTimeResult = AppSettings.DayCalculation == AppSettings.DayCalculationEnum.ByStartTime
+                var dateTimeResult = AppPreferences.DayCalculation != SleepDayCalculationEnum.Midnight
                     ? End
                     : End.Date == PresentationDate.Date
                         ? End

@@ -3,7 +3,6 @@
  * WithoutEnd left settable for the list builders.
  */
 using System.Diagnostics;
-using BabySleepTracker.Data.Infrastructure.Settings;
 using BabySleepTracker.Models.Dto.Sleeps;
 using System;
 

@@ -1,8 +1,8 @@
 using System;
-using BabySleepTracker.Data.Models.Dto.Norms;
-using BabySleepTracker.Models.Stats.StatsValues;
+using BabySleepTracker.Models.Dto.Norms;
+using BabySleepTracker.Models.Common.Stats.StatsValues;
 
-namespace BabySleepTracker.Models.Stats.Base;
+namespace BabySleepTracker.Models.Common.Stats.Base;
 
 public interface IStats
 {
@@ -10,7 +10,7 @@ public interface IStats
 
     string Text { get; }
 
-    IStatsValueBase StatsValue { get; }
+    IStatsValue StatsValue { get; }
 }
 
 public interface IStatsWithNorm : IStats

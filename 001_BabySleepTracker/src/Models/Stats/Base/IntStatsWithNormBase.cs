@@ -1,6 +1,6 @@
-using BabySleepTracker.Data.Models.Dto.Norms;
+using BabySleepTracker.Models.Dto.Norms;
 
-namespace BabySleepTracker.Models.Stats.Base;
+namespace BabySleepTracker.Models.Common.Stats.Base;
 
 public abstract class IntStatsWithNormBase
     : StatsWithNormBase<int>

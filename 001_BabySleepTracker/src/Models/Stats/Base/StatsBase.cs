@@ -1,4 +1,6 @@
-namespace BabySleepTracker.Models.Stats.Base;
+using BabySleepTracker.Models.Common.Stats.StatsValues;
+
+namespace BabySleepTracker.Models.Common.Stats.Base;
 
 public abstract class StatsBase<T>
     : IStats
@@ -15,5 +17,15 @@ public abstract class StatsBase<T>
 
     public abstract string Text { get; }
 
-    public virtual StatsCalculationTypeEnum CalculationType => StatsCalculationTypeEnum.Sum;
+    public virtual StatsCalculationTypeEnum CalculationType => StatsCalculationTypeEnum.Duration;
+
+    protected virtual NormStatusEnum NormStatus => NormStatusEnum.None;
+
+    // The value as the stats widgets show it: time spans and counts, anything else as empty.
+    public IStatsValue StatsValue => InnerValue switch
+    {
+        TimeSpan time => new TimeStatsValue(Date, time, NormStatus, CalculationType),
+        int count => new IntStatsValue(Date, count, NormStatus, CalculationType),
+        _ => new ZeroStatsValue(Date)
+    };
 }

@@ -1,13 +1,13 @@
-namespace BabySleepTracker.Models.Stats.Base;
+namespace BabySleepTracker.Models.Common.Stats.Base;
 
 /// <summary>
 /// The way to calculate statistics.
-/// Sum - just number, like events, etc,
+/// Duration - just number, like events, etc,
 /// Time - evaluation in DateTime, for example, sleep, walk, etc
 /// </summary>
 public enum StatsCalculationTypeEnum
 {
-    Sum,
+    Duration,
 
     Time
 }

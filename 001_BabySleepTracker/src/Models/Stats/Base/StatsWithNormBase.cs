@@ -1,11 +1,11 @@
-using BabySleepTracker.Data.Models.Dto.Norms;
+using BabySleepTracker.Models.Dto.Norms;
 
-namespace BabySleepTracker.Models.Stats.Base;
+namespace BabySleepTracker.Models.Common.Stats.Base;
 
 public abstract class StatsWithNormBase<T>
     : StatsBase<T>, IStatsWithNorm
 {
-    protected abstract NormStatusEnum NormStatus { get; }
+    protected abstract override NormStatusEnum NormStatus { get; }
 
     protected StatsWithNormBase(T innerValue, SleepNormDto norm, int currentAge, DateTime date)
         : base(innerValue, date)

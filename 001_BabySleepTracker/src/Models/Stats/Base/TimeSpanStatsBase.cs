@@ -1,4 +1,4 @@
-namespace BabySleepTracker.Models.Stats.Base;
+namespace BabySleepTracker.Models.Common.Stats.Base;
 
 public abstract class TimeSpanStatsBase
     : StatsBase<TimeSpan>

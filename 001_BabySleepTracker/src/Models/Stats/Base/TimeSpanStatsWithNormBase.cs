@@ -1,7 +1,7 @@
-using BabySleepTracker.Data.Infrastructure.Extensions;
-using BabySleepTracker.Data.Models.Dto.Norms;
+using BabySleepTracker.Infrastructure.Extensions;
+using BabySleepTracker.Models.Dto.Norms;
 
-namespace BabySleepTracker.Models.Stats.Base;
+namespace BabySleepTracker.Models.Common.Stats.Base;
 
 public abstract class TimeSpanStatsWithNormBase
     : StatsWithNormBase<TimeSpan>

@@ -2,14 +2,14 @@ using BabySleepTracker.Areas.Events.List.Models;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Models.Dto.Sleeps;
 
-namespace BabySleepTracker.Models.Stats.Helpers;
+namespace BabySleepTracker.Models.Common.Stats.Helpers;
 
 public static class SimpleSleepOrWakeHelper
 {
     public static EventParentTypeEnum GetSleepOrWakeType(ISleepOrWakeDto? parentSleepOrWake, TimeSpan timeOfDay)
     {
         return parentSleepOrWake == null
-            ? NightTimeHelper.IsNightTime(timeOfDay)
+            ? DayTimeHelper.IsNightTime(timeOfDay)
                 ? EventParentTypeEnum.Night
                 : EventParentTypeEnum.Day
             : parentSleepOrWake switch

@@ -1,19 +1,19 @@
-using BabySleepTracker.Data.Infrastructure.Extensions;
-using BabySleepTracker.Data.Infrastructure.Helpers;
-using BabySleepTracker.Models.Stats.Base;
-using BabySleepTracker.Models.Stats.StatsValues;
+using BabySleepTracker.Infrastructure.Extensions;
+using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Models.Common.Stats.Base;
+using BabySleepTracker.Models.Common.Stats.StatsValues;
 
-namespace BabySleepTracker.Models.Stats.Helpers;
+namespace BabySleepTracker.Models.Common.Stats.Helpers;
 
 public static class StatsValueHelper
 {
-    public static string GetString(IStatsValueBase statsValue)
+    public static string GetString(IStatsValue statsValue)
     {
         return statsValue switch
         {
             TimeStatsValue timeStatsValue => timeStatsValue.CalculationType switch
             {
-                StatsCalculationTypeEnum.Sum => timeStatsValue.Value.ToSumString(),
+                StatsCalculationTypeEnum.Duration => timeStatsValue.Value.ToSumString(),
                 StatsCalculationTypeEnum.Time => timeStatsValue.Value.ToTimeString(),
                 _ => string.Empty
             },
@@ -22,13 +22,21 @@ public static class StatsValueHelper
         };
     }
 
-    public static string GetStringWithPlaceholder(IStatsValueBase statsValue, string zeroPlaceholder)
+    /// <summary>
+    /// An inactive value gives its placeholder, so a caller can tell it from a real value.
+    /// </summary>
+    public static string GetStringWithPlaceholder(IStatsValue statsValue) =>
+        statsValue.IsActive ? GetString(statsValue) : statsValue.Placeholder;
+
+    public static string ValueForExcel(this IStatsValue statsValue) => GetStringWithPlaceholder(statsValue);
+
+    public static string GetStringWithPlaceholder(this IStatsValue statsValue, string zeroPlaceholder)
     {
         return statsValue switch
         {
             TimeStatsValue timeStatsValue => timeStatsValue.CalculationType switch
             {
-                StatsCalculationTypeEnum.Sum =>
+                StatsCalculationTypeEnum.Duration =>
                     timeStatsValue.Value.ToSumString(
                         !string.IsNullOrEmpty(zeroPlaceholder)
                             ? zeroPlaceholder + zeroPlaceholder + ":" + zeroPlaceholder + zeroPlaceholder
@@ -45,7 +53,7 @@ public static class StatsValueHelper
         };
     }
 
-    public static string GetStringWithSign(IStatsValueBase statsValue)
+    public static string GetStringWithSign(IStatsValue statsValue)
     {
         var result = string.Empty;
 

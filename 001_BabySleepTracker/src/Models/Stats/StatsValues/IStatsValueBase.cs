@@ -1,7 +1,7 @@
 using System;
-using BabySleepTracker.Models.Stats.Base;
+using BabySleepTracker.Models.Common.Stats.Base;
 
-namespace BabySleepTracker.Models.Stats.StatsValues;
+namespace BabySleepTracker.Models.Common.Stats.StatsValues;
 
 public interface IStatsValueBase
 {

@@ -3,11 +3,11 @@
  * interface lets values of different types be handled together. Index is the only mutable member,
  * and each subclass decides what IsActive means.
  */
-using BabySleepTracker.Models.Stats.Base;
+using BabySleepTracker.Models.Common.Stats.Base;
 
-namespace BabySleepTracker.Models.Stats.StatsValues;
+namespace BabySleepTracker.Models.Common.Stats.StatsValues;
 
-public interface IStatsValueBase
+public interface IStatsValue
 {
 	DateTime Date { get; }
 
@@ -18,9 +18,13 @@ public interface IStatsValueBase
 	public int Index { get; set; }
 
 	bool IsActive { get; }
+
+	bool IsActiveForCompare { get; }
+
+	string Placeholder { get; }
 }
 
-public abstract class StatsValueBase<T> : IStatsValueBase
+public abstract class StatsValueBase<T> : IStatsValue
 {
 	protected StatsValueBase(T value, NormStatusEnum normStatus, StatsCalculationTypeEnum calculationType)
 	{
@@ -46,4 +50,11 @@ public abstract class StatsValueBase<T> : IStatsValueBase
 	public int Index { get; set; }
 
 	public abstract bool IsActive { get; }
+
+	/// <summary>
+	/// A difference counts when it is not zero, so negative values count too.
+	/// </summary>
+	public bool IsActiveForCompare => Value is not null && !EqualityComparer<T>.Default.Equals(Value, default);
+
+	public string Placeholder => "-";
 }

@@ -1,18 +1,18 @@
 /*
- * Empty stat value: Value is null, status None and calculation Sum. It is optionally dated and
+ * Empty stat value: Value is null, status None and calculation Duration. It is optionally dated and
  * never active.
  */
-using BabySleepTracker.Models.Stats.Base;
+using BabySleepTracker.Models.Common.Stats.Base;
 
-namespace BabySleepTracker.Models.Stats.StatsValues;
+namespace BabySleepTracker.Models.Common.Stats.StatsValues;
 
 public sealed class ZeroStatsValue : StatsValueBase<object>
 {
 	public ZeroStatsValue()
-		: base(null, NormStatusEnum.None, StatsCalculationTypeEnum.Sum) { }
+		: base(null, NormStatusEnum.None, StatsCalculationTypeEnum.Duration) { }
 
 	public ZeroStatsValue(DateTime date)
-		: base(date, null, NormStatusEnum.None, StatsCalculationTypeEnum.Sum) { }
+		: base(date, null, NormStatusEnum.None, StatsCalculationTypeEnum.Duration) { }
 
 	public override bool IsActive => false;
 }

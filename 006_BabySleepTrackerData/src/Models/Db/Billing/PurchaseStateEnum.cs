@@ -1,4 +1,4 @@
-namespace BabySleepTracker.Data.Models.Db.Billing
+namespace BabySleepTracker.Models.Db.Billing
 {
     /// <summary>
     /// Возможные состояния покупки

@@ -1,4 +1,4 @@
-namespace BabySleepTracker.Data.Models.Db.ReleaseNotes
+namespace BabySleepTracker.Models.Db.ReleaseNotes
 {
     /// <summary>
     ///  Тип содержимого, именно от него зависит, как должен отобразиться пункт

@@ -2,17 +2,13 @@ using System;
 
 using BabySleepTracker.Models.Enums;
 
-namespace BabySleepTracker.Areas.Events.List.Models;
+namespace BabySleepTracker.Models.Dto.Events;
 
-public interface IEvent
+public interface IEvent : IEventOrGap
 {
-    DateTime StartDate { get; }
+    int DbId { get; }
 
-    DateTime? EndDate { get; }
+    string Comment { get; set; }
 
-    EventParentTypeEnum ParentType { get; }
-
-    TimeStateEnum TimeState { get; set; }
-
-    int EventCategoryId { get; set; }
+    string? CategoryId { get; set; }
 }

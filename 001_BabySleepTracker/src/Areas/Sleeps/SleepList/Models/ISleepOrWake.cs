@@ -1,17 +1,19 @@
 using System;
 using BabySleepTracker.Models.Enums;
 
-namespace BabySleepTracker.Areas.Sleeps.SleepList.Models;
+namespace BabySleepTracker.Models.Dto.Sleep;
 
 public interface ISleepOrWake
 {
-    DateTime Start { get; }
+    int DbId { get; }
 
-    DateTime? End { get; }
+    DateTimeOffset Start { get; }
+
+    DateTimeOffset? End { get; }
 
     bool IsNight { get; }
 
-    TimeSpan Duration { get; }
+    DateTime InputDate { get; set; }
 
     TimeStateEnum TimeState { get; set; }
 }

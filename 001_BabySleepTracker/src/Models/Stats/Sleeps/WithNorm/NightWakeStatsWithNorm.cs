@@ -1,0 +1,21 @@
+/*
+ * Night wake duration against the norm.
+ */
+using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Models.Common.Stats.Base;
+using BabySleepTracker.Models.Dto.Norms;
+
+namespace BabySleepTracker.Models.Common.Stats.Sleeps.WithNorm;
+
+public sealed class NightWakeStatsWithNorm : TimeSpanStatsWithNormBase
+{
+    public NightWakeStatsWithNorm(string statsType, TimeSpan innerValue, SleepNormDto norm)
+        : base(innerValue, norm, norm.CurrentAge) =>
+        Text = L10nHelper.SleepStats(statsType);
+
+    public override string Text { get; }
+
+    public override TimeSpan MinValue => Norm.NightWakeDurationMin;
+
+    public override TimeSpan MaxValue => Norm.NightWakeDurationMax;
+}

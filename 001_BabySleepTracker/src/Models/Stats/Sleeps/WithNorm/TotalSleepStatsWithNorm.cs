@@ -1,0 +1,21 @@
+/*
+ * Total sleep duration against the day plus night sleep bounds of the norm.
+ */
+using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Models.Common.Stats.Base;
+using BabySleepTracker.Models.Dto.Norms;
+
+namespace BabySleepTracker.Models.Common.Stats.Sleeps.WithNorm;
+
+public sealed class TotalSleepStatsWithNorm : TimeSpanStatsWithNormBase
+{
+    public TotalSleepStatsWithNorm(string statsType, TimeSpan innerValue, SleepNormDto norm)
+        : base(innerValue, norm, norm.CurrentAge) =>
+        Text = L10nHelper.SleepStats(statsType);
+
+    public override string Text { get; }
+
+    public override TimeSpan MinValue => Norm.DaySleepDurationMin + Norm.NightSleepDurationMin;
+
+    public override TimeSpan MaxValue => Norm.DaySleepDurationMax + Norm.NightSleepDurationMax;
+}
