@@ -43,13 +43,13 @@ public partial class Colors
     }
     
     /// <summary>
-    /// Only TimeStateEnum.Primary selects the primary text pair. Every other state falls through to
+    /// Only TimeStateEnum.Present selects the primary text pair. Every other state falls through to
     /// the secondary pair, so a new enum member would show as secondary text.
     /// </summary>
     public static (Color, Color) TextColorForTimeState(TimeStateEnum state)
     {
-        var background = state == TimeStateEnum.Primary ? PrimaryTextLight : SecondaryTextLight;
-        var opacity = state == TimeStateEnum.Primary ? PrimaryTextDark : SecondaryTextDark;
+        var background = state == TimeStateEnum.Present ? PrimaryTextLight : SecondaryTextLight;
+        var opacity = state == TimeStateEnum.Present ? PrimaryTextDark : SecondaryTextDark;
 
         return (background, opacity);
     }

@@ -51,7 +51,7 @@ namespace BabySleepTracker.Features.Popups
                         var wake = new WakeDto(
                             start: sleep.EndOrNow(),
                             end: nextSleep.Start,
-                            nextDay: nextDay);
+                            isNight: nextDay);
 
                         this.stkSleeps.Children.Add(new SimpleWakeWidget(wake));
                     }

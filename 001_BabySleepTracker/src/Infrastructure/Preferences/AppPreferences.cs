@@ -20,7 +20,7 @@ namespace BabySleepTracker.Infrastructure.Preferences
 
         public static StoreEnum StoreForPublish
         {
-            get => (StoreEnum)Xamarin.Essentials.Preferences.Get(nameof(StoreForPublish), (int)StoreEnum.Play);
+            get => (StoreEnum)Xamarin.Essentials.Preferences.Get(nameof(StoreForPublish), (int)StoreEnum.GooglePlay);
             set => Xamarin.Essentials.Preferences.Set(nameof(StoreForPublish), (int)value);
         }
 
@@ -36,7 +36,7 @@ namespace BabySleepTracker.Infrastructure.Preferences
         /// </summary>
         public static SleepDayCalculationEnum DayCalculation
         {
-            get => (SleepDayCalculationEnum)Xamarin.Essentials.Preferences.Get(nameof(DayCalculation), (int)SleepDayCalculationEnum.Standard);
+            get => (SleepDayCalculationEnum)Xamarin.Essentials.Preferences.Get(nameof(DayCalculation), (int)SleepDayCalculationEnum.DayFirst);
             set
             {
                 Xamarin.Essentials.Preferences.Set(nameof(DayCalculation), (int)value);
@@ -137,7 +137,7 @@ namespace BabySleepTracker.Infrastructure.Preferences
 
         public static ThemeEnum CurrentTheme
         {
-            get => (ThemeEnum)Xamarin.Essentials.Preferences.Get(nameof(CurrentTheme), (int)ThemeEnum.System);
+            get => (ThemeEnum)Xamarin.Essentials.Preferences.Get(nameof(CurrentTheme), (int)ThemeEnum.Auto);
             set
             {
                 Xamarin.Essentials.Preferences.Set(nameof(CurrentTheme), (int)value);
@@ -177,13 +177,13 @@ namespace BabySleepTracker.Infrastructure.Preferences
         /// </summary>
         protected override void OnParseKeys(IDictionary<string, string> dict)
         {
-            DayCalculation = (SleepDayCalculationEnum)DictionaryEntryParser.Get(dict, nameof(DayCalculation), (int)SleepDayCalculationEnum.Standard);
+            DayCalculation = (SleepDayCalculationEnum)DictionaryEntryParser.Get(dict, nameof(DayCalculation), (int)SleepDayCalculationEnum.DayFirst);
             NightSleepBottomBound = DictionaryEntryParser.Get(dict, nameof(NightSleepBottomBound), TimeSpan.FromHours(18).ToString());
             NightSleepTopBound = DictionaryEntryParser.Get(dict, nameof(NightSleepTopBound), TimeSpan.FromHours(6).ToString());
             ShowSleepPlaces = DictionaryEntryParser.Get(dict, nameof(ShowSleepPlaces), true);
             ShowTags = DictionaryEntryParser.Get(dict, nameof(ShowTags), true);
 
-            CurrentTheme = (ThemeEnum)DictionaryEntryParser.Get(dict, nameof(CurrentTheme), (int)ThemeEnum.System);
+            CurrentTheme = (ThemeEnum)DictionaryEntryParser.Get(dict, nameof(CurrentTheme), (int)ThemeEnum.Auto);
             // The theme is reapplied on the main thread because restoring may run off the UI
             // thread. It is queued after CurrentTheme is stored, so InitTheme reads the new value.
             MainThread.BeginInvokeOnMainThread(() =>

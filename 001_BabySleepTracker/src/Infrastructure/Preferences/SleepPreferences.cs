@@ -26,7 +26,7 @@ public sealed class SleepPreferences : PreferencesBase
     protected override void OnParseKeys(IDictionary<string, string> dict)
     {
         ShowStatsAsTiles = dict.Get(nameof(ShowStatsAsTiles), false);
-        SleepNumberingType = (SleepNumberingTypeEnum)dict.Get(nameof(SleepNumberingType), (int)SleepNumberingTypeEnum.Right);
+        SleepNumberingType = (SleepNumberingTypeEnum)dict.Get(nameof(SleepNumberingType), (int)SleepNumberingTypeEnum.EndToEnd);
         ShowLastSleepForYesterday = dict.Get(nameof(ShowLastSleepForYesterday), true);
         // The import default here is false, while the getter defaults to true; a block without
         // this key turns the border off.
@@ -46,7 +46,7 @@ public sealed class SleepPreferences : PreferencesBase
 
     public static SleepNumberingTypeEnum SleepNumberingType
     {
-        get => (SleepNumberingTypeEnum)Preferences.Get(nameof(SleepNumberingType), (int)SleepNumberingTypeEnum.Right);
+        get => (SleepNumberingTypeEnum)Preferences.Get(nameof(SleepNumberingType), (int)SleepNumberingTypeEnum.EndToEnd);
         set
         {
             Preferences.Set(nameof(SleepNumberingType), (int)value);

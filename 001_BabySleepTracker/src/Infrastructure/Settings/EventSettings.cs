@@ -25,7 +25,7 @@ namespace BabySleepTracker.Infrastructure.Settings
 
         public static EventNumberingTypeEnum EventNumberingType
         {
-            get => (EventNumberingTypeEnum)Preferences.Get("EventNumberingType", (int) EventNumberingTypeEnum.Absolute);
+            get => (EventNumberingTypeEnum)Preferences.Get("EventNumberingType", (int) EventNumberingTypeEnum.EndToEnd);
             set => Preferences.Set("EventNumberingType", (int) value);
         }
 

@@ -11,6 +11,7 @@ namespace BabySleepTracker.Models.Enums
         Viber,
         VK,
         Whatsapp,
-        Site
+        Site,
+        Discord
     }
 }

@@ -170,7 +170,7 @@ namespace BabySleepTracker.Features.Events.EventExcelExport
 
             // Similar uses its own strategy. Every other enum value falls back to the midnight
             // strategy.
-            IEventReportStrategy strategy = SelectedDayCalculation == EventDayCalculationEnum.Similar
+            IEventReportStrategy strategy = SelectedDayCalculation == EventDayCalculationEnum.SimilarSleeps
                 ? DependencyContainer.Current.Resolve<EventReportSimilarStrategy>()
                 : DependencyContainer.Current.Resolve<EventReportMidnightStrategy>();
 

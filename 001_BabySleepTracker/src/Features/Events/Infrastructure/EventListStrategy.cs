@@ -39,14 +39,14 @@ public abstract class EventListStrategy
 
   public static EventListStrategy Get(EventDayCalculationEnum? dayCalculationEnum = null)
   {
-    // An explicit argument overrides the stored preference; any value other than SimilarDays,
+    // An explicit argument overrides the stored preference; any value other than SimilarSleeps,
     // including unknown ones, falls back to the midnight strategy.
     EventDayCalculationEnum calculation = dayCalculationEnum ?? EventPreferences.EventDayCalculation;
     switch (calculation)
     {
-      case EventDayCalculationEnum.SimilarDays:
+      case EventDayCalculationEnum.SimilarSleeps:
         return DependencyContainer.Current.Resolve<EventListSimilarStrategy>();
-      case EventDayCalculationEnum.Midnight:
+      case EventDayCalculationEnum.FromMidnight:
       default:
         return DependencyContainer.Current.Resolve<EventListMidnightStrategy>();
     }

@@ -142,9 +142,9 @@ namespace BabySleepTracker.Features.Settings.SettingsDateAndTime
             OnPropertyChanged(nameof(IsOptionsVisible));
             OnPropertyChanged(nameof(SelectedTimeZone));
 
-            // Leaving Disabled mode keeps EnabledInEditors as it was; only choosing Disabled
+            // Leaving Auto mode keeps EnabledInEditors as it was; only choosing Auto
             // forces it off.
-            if (timeZoneMode == TimeZoneModeEnum.Disabled)
+            if (timeZoneMode == TimeZoneModeEnum.Auto)
             {
                EnabledInEditors = false;
             }

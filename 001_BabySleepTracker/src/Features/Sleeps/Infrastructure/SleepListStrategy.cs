@@ -161,7 +161,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
                         }
 
                         break;
-                    case SleepNumberingTypeEnum.Disable:
+                    case SleepNumberingTypeEnum.None:
                     default:
                         cell.Order = null;
                         break;

@@ -1,7 +1,7 @@
 /*
  * Six event statistics: a count or a duration, each for total, day or night.
  */
-namespace BabySleepTracker.Data.Models.Db.StatsSettings
+namespace BabySleepTracker.Models.Db.StatsSettings
 {
     public enum EventsStatsPeriodEnum
     {

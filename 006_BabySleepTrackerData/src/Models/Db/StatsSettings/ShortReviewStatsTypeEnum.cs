@@ -4,7 +4,7 @@
  */
 using System;
 
-namespace BabySleepTracker.Data.Models.Db.StatsSettings
+namespace BabySleepTracker.Models.Db.StatsSettings
 {
     public enum ShortReviewStatsTypeEnum
     {
@@ -62,6 +62,15 @@ namespace BabySleepTracker.Data.Models.Db.StatsSettings
         DaySleep4Start,
         DaySleep4Duration,
         DaySleep5Start,
-        DaySleep5Duration
+        DaySleep5Duration,
+        DaySleep6Start,
+        DaySleep6Duration,
+        NightSleep3Duration,
+        NightSleep4Duration,
+        NightSleep5Duration,
+        NightSleep6Duration,
+        WakeBetween3And4Sleep,
+        WakeBetween4And5Sleep,
+        WakeBetween5And6Sleep
     }
 }

@@ -4,7 +4,7 @@
  */
 using System;
 
-namespace BabySleepTracker.Data.Models.Db.StatsSettings
+namespace BabySleepTracker.Models.Db.StatsSettings
 {
     public enum SleepListStatsTypeEnum
     {

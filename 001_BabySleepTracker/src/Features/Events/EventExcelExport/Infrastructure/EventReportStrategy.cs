@@ -16,6 +16,7 @@ using BabySleepTracker.Models.Common.Stats.StatsValues;
 using BabySleepTracker.Models.Dto.Children;
 using BabySleepTracker.Models.Dto.Events;
 using BabySleepTracker.Models.Dto.StatsSettings;
+using BabySleepTracker.Models.Enums;
 using BabySleepTracker.Models.Extensions;
 using BabySleepTracker.Models.Rest.Excel.Request;
 using BabySleepTracker.Resources;
@@ -36,12 +37,12 @@ namespace BabySleepTracker.Features.Events.EventExcelExport.Infrastructure
         }
 
         /// <summary>
-        /// With MmDdYyyy the localized short date is used; any other setting falls back to a fixed
+        /// With DDMMYYYY the localized short date is used; any other setting falls back to a fixed
         /// MM.dd.yy pattern, e.g. 03.05.24 - 03.11.24.
         /// </summary>
         protected static string GetWorksheetName(DateTime start, DateTime end)
         {
-            if (DateAndTimePreferences.DateFormat == DateFormat.MmDdYyyy)
+            if (DateAndTimePreferences.DateFormat == DateFormatEnum.DDMMYYYY)
             {
                 return $"{I18nHelper.DateShort(start)} - {I18nHelper.DateShort(end)}";
             }

@@ -154,7 +154,7 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport.Infrastructure
 
         protected static string GetWorksheetName(DateTime start, DateTime end)
         {
-            if (DateAndTimePreferences.DateFormat == DateFormatEnum.DayFirst)
+            if (DateAndTimePreferences.DateFormat == DateFormatEnum.DDMMYYYY)
             {
                 return $"{I18nHelper.DateShort(start)} - {I18nHelper.DateShort(end)}";
             }

@@ -179,7 +179,7 @@ namespace BabySleepTracker.Features.Events.EventList.ViewModels.Items
         /// <summary>
         /// Anything not current counts as past, including states other than past.
         /// </summary>
-        public bool IsPast => InnerItem.TimeState != TimeStateEnum.Current;
+        public bool IsPast => InnerItem.TimeState != TimeStateEnum.Present;
 
         /// <summary>
         /// The top time is the end for finished events and the start for running ones, so the
