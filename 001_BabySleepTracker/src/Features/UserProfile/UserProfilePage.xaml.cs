@@ -4,7 +4,7 @@ using Xamarin.Forms;
 using System;
 using BabySleepTracker.Resources;
 using BabySleepTracker.Infrastructure.Pages;
-using static BabySleepTracker.Models.Common.EventAggregator;
+using BabySleepTracker.Models.Common.EventAggregator;
 
 namespace BabySleepTracker.Features.UserProfile
 {

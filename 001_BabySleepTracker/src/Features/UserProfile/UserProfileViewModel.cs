@@ -13,7 +13,7 @@ using BabySleepTracker.Models.Rest.Auth.Delete.Request;
 using BabySleepTracker.Features.UserProfile.ViewModels;
 using BabySleepTracker.Infrastructure.Preferences;   
 using BabySleepTracker.Infrastructure.Validation.UserProfile;
-using static BabySleepTracker.Models.Common.EventAggregator;
+using BabySleepTracker.Models.Common.EventAggregator;
 
 namespace BabySleepTracker.Features.UserProfile
 {

@@ -1,4 +1,4 @@
-namespace BabySleepTracker.Models.Messages;
+namespace BabySleepTracker.Models.Common.EventAggregator;
 
 public sealed class BannerUpdateVisibilityMessage
 { }

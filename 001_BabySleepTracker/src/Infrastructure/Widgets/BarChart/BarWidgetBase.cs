@@ -1,3 +1,4 @@
+using BabySleepTracker.Infrastructure.Controls.BarChart;
 using Xamarin.Forms;
 
 namespace BabySleepTracker.Infrastructure.Widgets.BarChart

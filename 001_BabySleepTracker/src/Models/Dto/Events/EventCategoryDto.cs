@@ -1,9 +1,10 @@
 /*
  * Describes an event category with display text, sort order and light and dark colour strings; new
- * instances start with AppText.other and the default colours.
+ * instances start with the Event_Another text and the default colours.
  */
 using BabySleepTracker.Infrastructure.Const;
 using BabySleepTracker.Infrastructure.Controls;
+using BabySleepTracker.Resources;
 
 namespace BabySleepTracker.Models.Dto.Events;
 
@@ -11,7 +12,7 @@ public sealed record EventCategoryDto : DtoBase
 {
     public EventCategoryDto()
     {
-        Text = AppText.other;
+        Text = LocalizedResources.Event_Another;
     }
 
     public string Text { get; set; }

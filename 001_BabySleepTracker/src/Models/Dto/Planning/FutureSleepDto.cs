@@ -2,6 +2,8 @@
  * Holds a planned sleep with its start, place id and notifications. DurationTillStart is worked
  * out again from the current time to Start on every read.
  */
+using BabySleepTracker.Infrastructure.Helpers;
+
 namespace BabySleepTracker.Models.Dto.Planning;
 
 public sealed record FutureSleepDto : DtoWithChildBase

@@ -1,4 +1,4 @@
-namespace BabySleepTracker.Models.Messages.Widget;
+namespace BabySleepTracker.Models.Common.EventAggregator.Widget;
 
 public sealed class AndroidWidgetStopMessage
 { }

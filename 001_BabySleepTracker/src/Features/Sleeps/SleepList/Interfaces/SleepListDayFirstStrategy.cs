@@ -17,7 +17,7 @@ using BabySleepTracker.Models.Enums;
 using BabySleepTracker.Models.Extensions;
 using NodaTime;
 
-namespace BabySleepTracker.Features.Sleeps.SleepList.Interfaces
+namespace BabySleepTracker.Features.Sleeps.Infrastructure
 {
     /// <summary>
     /// Builds a day's sleep list where the day starts at the first day sleep, so a night sleep
