@@ -1,8 +1,9 @@
+/*
+ * Sent when the user picks another date format; carries no data, the type alone tells receivers
+ * to redraw their dates.
+ */
 namespace BabySleepTracker.Models.Common.EventAggregator.Settings;
 
-/// <summary>
-/// Message about a changed date format
-/// </summary>
-public sealed record DateFormatChangedMessage
+public sealed class DateFormatChangedMessage
 {
 }

@@ -1,8 +1,9 @@
+/*
+ * Sent when the user switches between the 12- and 24-hour time format; carries no data, the type
+ * alone tells receivers to redraw their times.
+ */
 namespace BabySleepTracker.Models.Common.EventAggregator.Settings;
 
-/// <summary>
-/// Message about a changed time format
-/// </summary>
-public sealed record TimeFormatChangedMessage
+public sealed class TimeFormatChangedMessage
 {
 }
