@@ -3,6 +3,8 @@ using Xamarin.Essentials;
 
 namespace BabySleepTracker.Infrastructure.Settings
 {
+    using Preferences = Xamarin.Essentials.Preferences;
+
     public static class BackupSettings
     {
         public static bool BackupSettings_IsAutoBackupEnabled

@@ -3,6 +3,8 @@ using Xamarin.Essentials;
 
 namespace BabySleepTracker.Infrastructure.Settings
 {
+    using Preferences = Xamarin.Essentials.Preferences;
+
     public static class SleepListPreferences
     {
         public static bool ShowStatsAsTiles

@@ -2,6 +2,8 @@ using Xamarin.Essentials;
 
 namespace BabySleepTracker.Infrastructure.Settings
 {
+    using Preferences = Xamarin.Essentials.Preferences;
+
     public static class StatsListPreferences
     {
         public static int StatsList_LastPeriodInDays

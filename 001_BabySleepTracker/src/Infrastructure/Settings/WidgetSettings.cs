@@ -6,6 +6,8 @@ using Xamarin.Essentials;
 
 namespace BabySleepTracker.Infrastructure.Settings
 {
+    using Preferences = Xamarin.Essentials.Preferences;
+
     public static class WidgetSettings
     {
         public static bool IsCustomNotificationHelloFired
