@@ -10,7 +10,11 @@ namespace BabySleepTracker.Host;
 public static class Program
 {
     /// <summary>A host session for the app; tests start the app through this too.</summary>
-    public static HostSession CreateSession() => new(() => new BabySleepTracker.App());
+    public static HostSession CreateSession() => new(() =>
+    {
+        AppServices.Register();
+        return new BabySleepTracker.App();
+    });
 
     public static int Main(string[] args)
     {

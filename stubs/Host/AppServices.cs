@@ -1,0 +1,54 @@
+/*
+ * Stand-in for the platform services that the Android head registered for the app: toasts are
+ * printed (and kept for tests), the country comes from the current culture, screen tracking and
+ * the permission prompts answer as a device where the user allowed everything.
+ */
+using System.Globalization;
+using BabySleepTracker.Infrastructure.Permissions;
+using BabySleepTracker.Infrastructure.PlatformServices;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace BabySleepTracker.Host;
+
+public static class AppServices
+{
+    /// <summary>Every toast the app showed, oldest first.</summary>
+    public static List<string> Toasts { get; } = new();
+
+    public static void Register()
+    {
+        DependencyService.RegisterSingleton<IToastService>(new ToastService());
+        DependencyService.RegisterSingleton<ICountryService>(new CountryService());
+        DependencyService.RegisterSingleton<IFirebaseLogger>(new FirebaseLogger());
+        DependencyService.RegisterSingleton<INotificationsPermission>(new GrantedPermission());
+    }
+
+    private sealed class ToastService : IToastService
+    {
+        public void ShowToast(ToastConfig config)
+        {
+            Toasts.Add(config.Text);
+            Console.WriteLine($"toast: {config.Text}");
+        }
+    }
+
+    private sealed class CountryService : ICountryService
+    {
+        public string GetCountryCode() => new RegionInfo(CultureInfo.CurrentCulture.Name is { Length: > 0 } name ? name : "en-US").TwoLetterISORegionName;
+    }
+
+    private sealed class FirebaseLogger : IFirebaseLogger
+    {
+        public void TrackScreen(string screenName, string screenClass)
+        {
+        }
+    }
+
+    private sealed class GrantedPermission : INotificationsPermission
+    {
+        public Task<PermissionStatus> CheckStatusAsync() => Task.FromResult(PermissionStatus.Granted);
+
+        public Task<PermissionStatus> RequestAsync() => Task.FromResult(PermissionStatus.Granted);
+    }
+}
