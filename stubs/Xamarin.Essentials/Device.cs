@@ -14,7 +14,10 @@ public static class DeviceInfo
 
     public static string Model => Environment.MachineName;
 
-    public static string VersionString => Environment.OSVersion.Version.ToString();
+    /// <summary>The Android version the host reports; settable for a test of an older phone.</summary>
+    public static Version Version { get; set; } = new(13, 0);
+
+    public static string VersionString => Version.ToString();
 }
 
 public sealed class DevicePlatform

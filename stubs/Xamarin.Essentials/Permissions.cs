@@ -21,4 +21,12 @@ public static class Permissions
 
         public virtual Task<PermissionStatus> RequestAsync() => Task.FromResult(PermissionStatus.Granted);
     }
+
+    public sealed class StorageRead : BasePlatformPermission
+    {
+    }
+
+    public sealed class StorageWrite : BasePlatformPermission
+    {
+    }
 }
