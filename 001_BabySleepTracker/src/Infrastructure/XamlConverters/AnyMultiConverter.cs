@@ -3,7 +3,6 @@
  * true, or at least one is false when the parameter is "i".
  */
 using System.Globalization;
-using Xamarin.CommunityToolkit.Converters;
 using Xamarin.Forms;
 
 namespace BabySleepTracker.Infrastructure.XamlConverters;

@@ -7,7 +7,6 @@ using BabySleepTracker.Features.Notifications.List.Pages;
 using BabySleepTracker.Features.Notifications.List.ViewModels;
 using BabySleepTracker.Infrastructure.Helpers;
 using Xamarin.CommunityToolkit.Markup;
-using Xamarin.CommunityToolkit.UI.Views.Options;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using BabySleepTracker.Resources;
