@@ -1,0 +1,62 @@
+using System;
+using System.Windows.Input;
+using BabySleepTracker.Infrastructure.Controls.Layouts.Helpers;
+using Xamarin.Forms;
+
+namespace BabySleepTracker.Infrastructure.Controls.Layouts
+{
+    /// <summary>
+    /// A flat frame that runs Command with CommandParameter when tapped; NormalColor is its resting
+    /// background, which the tap animation darkens and restores.
+    /// </summary>
+    public class BorderWithTap : Frame, ITouchableLayout
+    {
+        public static readonly BindableProperty NormalColorProperty = BindableProperty.Create(
+            nameof(NormalColor), typeof(Color), typeof(BorderWithTap), Color.Transparent,
+            propertyChanged: (b, _, n) => ((BorderWithTap)b).BackgroundColor = (Color)n);
+
+        public static readonly BindableProperty CommandProperty = BindableProperty.Create(
+            nameof(Command), typeof(ICommand), typeof(BorderWithTap));
+
+        public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(
+            nameof(CommandParameter), typeof(object), typeof(BorderWithTap));
+
+        // #### Life circle
+
+        public BorderWithTap()
+        {
+            HasShadow = false;
+            Padding = new Thickness(0);
+            BackgroundColor = Color.Transparent;
+            GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(OnTapped) });
+        }
+
+        public event EventHandler Tapped;
+
+        public bool IsBusy { get; set; }
+
+        public Color NormalColor
+        {
+            get => (Color)GetValue(NormalColorProperty);
+            set => SetValue(NormalColorProperty, value);
+        }
+
+        public ICommand Command
+        {
+            get => (ICommand)GetValue(CommandProperty);
+            set => SetValue(CommandProperty, value);
+        }
+
+        public object CommandParameter
+        {
+            get => GetValue(CommandParameterProperty);
+            set => SetValue(CommandParameterProperty, value);
+        }
+
+        protected virtual void OnTapped()
+        {
+            Tapped?.Invoke(this, EventArgs.Empty);
+            TouchableLayoutHelper.ProcessTapAsync(this);
+        }
+    }
+}

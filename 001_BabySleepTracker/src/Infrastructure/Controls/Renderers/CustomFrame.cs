@@ -1,0 +1,20 @@
+using Xamarin.Forms;
+
+namespace BabySleepTracker.Infrastructure.Controls.Renderers
+{
+    /// <summary>
+    /// Frame whose CornerRadius is given per corner; the frame is drawn with the top-left value.
+    /// </summary>
+    public class CustomFrame : Frame
+    {
+        public new static readonly BindableProperty CornerRadiusProperty = BindableProperty.Create(
+            nameof(CornerRadius), typeof(CornerRadius), typeof(CustomFrame), new CornerRadius(0),
+            propertyChanged: (b, _, n) => b.SetValue(Frame.CornerRadiusProperty, (float)((CornerRadius)n).TopLeft));
+
+        public new CornerRadius CornerRadius
+        {
+            get => (CornerRadius)GetValue(CornerRadiusProperty);
+            set => SetValue(CornerRadiusProperty, value);
+        }
+    }
+}
