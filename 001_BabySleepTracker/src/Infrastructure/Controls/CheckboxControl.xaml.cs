@@ -6,12 +6,10 @@ using BabySleepTracker.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Border = BabySleepTracker.Infrastructure.Controls.Borders.InputBorderWithTap;
-
 namespace BabySleepTracker.Infrastructure.Controls
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class CheckboxControl : Border
+    public partial class CheckboxControl : Borders.InputBorderWithTap
     {
         public static readonly BindableProperty TextProperty = BindableProperty.Create(
             nameof(Text),

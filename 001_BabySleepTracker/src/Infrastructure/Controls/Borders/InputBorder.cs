@@ -6,7 +6,7 @@ namespace BabySleepTracker.Infrastructure.Controls.Borders
 	/// <summary>
 	/// Plain border with the themed input background, shared corner radius and input padding.
 	/// </summary>
-	public class InputBorder : Border
+	public partial class InputBorder : Border
 	{
         // #### Life circle
 
