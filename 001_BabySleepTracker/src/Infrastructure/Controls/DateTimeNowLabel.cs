@@ -4,7 +4,7 @@ using System.Globalization;
 using Xamarin.Forms;
 using Xamarin.CommunityToolkit.Markup;
 
-namespace BabySleepTracker.Infrastructure.Controls
+namespace BabySleepTracker.Infrastructure.Controls.Toolbars
 {
     public sealed class DateTimeNowLabel : Label
     {

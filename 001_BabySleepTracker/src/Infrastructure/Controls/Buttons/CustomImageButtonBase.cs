@@ -10,21 +10,21 @@ namespace BabySleepTracker.Infrastructure.Controls.Buttons
     {
         public static readonly BindableProperty SourceProperty = BindableProperty.Create(
             nameof(Source), typeof(ImageSource), typeof(CustomImageButtonBase),
-            propertyChanged: (b, _, n) => ((CustomImageButtonBase)b)._img.Source = (ImageSource)n);
+            propertyChanged: (b, _, n) => ((CustomImageButtonBase)b).Image.Source = (ImageSource)n);
 
         public static readonly BindableProperty TintColorProperty = BindableProperty.Create(
             nameof(TintColor), typeof(Color), typeof(CustomImageButtonBase), Color.Default,
-            propertyChanged: (b, _, n) => ((CustomImageButtonBase)b)._img.TintColor = (Color)n);
+            propertyChanged: (b, _, n) => ((CustomImageButtonBase)b).Image.TintColor = (Color)n);
 
         // fields
-        private readonly TintedImage _img;
+        protected readonly TintedImage Image;
 
         // #### Life circle
 
         protected CustomImageButtonBase()
         {
-            _img = new TintedImage { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };
-            Content = _img;
+            Image = new TintedImage { HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center };
+            Content = Image;
         }
 
         public ImageSource Source
