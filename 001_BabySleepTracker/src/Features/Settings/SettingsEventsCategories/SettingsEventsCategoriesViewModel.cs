@@ -107,7 +107,7 @@ namespace BabySleepTracker.Features.Settings.SettingsEventsCategories
             // emptied from this menu.
             if (Items.Count > 1)
             {
-                config.Items.Add(new ContextMenuSelectableItem(LocalizedResources.Remove_Verb, toRemove: true));
+                config.Items.Add(new ContextMenuSelectableItem(LocalizedResources.Remove_Verb, isDestruction: true));
             }
             
             #endregion

@@ -13,7 +13,6 @@ using System.Windows.Input;
 using BabySleepTracker.Features.Settings.SettingsLog.Items;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
-using BabySleepTracker.Infrastructure.Models.Animation;
 using BabySleepTracker.Infrastructure.PlatformServices;
 using BabySleepTracker.Infrastructure.Services;
 using BabySleepTracker.Infrastructure.ViewModels;

@@ -13,8 +13,6 @@ using BabySleepTracker.Infrastructure.Interfaces;
 using BabySleepTracker.Infrastructure.Pages;
 using BabySleepTracker.Infrastructure.Permissions;
 using BabySleepTracker.Infrastructure.Preferences;
-using BabySleepTracker.Infrastructure.Resources.Icons;
-using BabySleepTracker.Infrastructure.Resources.Themes;
 using BabySleepTracker.Infrastructure.ViewModels;
 using BabySleepTracker.Models.Common;
 using BabySleepTracker.Models.Common.EventAggregator;

@@ -59,7 +59,7 @@ public sealed class SettingsSleepStatsViewModel : SettingsBaseViewModel
 		InputTransparent = true;
 		string text = await PopupManager.ShowContextMenu(new ContextMenuPopupConfig(item.Text)
 		{
-			Items = { (item.IsEnabled ? new ContextMenuSelectableItem(LocalizedResources.Disable_Verb, val: true) : new ContextMenuSelectableItem(LocalizedResources.Enable_Verb, val: false)) }
+			Items = { (item.IsEnabled ? new ContextMenuSelectableItem(LocalizedResources.Disable_Verb, isDestruction: true) : new ContextMenuSelectableItem(LocalizedResources.Enable_Verb, isDestruction: false)) }
 		});
 		// The menu offers only the one verb that fits the current state, so either match means a
 		// toggle. Dismissing the menu returns neither verb and changes nothing.
@@ -86,7 +86,7 @@ public sealed class SettingsSleepStatsViewModel : SettingsBaseViewModel
 		IEnumerable<SleepStatsDto> itemsForUpdate = Items.Select((StatsSettingsItemViewModel x) => x.InnerItem as SleepStatsDto);
 		await Task.Run(delegate
 		{
-			_sleepStatsRepository.AddOrUpdate(itemsForUpdate, blockNotification: true);
+			_sleepStatsRepository.AddOrUpdate(itemsForUpdate, withTrigger: true);
 		});
 		HideAnimation();
 	}
@@ -102,11 +102,11 @@ public sealed class SettingsSleepStatsViewModel : SettingsBaseViewModel
 		{
 			// The stored rows are cleared before the defaults are written, so no custom or stale
 			// entry survives the reset.
-			_sleepStatsRepository.Delete(blockNotification: true);
+			_sleepStatsRepository.Delete(withTrigger: true);
 			IEnumerable<SleepStatsDto> defaultItems = InitialDataHelper.CreateDefaultSleepListSettings();
 			await Task.Run(delegate
 			{
-				_sleepStatsRepository.AddOrUpdate(defaultItems, blockNotification: true);
+				_sleepStatsRepository.AddOrUpdate(defaultItems, withTrigger: true);
 			});
 			await InitAsync();
 		}
@@ -121,7 +121,7 @@ public sealed class SettingsSleepStatsViewModel : SettingsBaseViewModel
 		sleepStatsDto.IsEnabled = !sleepStatsDto.IsEnabled;
 		await Task.Run(delegate
 		{
-			_sleepStatsRepository.AddOrUpdate(sleepStatsDto, blockNotification: true);
+			_sleepStatsRepository.AddOrUpdate(sleepStatsDto, withTrigger: true);
 		});
 		await InitAsync();
 	}

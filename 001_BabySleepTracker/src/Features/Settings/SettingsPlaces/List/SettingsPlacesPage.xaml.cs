@@ -19,7 +19,7 @@ namespace BabySleepTracker.Features.Settings.SettingsPlaces.List
 
             LocateBanner(grdRoot, 1);
 
-            btnAction.Margin = this.GetBottomButtonMargin();
+            btnAction.Margin = PageHelper.GetBottomButtonMargin(this);
         }
 
         private void DXCollectionView_OnCompleteItemDragDrop(object sender, CompleteItemDragDropEventArgs e)

@@ -17,7 +17,7 @@ namespace BabySleepTracker.Features.Settings.Tags.List
                 this.CreateBackButton();
             }
             LocateBanner(grdRoot, 1);
-            btnAction.Margin = this.GetBottomButtonMargin();
+            btnAction.Margin = PageHelper.GetBottomButtonMargin(this);
         }
 
         void DXCollectionView_OnCompleteItemDragDrop(object sender, CompleteItemDragDropEventArgs e)

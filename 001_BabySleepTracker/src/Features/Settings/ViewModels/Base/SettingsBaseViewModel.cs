@@ -20,7 +20,7 @@ namespace BabySleepTracker.Features.Settings.ViewModels.Base
     {
         protected SettingsBaseViewModel()
         {
-            Tabs.Add(new SelectableItem<int>(0, LocalizedResources.Common_Active, selected: true) { TapCommand = ChangeTabCommand });
+            Tabs.Add(new SelectableItem<int>(0, LocalizedResources.Common_Active, isSelected: true) { TapCommand = ChangeTabCommand });
             Tabs.Add(new SelectableItem<int>(1, LocalizedResources.Common_Inactive) { TapCommand = ChangeTabCommand });
             
             UiListHelper.SetFirstAndLast(Tabs);
