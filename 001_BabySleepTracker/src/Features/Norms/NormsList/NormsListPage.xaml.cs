@@ -15,7 +15,7 @@ namespace BabySleepTracker.Features.Norms.NormsList
 
             if (DeviceHelper.IsIos)
             {
-                CreateBackButton(this);
+                this.CreateBackButton();
             }
 
             LocateBanner(grdRoot, 1);

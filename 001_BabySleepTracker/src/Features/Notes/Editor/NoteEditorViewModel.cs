@@ -184,10 +184,10 @@ namespace BabySleepTracker.Features.Notes.Editor
 
                 // Each listed page is flagged to reload its data the next time it appears, since
                 // the note or its colours may show there.
-                NavigationHelper.Add(nameof(Notes.Listing.NotesListPage), NeedRefreshDataKey);
+                NavigationHelper.Add(nameof(Notes.List.NotesListPage), NeedRefreshDataKey);
                 NavigationHelper.Add(nameof(SleepListPage), NeedRefreshDataKey);
                 NavigationHelper.Add(nameof(EventListPage), NeedRefreshDataKey);
-                NavigationHelper.Add(nameof(Stats.SleepStatsPage), NeedRefreshDataKey);
+                NavigationHelper.Add(nameof(Stats.Views.SleepStatsPage), NeedRefreshDataKey);
 
                 await Shell.Current.GoBack();
             }

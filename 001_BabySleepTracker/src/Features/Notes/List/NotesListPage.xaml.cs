@@ -32,7 +32,7 @@ namespace BabySleepTracker.Features.Notes.List
             
             LocateBanner(grdRoot, 1);
             
-            btnAction.Margin = this.GetBottomButtonMargin();            
+            btnAction.Margin = PageHelper.GetBottomButtonMargin(this);            
 
             UpdateToolbar();
         }

@@ -47,7 +47,7 @@ namespace BabySleepTracker.Features.Norms.NormsList.Controls
                 {
                     if (WithPrefix)
                     {
-                        formattedText.Spans.Add(Infrastructure.Factories.SpanFactory.Default(text: $"{Values.Header}: "));
+                        formattedText.Spans.Add(Infrastructure.Factories.SpanFactory.Default(text: $"{Values.Header}: ", FontSize));
                     }
 
                     var maxValue = string.Empty;
@@ -74,7 +74,7 @@ namespace BabySleepTracker.Features.Norms.NormsList.Controls
 
                     // If MinValue is neither kind, maxValue stays empty and an empty bold span is
                     // still added.
-                    formattedText.Spans.Add(Infrastructure.Factories.SpanFactory.Default(text: $"{maxValue}", attributes: FontAttributes.Bold));
+                    formattedText.Spans.Add(Infrastructure.Factories.SpanFactory.Default(text: $"{maxValue}", FontSize, FontAttributes.Bold));
                 }
 
                 FormattedText = formattedText;

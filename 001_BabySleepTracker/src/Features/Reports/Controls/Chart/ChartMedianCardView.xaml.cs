@@ -7,7 +7,7 @@ using Xamarin.Forms;
 
 namespace BabySleepTracker.Features.Reports.Controls.Chart
 {
-    public partial class ChartMedianCardView : Infrastructure.Controls.Borders.InputBorderWithTap
+    public partial class ChartMedianCardView : BabySleepTracker.Infrastructure.Controls.Borders.InputBorderWithTap
     {
         public ChartMedianCardView()
         {
