@@ -27,7 +27,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Summary
 
             InitializeComponent();
 
-            SetBinding(IsActiveProperty, new Binding(nameof(IsSummaryActive)));
+            SetBinding(IsActiveProperty, new Binding(nameof(ViewModels.ReportsRootViewModel.IsSummaryActive)));
         }
 
         public ObservableCollection<TitleWithDetailModel> Items

@@ -63,7 +63,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Common
                 // sleep, gap and wake tiles.
                 var duration = $" ({StringManager.GetDurationString(dto.Duration(), false)})";
 
-                str.Spans.Add(SpanFactory.Secondary(duration));
+                str.Spans.Add(SpanFactory.Secondary(duration, FontSizes.Hint));
             }
 
             if (addBreak)
@@ -73,10 +73,10 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Common
             }
             else
             {
-                str.Spans.Add(SpanFactory.Primary(" "));
+                str.Spans.Add(SpanFactory.Primary(" ", FontSizes.Hint));
             }
 
-            str.Spans.Add(SpanFactory.Primary(category.Text));
+            str.Spans.Add(SpanFactory.Primary(category.Text, FontSizes.Hint));
 
             return str;
         }

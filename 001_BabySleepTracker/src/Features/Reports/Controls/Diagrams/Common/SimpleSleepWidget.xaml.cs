@@ -39,7 +39,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Common
 
             // The duration is always shown, even for a sleep still in progress.
             var duration = $" ({StringManager.GetDurationString(sleep.Duration())})";
-            str.Spans.Add(SpanFactory.Secondary(duration));
+            str.Spans.Add(SpanFactory.Secondary(duration, FontSizes.Hint));
 
             lbl.FormattedText = str;
         }

@@ -53,7 +53,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.DaysDiagram
                 UpdateFilterButton();
             }
 
-            SetBinding(IsActiveProperty, new Binding(nameof(IsDiagramWithEventsActive)));
+            SetBinding(IsActiveProperty, new Binding(nameof(ViewModels.ReportsRootViewModel.IsDiagramWithEventsActive)));
 
             // On iOS devices with a safe area, the bottom inset already provides spacing, so the
             // extra padding is only added on other devices.

@@ -91,9 +91,9 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Models
             {
                 var item = segments[i];
 
-                // NoData segments get no row. The time they cover is absorbed into the gap row
+                // None (no data) segments get no row. The time they cover is absorbed into the gap row
                 // before the next real segment.
-                if (item.SegmentType == DiagramSegmentTypeEnum.NoData)
+                if (item.SegmentType == DiagramSegmentTypeEnum.None)
                 {
                     continue;
                 }

@@ -23,7 +23,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Models
         {
             _segmentData = segmentData;
 
-            // Segment types other than night sleep, day sleep and wake, such as NoData, are drawn
+            // Segment types other than night sleep, day sleep and wake, such as None, are drawn
             // transparent.
             var (light, dark) = segmentData.SegmentType switch
             {
