@@ -249,7 +249,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Chart
 
             // IsActive follows the binding context's IsChartActive. OnAppearing only refreshes
             // state while it is true.
-            SetBinding(IsActiveProperty, "IsChartActive");
+            SetBinding(IsActiveProperty, new Binding("IsChartActive"));
         }
 
         private ICommand TapOnTotalCommand =>
