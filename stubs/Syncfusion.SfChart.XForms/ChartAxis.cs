@@ -1,5 +1,5 @@
 // Stands in for the paid chart's axes: the category axis (one label per x value) and the
-// numerical axis (labels from Minimum to Maximum every Interval).
+// numerical axis (labels from 0 to Maximum every Interval).
 using System.Globalization;
 using Xamarin.Forms;
 
@@ -50,17 +50,8 @@ public class CategoryAxis : ChartAxis
 
 public class NumericalAxis : ChartAxis
 {
-    public static readonly BindableProperty MinimumProperty =
-        BindableProperty.Create(nameof(Minimum), typeof(double?), typeof(NumericalAxis));
-
     public static readonly BindableProperty MaximumProperty =
         BindableProperty.Create(nameof(Maximum), typeof(double?), typeof(NumericalAxis));
-
-    public double? Minimum
-    {
-        get => (double?)GetValue(MinimumProperty);
-        set => SetValue(MinimumProperty, value);
-    }
 
     public double? Maximum
     {
@@ -69,13 +60,13 @@ public class NumericalAxis : ChartAxis
     }
 
     /// <summary>
-    /// Without a set range the axis runs from 0 to the largest value; without a set interval it
-    /// has five steps.
+    /// Without a set Maximum the axis runs up to the largest value; without a set Interval it has
+    /// five steps.
     /// </summary>
     internal override IEnumerable<string> CreateLabels(IEnumerable<object> values)
     {
         var numbers = values.Select(x => Convert.ToDouble(x, CultureInfo.InvariantCulture)).ToList();
-        var minimum = Minimum ?? Math.Min(0, numbers.DefaultIfEmpty().Min());
+        var minimum = Math.Min(0, numbers.DefaultIfEmpty().Min());
         var maximum = Maximum ?? numbers.DefaultIfEmpty().Max();
         var interval = Interval ?? Math.Max(1, Math.Ceiling((maximum - minimum) / 5));
 

@@ -8,24 +8,18 @@ namespace Xamarin.CommunityToolkit.Markup;
 public static class BindableObjectExtensions
 {
     public static TBindable Bind<TBindable>(this TBindable bindable, BindableProperty targetProperty, string path = ".",
-        BindingMode mode = BindingMode.Default, IValueConverter converter = null, object converterParameter = null,
-        string stringFormat = null, object source = null, object targetNullValue = null, object fallbackValue = null)
+        BindingMode mode = BindingMode.Default, IValueConverter converter = null, string stringFormat = null, object source = null)
         where TBindable : BindableObject
     {
-        bindable.SetBinding(targetProperty, new Binding(path, mode, converter, converterParameter, stringFormat, source)
-        {
-            TargetNullValue = targetNullValue,
-            FallbackValue = fallbackValue
-        });
+        bindable.SetBinding(targetProperty, new Binding(path, mode, converter, null, stringFormat, source));
         return bindable;
     }
 
     public static TBindable Bind<TBindable, TSource, TDest>(this TBindable bindable, BindableProperty targetProperty, string path = ".",
         BindingMode mode = BindingMode.Default, Func<TSource, TDest> convert = null, Func<TDest, TSource> convertBack = null,
-        string stringFormat = null, object source = null, object targetNullValue = null, object fallbackValue = null)
+        string stringFormat = null, object source = null)
         where TBindable : BindableObject
-        => bindable.Bind(targetProperty, path, mode, new FuncConverter<TSource, TDest>(convert, convertBack), null,
-            stringFormat, source, targetNullValue, fallbackValue);
+        => bindable.Bind(targetProperty, path, mode, new FuncConverter<TSource, TDest>(convert, convertBack), stringFormat, source);
 
     public static TBindable Invoke<TBindable>(this TBindable bindable, Action<TBindable> action)
         where TBindable : BindableObject

@@ -59,7 +59,6 @@ public class AvatarView : ContentView
         set => SetValue(SizeProperty, value);
     }
 
-    [TypeConverter(typeof(FontSizeConverter))]
     public double FontSize
     {
         get => (double)GetValue(FontSizeProperty);
