@@ -3,6 +3,8 @@ using Xamarin.Essentials;
 
 namespace BabySleepTracker.Infrastructure.Settings
 {
+    using Preferences = Xamarin.Essentials.Preferences;
+
     public static class EventSettings
     {
         public static bool ShowSleepEvents
@@ -25,7 +27,7 @@ namespace BabySleepTracker.Infrastructure.Settings
 
         public static EventNumberingTypeEnum EventNumberingType
         {
-            get => (EventNumberingTypeEnum)Preferences.Get("EventNumberingType", (int) EventNumberingTypeEnum.Absolute);
+            get => (EventNumberingTypeEnum)Preferences.Get("EventNumberingType", (int) EventNumberingTypeEnum.EndToEnd);
             set => Preferences.Set("EventNumberingType", (int) value);
         }
 

@@ -22,13 +22,8 @@ using BabySleepTracker.Models.Common.Stats.StatsValues;
 
 namespace BabySleepTracker.Features.Reports.Controls.Chart
 {
-    [XamlFilePath("Features/Reports/Controls/Chart/ChartRootControl.xaml")]
     public partial class ChartRootControl : ReportsControlBase
     {
-        public static readonly BindableProperty ChartDataProperty =
-            BindableProperty.Create(nameof(ChartData), typeof(ObservableCollection<ChartDataItem>),
-                typeof(ChartRootControl));
-        
         public ObservableCollection<ChartDataItem> ChartData
         {
             get => (ObservableCollection<ChartDataItem>) GetValue(ChartDataProperty);
