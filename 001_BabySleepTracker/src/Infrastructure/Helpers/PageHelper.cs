@@ -6,6 +6,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using TabbedPage = Xamarin.Forms.TabbedPage;
+using Page = Xamarin.Forms.Page;
+using Application = Xamarin.Forms.Application;
 
 namespace BabySleepTracker.Infrastructure.Helpers
 {
