@@ -7,7 +7,7 @@ using Xamarin.Forms.Xaml;
 
 using LocalizedResources = BabySleepTracker.Resources.LocalizedResources;
 
-namespace BabySleepTracker.Areas.About
+namespace BabySleepTracker.Features.About
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AboutPage : PageWithBanner

@@ -58,7 +58,7 @@ namespace BabySleepTracker.Features.Popups
             var formattedString = new FormattedString();
             var time = $"{I18nHelper.Time(start)} - {I18nHelper.Time(end)}";
             formattedString.Spans.Add(SpanFactory.Primary(time, FontSizes.Hint, FontAttributes.Bold));
-            formattedString.Spans.Add(SpanFactory.Secondary($" ({StringManager.GetDurationString(sleepOrWake.Duration(), detailed: true)})", FontSizes.Hint));
+            formattedString.Spans.Add(SpanFactory.Secondary($" ({StringManager.GetDurationString(sleepOrWake.Duration())})", FontSizes.Hint));
             lblInterval.FormattedText = formattedString;
 
             BuildEvents(events);

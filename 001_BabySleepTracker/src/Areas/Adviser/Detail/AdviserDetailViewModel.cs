@@ -11,10 +11,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BabySleepTracker.Areas.Adviser.List.ViewModels.Items;
+using BabySleepTracker.Features.Advisers.List.ViewModels.Items;
 using BabySleepTracker.Const;
-using BabySleepTracker.Data.Infrastructure.Helpers;
-using BabySleepTracker.Data.Models.Dto.Adviser;
+using BabySleepTracker.Models.Dto.Adviser;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Services;
 using BabySleepTracker.Infrastructure.ViewModels;
@@ -22,7 +21,7 @@ using BabySleepTracker.Models.Enums;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
-namespace BabySleepTracker.Areas.Adviser.Detail
+namespace BabySleepTracker.Features.Advisers.Detail
 {
     public sealed class AdviserDetailViewModel : ViewModelBase
     {

@@ -2,8 +2,6 @@
  * Builds the adviser page from its compiled XAML, adds a back button only on iOS, then gives the
  * root grid to the base page so the banner goes in its lower row.
  */
-using BabySleepTracker.Areas.Adviser.Detail;
-using BabySleepTracker.Areas.Adviser.List.ViewModels.Items;
 using BabySleepTracker.Infrastructure.Controls;
 using BabySleepTracker.Infrastructure.Controls.Borders;
 using BabySleepTracker.Infrastructure.Extensions;
@@ -12,7 +10,7 @@ using BabySleepTracker.Infrastructure.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-namespace BabySleepTracker.Areas.Adviser.Detail
+namespace BabySleepTracker.Features.Advisers.Detail
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AdviserDetailsPage : PageWithBanner

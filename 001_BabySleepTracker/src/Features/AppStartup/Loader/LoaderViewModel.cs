@@ -35,7 +35,6 @@ using BabySleepTracker.Resources ;
 using Xamarin.Essentials ;
 using Xamarin.Forms ;
 using BabySleepTracker.Features.Notifications.Infrastructure ;
-using BabySleepTracker.Features.MainShell ;
 using BabySleepTracker.Infrastructure.Data.Repositories.Base ;
 using BabySleepTracker.Models.Common.Timer ;
 
@@ -111,7 +110,7 @@ namespace BabySleepTracker.Features.AppStartup.Loader
         private void CalculateProgress()
         {
             _currentProgress++ ;
-            Progress = DoubleHelper.CalculatePercent(_currentProgress, total: 5) ;
+            Progress = DoubleHelper.CalculatePercent(_currentProgress, maxValue: 5) ;
         }
 
         public override async Task OnAppearingAsync( IDictionary<string, object> navParameters )

@@ -10,7 +10,7 @@ namespace BabySleepTracker.Features.AppStartup.StartupDayCalculation
         public StartupDayCalculationPage()
         {
             InitializeComponent();
-            btnBottom.Margin = this.GetBottomButtonMargin();
+            btnBottom.Margin = PageHelper.GetBottomButtonMargin(this);
         }
     }
 }

@@ -98,12 +98,12 @@ namespace BabySleepTracker.Features.AppStartup.StartupDayCalculation
         {
             Spans =
             {
-                SpanFactory.Primary(LocalizedResources.Startup_DayCalculation_Text_0, FontSizes.Header, attributes: FontAttributes.Bold),
+                SpanFactory.Primary(LocalizedResources.Startup_DayCalculation_Text_0, FontSizes.Header, fontAttributes: FontAttributes.Bold),
                 new LineBreak(4),
                 new LineBreak(4),
                 new LineBreak(4),
                 new LineBreak(4),
-                SpanFactory.Secondary(LocalizedResources.Startup_DayCalculation_Text_1)
+                SpanFactory.Secondary(LocalizedResources.Startup_DayCalculation_Text_1, FontSizes.Body)
             }
         };
 
@@ -134,13 +134,13 @@ namespace BabySleepTracker.Features.AppStartup.StartupDayCalculation
             {
                 Spans =
                 {
-                    SpanFactory.Default(LocalizedResources.DayCalculation_FromDaySleep_Description1),
+                    SpanFactory.Default(LocalizedResources.DayCalculation_FromDaySleep_Description1, FontSizes.Body),
                     new LineBreak(),
                     new LineBreak(),
-                    SpanFactory.Default(LocalizedResources.DayCalculation_FromDaySleep_Description2),
+                    SpanFactory.Default(LocalizedResources.DayCalculation_FromDaySleep_Description2, FontSizes.Body),
                     new LineBreak(),
                     new LineBreak(),
-                    SpanFactory.Default(LocalizedResources.DayCalculation_FromDaySleep_Description3)
+                    SpanFactory.Default(LocalizedResources.DayCalculation_FromDaySleep_Description3, FontSizes.Body)
                 }
             };
 
@@ -149,10 +149,10 @@ namespace BabySleepTracker.Features.AppStartup.StartupDayCalculation
             {
                 Spans =
                 {
-                    SpanFactory.Default(LocalizedResources.DayCalculation_NightFirst_Description1),
+                    SpanFactory.Default(LocalizedResources.DayCalculation_NightFirst_Description1, FontSizes.Body),
                     new LineBreak(),
                     new LineBreak(),
-                    SpanFactory.Default(LocalizedResources.DayCalculation_NightFirst_Description2)
+                    SpanFactory.Default(LocalizedResources.DayCalculation_NightFirst_Description2, FontSizes.Body)
                 }
             };
 
@@ -161,13 +161,13 @@ namespace BabySleepTracker.Features.AppStartup.StartupDayCalculation
             {
                 Spans =
                 {
-                    SpanFactory.Default(LocalizedResources.DayCalculation_FromMidnight_Description1),
+                    SpanFactory.Default(LocalizedResources.DayCalculation_FromMidnight_Description1, FontSizes.Body),
                     new LineBreak(),
                     new LineBreak(),
-                    SpanFactory.Default(LocalizedResources.DayCalculation_FromMidnight_Description2),
+                    SpanFactory.Default(LocalizedResources.DayCalculation_FromMidnight_Description2, FontSizes.Body),
                     new LineBreak(),
                     new LineBreak(),
-                    SpanFactory.Default(LocalizedResources.DayCalculation_FromMidnight_Description3)
+                    SpanFactory.Default(LocalizedResources.DayCalculation_FromMidnight_Description3, FontSizes.Body)
                 }
             };
     }

@@ -220,7 +220,7 @@ namespace BabySleepTracker.Features.Children.ChildEditor
             }
             catch (Exception e)
             {
-                LogService.Current.Error(e, null);
+                LogService.Current.Error(e);
             }
 
             HideAnimation();

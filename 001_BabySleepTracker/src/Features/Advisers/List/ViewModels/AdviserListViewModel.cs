@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using System.Threading.Tasks ;
+using BabySleepTracker.Features.Advisers.Detail;
 using BabySleepTracker.Features.Advisers.Infrastructure;
 using BabySleepTracker.Features.Advisers.List.ViewModels.Items;
 using BabySleepTracker.Infrastructure.Helpers;

@@ -1,5 +1,6 @@
 /*
- * The keys the server holds for a link; none for an empty account.
+ * The keys the server holds for a link, none for an empty account, and the date of its last
+ * upload (DateTime.MinValue when it holds no data).
  */
 using System.Text.Json.Serialization;
 
@@ -9,5 +10,8 @@ namespace BabySleepTracker.Models.Rest.Sync.Response
     {
         [JsonPropertyName("keys")]
         public string[] Keys { get; set; }
+
+        [JsonPropertyName("lastDate")]
+        public DateTime LastDate { get; set; }
     }
 }

@@ -9,5 +9,7 @@ namespace BabySleepTracker.Models.Rest.Auth.Login.Response
     {
         [JsonPropertyName("accessToken")]
         public string Token { get; set; }
+        [JsonPropertyName("linkId")]
+        public string LinkId { get; set; }
     }
 }
