@@ -147,7 +147,7 @@ namespace BabySleepTracker.Features.Advisers.Detail
 
             if (!string.IsNullOrEmpty(adviser.Vkontakte))
             {
-                items.Add(new SocialCellItem(SocialNetworkEnum.Vk, adviser.Vkontakte));
+                items.Add(new SocialCellItem(SocialNetworkEnum.VK, adviser.Vkontakte));
             }
 
             if (!string.IsNullOrEmpty(adviser.Viber))

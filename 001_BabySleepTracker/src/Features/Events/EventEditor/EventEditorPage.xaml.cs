@@ -12,7 +12,6 @@ namespace BabySleepTracker.Features.Events.EventEditor
             // Must run first; grdRoot and btnAction are created here and stay null until it
             // returns.
             InitializeComponent();
-            BuildForm();
 
             if (DeviceHelper.IsIos)
                 this.CreateBackButton();

@@ -2,7 +2,6 @@ using BabySleepTracker.Infrastructure.Controls.Buttons;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Pages;
-using BabySleepTracker.Infrastructure.Resources;
 using BabySleepTracker.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -201,17 +201,17 @@ namespace BabySleepTracker.Features.Events.EventList.ViewModels.Items
 
                         _topTimeText.Spans.AddRange(
                             SleepAndEventCellMixin.GetTimeStampSpans(
-                                dt: end,
+                                timeStamp: end,
                                 selectedDate: _selectedDate,
-                                showUtc: NeedShowTopUtc()));
+                                withTimeZone: NeedShowTopUtc()));
                     }
                     else
                     {
                         _topTimeText.Spans.AddRange(
                             SleepAndEventCellMixin.GetTimeStampSpans(
-                                dt: start,
+                                timeStamp: start,
                                 selectedDate: _selectedDate,
-                                showUtc: NeedShowTopUtc()));
+                                withTimeZone: NeedShowTopUtc()));
                     }
                 }
 
@@ -238,9 +238,9 @@ namespace BabySleepTracker.Features.Events.EventList.ViewModels.Items
 
                         _bottomTimeText.Spans.AddRange(
                             SleepAndEventCellMixin.GetTimeStampSpans(
-                                dt: start,
+                                timeStamp: start,
                                 selectedDate: _selectedDate,
-                                showUtc: NeedShowBottomUtc()));
+                                withTimeZone: NeedShowBottomUtc()));
                     }
                 }
 
