@@ -4,6 +4,7 @@
  */
 using BabySleepTracker.Features.Events.EventList.ViewModels.Items;
 using BabySleepTracker.Infrastructure.Controls;
+using BabySleepTracker.Infrastructure.Converters;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.XamlConverters;
 using System;
