@@ -21,7 +21,7 @@ namespace BabySleepTracker.Features.Popups
 
             SetContentAppearance(ctrlContent);
 
-            ctrlTitle.Text = DayMonthFull(dto.Date);
+            ctrlTitle.Text = dto.Date.DayMonthFull();
             lblText.Text = dto.Text;
 
             btnCancel.Command = DismissCommand;
