@@ -1,6 +1,8 @@
 /*
  * Registers every page that the app opens by route name (NavigateTo, GoToAsync), once at start.
  */
+using BabySleepTracker.Features.About;
+using BabySleepTracker.Features.Advisers.Detail;
 using BabySleepTracker.Features.Advisers.List.Pages;
 using BabySleepTracker.Features.Billing;
 using BabySleepTracker.Features.Children.ChildEditor;
@@ -81,5 +83,7 @@ public static class AppRoutes
         Routing.RegisterRoute(nameof(DateTimeSettingsPage), typeof(DateTimeSettingsPage));
         Routing.RegisterRoute(nameof(ChildrenListPage), typeof(ChildrenListPage));
         Routing.RegisterRoute(nameof(AdviserListPage), typeof(AdviserListPage));
+        Routing.RegisterRoute(nameof(AdviserDetailsPage), typeof(AdviserDetailsPage));
+        Routing.RegisterRoute(nameof(AboutPage), typeof(AboutPage));
     }
 }
