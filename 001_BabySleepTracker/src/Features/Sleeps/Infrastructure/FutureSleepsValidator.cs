@@ -1,4 +1,5 @@
 using System;
+using BabySleepTracker.Infrastructure.Validation.Sleeps;
 
 namespace BabySleepTracker.Features.Sleeps.Infrastructure
 {

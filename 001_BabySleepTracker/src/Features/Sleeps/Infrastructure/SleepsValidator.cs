@@ -1,6 +1,7 @@
 using System;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Infrastructure.Validation.Sleeps;
 
 namespace BabySleepTracker.Features.Sleeps.Infrastructure
 {
