@@ -12,7 +12,6 @@ using BabySleepTracker.Infrastructure;
 using BabySleepTracker.Infrastructure.Controls.Popups;
 using BabySleepTracker.Infrastructure.Data.Repositories.Children;
 using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
-using BabySleepTracker.Infrastructure.Enums;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Factories;
 using BabySleepTracker.Infrastructure.Helpers;
@@ -59,7 +58,7 @@ namespace BabySleepTracker.Features.Sleeps.FutureSleepEditor
 
             // Tab ids 0 and 1 are what IsFirstTabActive and the save logic rely on. Tab 0 starts
             // selected, so a new editor opens in date mode.
-            Tabs.Add(new SelectableItem<int>(0, LocalizedResources.Date, selected: true) { TapCommand = TabSelectionChangeCommand });
+            Tabs.Add(new SelectableItem<int>(0, LocalizedResources.Date, isSelected: true) { TapCommand = TabSelectionChangeCommand });
             Tabs.Add(new SelectableItem<int>(1, LocalizedResources.Interval) { TapCommand = TabSelectionChangeCommand });
             
             UiListHelper.SetFirstAndLast(Tabs);

@@ -8,7 +8,7 @@ using Xamarin.Forms.Xaml;
 namespace BabySleepTracker.Features.Sleeps.SleepEditor.Cells
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
-	public partial class TagCell : Infrastructure.Controls.Selectors.SelectorLayout
+	public partial class TagCell : BabySleepTracker.Infrastructure.Controls.Selectors.SelectorLayout
 	{
 		public TagCell()
 		{
