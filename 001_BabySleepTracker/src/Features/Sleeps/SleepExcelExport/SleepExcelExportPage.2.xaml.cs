@@ -137,7 +137,7 @@ public partial class SleepExcelExportPage : PageWithBanner
 		stkContent.Children.Add(eventStatsWrap);
 
 		var scrollView = new ScrollView { Content = stkContent };
-		scrollView.SetBinding(Layout.PaddingProperty, nameof(SleepExcelExportViewModel.LeftRightPadding), BindingMode.OneTime);
+		scrollView.SetBinding(Xamarin.Forms.Layout.PaddingProperty, nameof(SleepExcelExportViewModel.LeftRightPadding), BindingMode.OneTime);
 		grdRoot.Children.Add(scrollView);
 
 		var loadingWidget = new LoadingWidget();

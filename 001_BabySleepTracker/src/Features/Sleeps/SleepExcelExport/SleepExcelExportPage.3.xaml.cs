@@ -25,7 +25,7 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport
             grdRoot.SetBinding(VisualElement.InputTransparentProperty, nameof(SleepExcelExportViewModel.InputTransparent));
 
             stkContent = new StackLayout();
-            stkContent.SetBinding(Layout.PaddingProperty, nameof(SleepExcelExportViewModel.LeftRightPadding));
+            stkContent.SetBinding(Xamarin.Forms.Layout.PaddingProperty, nameof(SleepExcelExportViewModel.LeftRightPadding));
 
             var calculationTap = new TapGestureRecognizer();
             calculationTap.SetBinding(TapGestureRecognizer.CommandProperty, nameof(SleepExcelExportViewModel.ShowCalculationTypeCommand));

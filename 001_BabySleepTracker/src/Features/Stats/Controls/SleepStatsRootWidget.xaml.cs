@@ -19,7 +19,6 @@ using BabySleepTracker.Infrastructure.Factories;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Interfaces;
 using BabySleepTracker.Infrastructure.Preferences;
-using BabySleepTracker.Infrastructure.Services.Abstractions;
 using BabySleepTracker.Infrastructure.ViewModels.Items;
 using BabySleepTracker.Infrastructure.ViewModels.Items.Base;
 using BabySleepTracker.Models.Common;

@@ -148,11 +148,12 @@ namespace BabySleepTracker.Features.TimeCalc.Controls
 
         private void SaveState()
         {
-            var lastState = new TimeCalcEndDateDto();
-
             // Stored as one combined DateTime, which Init splits back into date and time of day.
-            lastState.Date = SelectedStartDate.Date.Add(SelectedStartTime);
-            lastState.Interval = Period;
+            var lastState = new TimeCalcEndDateDto
+            {
+                Date = SelectedStartDate.Date.Add(SelectedStartTime),
+                Interval = Period
+            };
             
             TimeCalcPreferences.LastDateAndTimeInput = JsonHelper.Serialize(lastState);
         }

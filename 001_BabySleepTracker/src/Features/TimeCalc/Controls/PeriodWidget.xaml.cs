@@ -212,12 +212,13 @@ namespace BabySleepTracker.Features.TimeCalc.Controls
 
         private void SaveState()
         {
-            var state = new TimeCalcPeriodDto();
-
             // The same date-plus-time composition as in CalculatePeriodBetweenDates, so the saved
             // input matches what was displayed.
-            state.StartDate = SelectedStartDate.Date.Add(SelectedStartTime);
-            state.EndDate = SelectedEndDate.Date.Add(SelectedEndTime);
+            var state = new TimeCalcPeriodDto
+            {
+                StartDate = SelectedStartDate.Date.Add(SelectedStartTime),
+                EndDate = SelectedEndDate.Date.Add(SelectedEndTime)
+            };
 
             TimeCalcPreferences.LastPeriodInput = JsonHelper.Serialize(state);
         }

@@ -6,8 +6,8 @@ using Xamarin.Forms;
 namespace BabySleepTracker.Features.Sleeps.SleepList.Cells
 {
     using ViewModels.Items;
-    using Infrastructure.Controls.Borders;
-    using Infrastructure.Helpers;
+    using BabySleepTracker.Infrastructure.Controls.Borders;
+    using BabySleepTracker.Infrastructure.Helpers;
 
     public partial class PresentSleepCell : ContentView
     {
