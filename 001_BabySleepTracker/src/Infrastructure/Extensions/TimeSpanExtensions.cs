@@ -1,4 +1,5 @@
 using System;
+using BabySleepTracker.Infrastructure.Helpers;
 
 namespace BabySleepTracker.Infrastructure.Extensions
 {
@@ -14,5 +15,17 @@ namespace BabySleepTracker.Infrastructure.Extensions
         public static bool IsGreatOrEqualsThanZero(this TimeSpan value) => value >= TimeSpan.Zero;
 
         public static bool IsLessThanZero(this TimeSpan value) => value < TimeSpan.Zero;
+
+        /// <summary>
+        /// As TimeSpanHelper.ToSumString; a zero value gives zeroText when one is given.
+        /// </summary>
+        public static string ToSumString(this TimeSpan value, string zeroText = null) =>
+            value == TimeSpan.Zero && zeroText != null ? zeroText : TimeSpanHelper.ToSumString(value);
+
+        /// <summary>
+        /// As TimeSpanHelper.ToTimeString; a zero value gives zeroText when one is given.
+        /// </summary>
+        public static string ToTimeString(this TimeSpan value, string zeroText = null) =>
+            value == TimeSpan.Zero && zeroText != null ? zeroText : TimeSpanHelper.ToTimeString(value);
     }
 }

@@ -49,7 +49,7 @@ public static class DateTimeOffsetHelper
         return intersection;
     }
         
-    public static bool IsIntersected(DateTimeOffset start1, DateTimeOffset end1, DateTimeOffset start2, DateTimeOffset end2)
+    public static bool IsIntersected(this DateTimeOffset start1, DateTimeOffset end1, DateTimeOffset start2, DateTimeOffset end2)
     {
         return start2 <= end1 && start1 <= end2;
     }
@@ -57,7 +57,7 @@ public static class DateTimeOffsetHelper
     /// <summary>
     /// Inclusive at both ends.
     /// </summary>
-    public static bool IsIntersected(DateTimeOffset start, DateTimeOffset end, DateTimeOffset date)
+    public static bool IsIntersected(this DateTimeOffset start, DateTimeOffset end, DateTimeOffset date)
     {
         return start <= date && date <= end;
     }

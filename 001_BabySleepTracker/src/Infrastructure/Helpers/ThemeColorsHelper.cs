@@ -29,7 +29,7 @@ namespace BabySleepTracker.Infrastructure.Helpers
             return lbl;
         }
 
-        public static Color GetTextColorByColor(Color color)
+        public static Color GetTextColorByColor(this Color color)
         {
             // A color that ColorHelper reports as dark gets the dark-theme primary text color; any
             // other gets the light-theme one.

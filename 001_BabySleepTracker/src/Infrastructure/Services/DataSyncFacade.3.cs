@@ -135,7 +135,7 @@ namespace BabySleepTracker.Infrastructure.Services
             if (data.All(x => x.SyncId != null))
             {
                 var apiDict = data.ToSafeDictionary(x => x.SyncId!, x => x);
-                var dbDictionary = _sleepStatsRepository.AllRaw().Select(SleepStatsConverter.ToApi)
+                var dbDictionary = _sleepStatsRepository.AllRaw().Select(StatsConverter.ToApi)
                     .ToSafeDictionary(x => x.SyncId!, x => x);
 
                 var toUpdateList = new List<SleepStatsApi>();
@@ -165,10 +165,10 @@ namespace BabySleepTracker.Infrastructure.Services
                 // Conversion runs only on rows about to be written; unchanged rows are left as
                 // stored.
                 StatsConversion(toAddList, StatsConverter.SleepListStatsConvert);
-                _sleepStatsRepository.AddRaw(toAddList.Select(SleepStatsConverter.ToDb));
+                _sleepStatsRepository.AddRaw(toAddList.Select(StatsConverter.ToDb));
 
                 StatsConversion(toUpdateList, StatsConverter.SleepListStatsConvert);
-                _sleepStatsRepository.UpdateRaw(toUpdateList.Select(SleepStatsConverter.ToDb));
+                _sleepStatsRepository.UpdateRaw(toUpdateList.Select(StatsConverter.ToDb));
             }
             else
             {
@@ -177,7 +177,7 @@ namespace BabySleepTracker.Infrastructure.Services
                 // are reinserted.
                 StatsConversion(data, StatsConverter.SleepListStatsConvert);
 
-                _sleepStatsRepository.InsertOrReplaceRaw(data.Select(SleepStatsConverter.ToDb));
+                _sleepStatsRepository.InsertOrReplaceRaw(data.Select(StatsConverter.ToDb));
             }
         }
     }

@@ -161,7 +161,7 @@ namespace BabySleepTracker.Features.Notifications.Infrastructure
             {
                 // All numbered rules share one sleep type because Get was filtered by type, so the
                 // first one decides day or night.
-                bool isNight = conditionsWithSleepNumber[0].SleepTime == (int) NotificationConditionSleepTypeEnum.Night;
+                bool isNight = conditionsWithSleepNumber[0].SleepTime == (int) NotificationConditionSleepTypeEnum.NightSleep;
                 List<ISleep> sleeps = SleepListStrategy.Get().GetSleepsAndWakes(NodaTimeHelper.Today, ChildrenRepository.Cache.SyncId)
                                                        .OfType<ISleep>()
                                                        .Where(x => x.IsPresent() && x.IsNight == isNight)

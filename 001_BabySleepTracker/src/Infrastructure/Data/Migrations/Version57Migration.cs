@@ -20,17 +20,17 @@ namespace BabySleepTracker.Infrastructure.Data.Migrations
             {
                 // Tags of any other type, including user-made ones, keep their colours but are
                 // still written back by UpdateAll.
-                if (item.Type == SleepTagEnum.New)
+                if (item.Type == (int)SleepTagEnum.New)
                 {
                     item.Color = "#E36109";
                     item.ColorDark = "#FFAD74";
                 }
-                else if (item.Type == SleepTagEnum.Sick)
+                else if (item.Type == (int)SleepTagEnum.Sick)
                 {
                     item.Color = "#21863B";
                     item.ColorDark = "#93F0A9";
                 }
-                else if (item.Type == SleepTagEnum.Tired)
+                else if (item.Type == (int)SleepTagEnum.Tired)
                 {
                     item.Color = "#CC2234";
                     item.ColorDark = "#FF808E";

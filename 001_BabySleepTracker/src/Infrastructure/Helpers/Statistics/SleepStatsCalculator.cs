@@ -31,7 +31,7 @@ public static class SleepStatsCalculator
     /// <param name="queryType">duration type</param>
     /// <param name="isNight">is night duration</param>
     /// <returns></returns>
-    public static TimeSpan GetDuration(this IEnumerable<ISleepOrWake> input, Type queryType, bool? isNight)
+    public static TimeSpan GetDuration(this IEnumerable<ISleepOrWake> input, Type queryType, bool? isNight = null)
     {
         TimeSpan duration = TimeSpan.Zero;
 

@@ -91,9 +91,9 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Models
             {
                 var item = segments[i];
 
-                // NoData segments get no row. The time they cover is absorbed into the gap row
-                // before the next real segment.
-                if (item.SegmentType == DiagramSegmentTypeEnum.NoData)
+                // Segments of type None (no data) get no row. The time they cover is absorbed into
+                // the gap row before the next real segment.
+                if (item.SegmentType == DiagramSegmentTypeEnum.None)
                 {
                     continue;
                 }
