@@ -7,13 +7,13 @@ using System.Collections.Generic;
 
 namespace BabySleepTracker.Infrastructure.Helpers;
 
-public sealed class DictionaryEntryParser
+public static class DictionaryEntryParser
 {
     /// <summary>
     /// A missing key, a value that fails to parse, or any other T returns defaultValue. For
     /// example, "abc" read as int gives the default, and "true" read as bool gives true.
     /// </summary>
-    public static T Get<T>(IDictionary<string, string> dict, string key, T defaultValue = default)
+    public static T Get<T>(this IDictionary<string, string> dict, string key, T defaultValue = default)
     {
         var result = defaultValue;
         if (dict.ContainsKey(key))

@@ -7,7 +7,7 @@ namespace BabySleepTracker.Infrastructure.Helpers;
 
 public static class DictionaryHelper
 {
-    public static TValue SafeGet<TKey, TValue>(IDictionary<TKey, TValue> dict, TKey key, TValue defaultValue = default)
+    public static TValue SafeGet<TKey, TValue>(this IDictionary<TKey, TValue> dict, TKey key, TValue defaultValue = default)
     {
         var result = defaultValue;
         if (dict is not null && dict.TryGetValue(key, out var value))

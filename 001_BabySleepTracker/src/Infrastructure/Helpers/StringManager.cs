@@ -273,7 +273,7 @@ namespace BabySleepTracker.Infrastructure.Helpers
             return monthStart.Equals(monthEnd) ? GetAgeNominativeString(monthStart) : GetAgeGenitiveString(monthStart) + " - " + GetAgeGenitiveString(monthEnd);
         }
 
-        public static string GetHoursAndMinutesString(TimeSpan time)
+        public static string GetHoursAndMinutesString(this TimeSpan time)
         {
             return TimeSpanHelper.ToSumString(time, "");
         }
