@@ -221,8 +221,8 @@ public class DependencyContainer
                 {
                     NotificationConditionsHelper.AddCondition(new NotificationCondition
                     {
-                        SleepTime = (int)StartingSleepTime.DayIn,
-                        StartingPoint = (int)NotificationStartingPoint.SleepStart,
+                        SleepTime = (int)NotificationConditionSleepTypeEnum.DaySleep,
+                        StartingPoint = (int)NotificationsStartingPointEnum.AfterStart,
                         Interval = NotificationsPreferences.Notifications_AfterDaySleepStart_Interval,
                         NotificationId = NotificationsPreferences.DaySleepStartNotification_Id
                     });
@@ -236,8 +236,8 @@ public class DependencyContainer
                 {
                     NotificationConditionsHelper.AddCondition(new NotificationCondition
                     {
-                        SleepTime = (int)StartingSleepTime.DayIn,
-                        StartingPoint = (int)NotificationStartingPoint.SleepEnd,
+                        SleepTime = (int)NotificationConditionSleepTypeEnum.DaySleep,
+                        StartingPoint = (int)NotificationsStartingPointEnum.AfterEnd,
                         Interval = NotificationsPreferences.Notifications_AfterDaySleepEnd_Interval,
                         NotificationId = NotificationsPreferences.DaySleepEndNotification_Id
                     });
@@ -249,8 +249,8 @@ public class DependencyContainer
                 {
                     NotificationConditionsHelper.AddCondition(new NotificationCondition
                     {
-                        SleepTime = (int)StartingSleepTime.NightIn,
-                        StartingPoint = (int)NotificationStartingPoint.SleepStart,
+                        SleepTime = (int)NotificationConditionSleepTypeEnum.NightSleep,
+                        StartingPoint = (int)NotificationsStartingPointEnum.AfterStart,
                         Interval = NotificationsPreferences.Notifications_AfterNightSleepStart_Interval,
                         NotificationId = NotificationsPreferences.NightSleepStartNotification_Id
                     });
@@ -262,8 +262,8 @@ public class DependencyContainer
                 {
                     NotificationConditionsHelper.AddCondition(new NotificationCondition
                     {
-                        SleepTime = (int)StartingSleepTime.NightIn,
-                        StartingPoint = (int)NotificationStartingPoint.SleepEnd,
+                        SleepTime = (int)NotificationConditionSleepTypeEnum.NightSleep,
+                        StartingPoint = (int)NotificationsStartingPointEnum.AfterEnd,
                         Interval = NotificationsPreferences.Notifications_AfterNightSleepEnd_Interval,
                         NotificationId = NotificationsPreferences.NightSleepEndNotification_Id
                     });
@@ -275,8 +275,8 @@ public class DependencyContainer
                 {
                     NotificationConditionsHelper.AddCondition(new NotificationCondition
                     {
-                        SleepTime = (int)StartingSleepTime.FutureIn,
-                        StartingPoint = (int)NotificationStartingPoint.FutureSleepStart,
+                        SleepTime = (int)NotificationConditionSleepTypeEnum.FutureSleep,
+                        StartingPoint = (int)NotificationsStartingPointEnum.BeforeStart,
                         Interval = NotificationsPreferences.Notifications_BeforeFutureSleepStart_Interval,
                         NotificationId = NotificationsPreferences.Notifications_FutureSleepStartId
                     });

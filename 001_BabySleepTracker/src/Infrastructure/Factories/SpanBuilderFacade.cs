@@ -11,7 +11,7 @@ namespace BabySleepTracker.Infrastructure.Factories
         public static Span CreatePrimarySpan(string text, double fontSize, bool bold = false)
         {
             var fontAttribute = bold ? FontAttributes.Bold : FontAttributes.None;
-            var span = new Span().Text(text).Font(fontSize, fontAttribute).TextColor(Colors.PrimaryTextLight, Colors.PrimaryTextDark);
+            var span = SpanFactory.Primary(text, fontSize, fontAttribute);
             return span;
         }
 
@@ -28,7 +28,7 @@ namespace BabySleepTracker.Infrastructure.Factories
         public static Span CreateSecondarySpan(string text, double fontSize, bool bold = false)
         {
             var fontAttribute = bold ? FontAttributes.Bold : FontAttributes.None;
-            return new Span().Text(text).Font(fontSize, fontAttribute).TextColor(Colors.SecondaryTextLight, Colors.SecondaryTextDark);
+            return SpanFactory.Secondary(text, fontSize, fontAttribute);
         }
     }
 }

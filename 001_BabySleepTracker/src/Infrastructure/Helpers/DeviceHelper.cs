@@ -13,10 +13,10 @@ public static class DeviceHelper
 
     public static bool IsAndroid => DeviceInfo.Platform == DevicePlatform.Android;
 
-    public static T OnPlatform<T>(T iOs, T android)
+    public static T OnPlatform<T>(T ios, T android)
     {
         // Every platform other than iOS takes the android branch.
-        return IsIos ? iOs : android;
+        return IsIos ? ios : android;
     }
 
     public static void OnPlatform(Action iOs, Action android)

@@ -6,12 +6,14 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using TabbedPage = Xamarin.Forms.TabbedPage;
+using Page = Xamarin.Forms.Page;
+using Application = Xamarin.Forms.Application;
 
 namespace BabySleepTracker.Infrastructure.Helpers
 {
     public static class PageHelper
     {
-        public static Thickness GetBottomButtonMargin(Page page = null)
+        public static Thickness GetBottomButtonMargin(this Page page)
         {
             var indent = 16;
 

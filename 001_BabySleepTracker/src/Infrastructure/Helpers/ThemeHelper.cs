@@ -10,7 +10,7 @@ namespace BabySleepTracker.Infrastructure.Helpers
 {
     public static class ThemeHelper
     {
-        public static bool HasSystemDarkMode => (VersionHelper.IsEqualOrGreater(DeviceHelper.OnPlatform(Android: 10, iOS: 13)));
+        public static bool HasSystemDarkMode => (VersionHelper.IsEqualOrGreater(DeviceHelper.OnPlatform(android: 10, ios: 13)));
 
         public static bool IsLightTheme => !IsDarkTheme;
 

@@ -64,8 +64,8 @@ public sealed class TimeCalcPreferences : PreferencesBase
         LastSelected = dict.Get(nameof(LastSelected), 0);
         // An import default of null differs from the getter default of string.Empty, so a missing
         // key stores null.
-        LastPeriodInput = dict.Get(nameof(LastPeriodInput), null);
-        LastDateAndTimeInput = dict.Get(nameof(LastDateAndTimeInput), null);
-        LastTimeCalcInput = dict.Get(nameof(LastTimeCalcInput), null);
+        LastPeriodInput = dict.Get<string>(nameof(LastPeriodInput), null);
+        LastDateAndTimeInput = dict.Get<string>(nameof(LastDateAndTimeInput), null);
+        LastTimeCalcInput = dict.Get<string>(nameof(LastTimeCalcInput), null);
     }
 }

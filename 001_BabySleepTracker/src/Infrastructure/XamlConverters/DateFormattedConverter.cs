@@ -3,6 +3,7 @@
  * parameter, if any, as the format string.
  */
 using System.Globalization;
+using BabySleepTracker.Infrastructure.Converters;
 using BabySleepTracker.Infrastructure.Helpers;
 using Xamarin.Forms;
 
@@ -17,7 +18,7 @@ public sealed class DateFormattedConverter : GenericConverter
     /// </summary>
     public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
-        return StringManager.GetDateInputFormattedString(time: (DateTime?)value, format: parameter?.ToString());
+        return StringManager.GetDateInputFormattedString(input: (DateTime?)value, format: parameter?.ToString());
     }
     
     #endregion

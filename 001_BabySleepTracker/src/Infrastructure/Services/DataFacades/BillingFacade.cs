@@ -290,7 +290,7 @@ namespace BabySleepTracker.Infrastructure.Services.DataFacades
 
         public bool IsActive(string productId)
         {
-            return _repository.Any(x => x.ProductId == productId && x.PurchaseState == PurchaseStateEnum.Purchased);
+            return _repository.Any(x => x.ProductId == productId && x.PurchaseState == (int)PurchaseStateEnum.Purchased);
         }
 
 
@@ -439,7 +439,7 @@ namespace BabySleepTracker.Infrastructure.Services.DataFacades
         {
             var billingType = BillingTypeEnum.None;
 
-            var purchase = _repository.All(x => x.PurchaseState == PurchaseStateEnum.Purchased);
+            var purchase = _repository.All(x => x.PurchaseState == (int)PurchaseStateEnum.Purchased);
             if (purchase.Any())
             {
                 var productIds = purchase.Select(x => x.ProductId).ToList();

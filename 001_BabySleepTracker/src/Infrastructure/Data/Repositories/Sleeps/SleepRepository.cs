@@ -101,7 +101,7 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Sleeps
                              .Select(ToDto)
                              .ToArray();
             // A sleep with no End is treated as running until now.
-            return dtos.Select(x => new DateOffsetRange(offsetFrom: x.Start, offsetTo: x.End ?? TimeZoneHelper.Now()))
+            return dtos.Select(x => new DateOffsetRange(start: x.Start, end: x.End ?? TimeZoneHelper.Now()))
                        .ToArray();
         }
 

@@ -34,7 +34,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services.Base
                     return new ApiResult<TResult>
                     {
                         IsSuccess = true,
-                        StatusCode = response.StatusCode,
+                        StatusCode = response.StatusCode.GetValueOrDefault(),
                         Content = response.Content,
                         Headers = response.Headers
                     };
@@ -42,9 +42,9 @@ namespace BabySleepTracker.Infrastructure.Rest.Services.Base
 
                 ErrorResponse error = null;
                 // The error body is parsed only when the server sent one.
-                if (response.Error?.Content != null)
+                if (response.Error is ApiException { Content: not null } apiError)
                 {
-                    error = JsonHelper.Deserialize<ErrorResponse>(response.Error.Content);
+                    error = JsonHelper.Deserialize<ErrorResponse>(apiError.Content);
                 }
 
                 // Error is never null on a failed response, so callers can read its fields without
@@ -53,7 +53,7 @@ namespace BabySleepTracker.Infrastructure.Rest.Services.Base
                 return new ApiResult<TResult>
                 {
                     IsSuccess = false,
-                    StatusCode = response.StatusCode,
+                    StatusCode = response.StatusCode.GetValueOrDefault(),
                     Exception = response.Error,
                     Headers = response.Headers,
                     Error = error
