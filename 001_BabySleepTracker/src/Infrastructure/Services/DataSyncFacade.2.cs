@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
+using BabySleepTracker.Infrastructure.Data;
+using BabySleepTracker.Infrastructure.Data.Converters.Sleep;
 using BabySleepTracker.Infrastructure.Data.Repositories;
 using BabySleepTracker.Infrastructure.Data.Repositories.Base;
 using BabySleepTracker.Infrastructure.Data.Repositories.DataSync;
@@ -11,6 +13,7 @@ using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Preferences;
+using BabySleepTracker.Infrastructure.Rest.Infrastructure.Converters;
 using BabySleepTracker.Infrastructure.Rest.Services;
 using BabySleepTracker.Models.Api.Event;
 using BabySleepTracker.Models.Api.Sleep;
@@ -376,13 +379,7 @@ namespace BabySleepTracker.Infrastructure.Services
 
                 var localDict = _planningSleepRepository
                     .AllRaw()
-                    .Select(x => new FutureSleepApi
-                    {
-                        DbId = x.Id,
-                        SyncId = x.SyncId,
-                        Days = x.Days,
-                        StartTime = x.StartTime
-                    })
+                    .Select(x => x.ToApi())
                     .ToSafeDictionary(x => x.SyncId, x => x);
 
                 var updateItems = new List<FutureSleepApi>();
@@ -432,7 +429,7 @@ namespace BabySleepTracker.Infrastructure.Services
                 // and filled again from the server list.
                 _planningSleepRepository.Delete();
 
-                var list = apiFutureSleeps.Select(x => x.ToDb()).Select(x => x.ToLightDto());
+                var list = apiFutureSleeps.Select(x => x.ToDb()).Select(x => x.ToDto());
 
                 _planningSleepRepository.Add(list);
             }

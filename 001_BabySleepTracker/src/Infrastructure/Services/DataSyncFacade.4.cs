@@ -31,7 +31,7 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
             var apiDict = eventStats.ToSafeDictionary(x => x.SyncId!.ToString(), x => x);
             var localDict = _eventStatsRepository
                 .AllRaw()
-                .Select(x => x.ConvertToEventApi())
+                .Select(x => x.ToApi())
                 .ToSafeDictionary(x => x.SyncId!.ToString(), x => x);
 
             var toBeUpdated = new List<EventsStatsApi>();
@@ -65,10 +65,10 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
             // Conversion runs only on new and changed entries, just before they are turned into DB
             // rows.
             StatsConversion(toBeInserted, StatsConverter.EventStatsConvert);
-            _eventStatsRepository.AddRaw(toBeInserted.Select(x => x.ConvertToEventDb()));
+            _eventStatsRepository.AddRaw(toBeInserted.Select(x => x.ToDb()));
 
             StatsConversion(toBeUpdated, StatsConverter.EventStatsConvert);
-            _eventStatsRepository.UpdateRaw(toBeUpdated.Select(x => x.ConvertToEventDb()));
+            _eventStatsRepository.UpdateRaw(toBeUpdated.Select(x => x.ToDb()));
         }
         else // local DB
         {
@@ -76,7 +76,7 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
             // the replace.
             _eventStatsRepository.Delete();
             StatsConversion(eventStats, StatsConverter.EventStatsConvert);
-            _eventStatsRepository.InsertOrReplaceRaw(eventStats.Select(x => x.ConvertToEventDb()));
+            _eventStatsRepository.InsertOrReplaceRaw(eventStats.Select(x => x.ToDb()));
         }
     }
 
@@ -92,7 +92,7 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
             var apiDict = srStats.ToSafeDictionary(x => x.SyncId!.ToString(), x => x);
             var localDict = _shortReviewStatsRepository
                 .AllRaw()
-                .Select(x => x.ConvertToShortReviewApi())
+                .Select(x => x.ToApi())
                 .ToSafeDictionary(x => x.SyncId!.ToString(), x => x);
 
             var toBeUpdated = new List<ShortReviewStatsApi>();
@@ -118,16 +118,16 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
                 _shortReviewStatsRepository.Delete(x => x.SyncId == key);
 
             StatsConversion(toBeInserted, StatsConverter.ShortReviewStatsConvert);
-            _shortReviewStatsRepository.AddRaw(toBeInserted.Select(x => x.ConvertToShortReviewDb()));
+            _shortReviewStatsRepository.AddRaw(toBeInserted.Select(x => x.ToDb()));
 
             StatsConversion(toBeUpdated, StatsConverter.ShortReviewStatsConvert);
-            _shortReviewStatsRepository.UpdateRaw(toBeUpdated.Select(x => x.ConvertToShortReviewDb()));
+            _shortReviewStatsRepository.UpdateRaw(toBeUpdated.Select(x => x.ToDb()));
         }
         else // local DB
         {
             _shortReviewStatsRepository.Delete();
             StatsConversion(srStats, StatsConverter.ShortReviewStatsConvert);
-            _shortReviewStatsRepository.InsertOrReplaceRaw(srStats.Select(x => x.ConvertToShortReviewDb()));
+            _shortReviewStatsRepository.InsertOrReplaceRaw(srStats.Select(x => x.ToDb()));
         }
     }
 
@@ -143,7 +143,7 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
             var apiDict = places.ToSafeDictionary(x => x.SyncId!.ToString(), x => x);
             var localDict = _placeRepository
                 .AllRaw()
-                .Select(x => x.ConvertToEventApi())
+                .Select(x => x.ToApi())
                 .ToSafeDictionary(x => x.SyncId!.ToString(), x => x);
 
             var toBeUpdated = new List<SleepPlaceApi>();
@@ -169,13 +169,13 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
                 _placeRepository.Delete(x => x.SyncId == key);
 
             // Places are written as the API model converts them, with no conversion applied first.
-            _placeRepository.AddRaw(toBeInserted.Select(x => x.ConvertToEventDb()));
-            _placeRepository.UpdateRaw(toBeUpdated.Select(x => x.ConvertToEventDb()));
+            _placeRepository.AddRaw(toBeInserted.Select(x => x.ToDb()));
+            _placeRepository.UpdateRaw(toBeUpdated.Select(x => x.ToDb()));
         }
         else // local DB
         {
             _placeRepository.Delete();
-            _placeRepository.InsertOrReplaceRaw(places.Select(x => x.ConvertToEventDb()));
+            _placeRepository.InsertOrReplaceRaw(places.Select(x => x.ToDb()));
         }
     }
 }

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
+using BabySleepTracker.Infrastructure.Data.Converters.DayNotes;
 using BabySleepTracker.Infrastructure.Data.Repositories.DayNotes;
 using BabySleepTracker.Infrastructure.Data.Repositories.SleepNorms;
 using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Infrastructure.Rest.Infrastructure.Converters;
 using BabySleepTracker.Models.Api.Norms;
 using BabySleepTracker.Models.Api.Notes;
 using BabySleepTracker.Models.Api.Sleep;

@@ -3,6 +3,7 @@ using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Preferences;
+using BabySleepTracker.Infrastructure.Rest.Infrastructure.Converters;
 using BabySleepTracker.Models.Api.Event;
 using BabySleepTracker.Models.Api.Sleep;
 using BabySleepTracker.Models.Common.Settings;
@@ -45,7 +46,7 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
 
             // Local rows are mapped to the API shape so they can be compared with the server items
             // by sync id and IsSimilar.
-            var localDict = localItems.Select(x => x.ToApi(false)).ToSafeDictionary(
+            var localDict = localItems.Select(x => x.ToApi()).ToSafeDictionary(
                 x => x.SyncId!,
                 x => x);
 
@@ -78,15 +79,15 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
 
             // Adds run before updates; both come after the deletes, so a removed sync id cannot be
             // touched again.
-            _eventRepository.AddRaw(toAdd.Select(x => x.ToSleepFood()));
-            _eventRepository.UpdateRaw(toUpdate.Select(x => x.ToSleepFood()));
+            _eventRepository.AddRaw(toAdd.Select(x => x.ToDb()));
+            _eventRepository.UpdateRaw(toUpdate.Select(x => x.ToDb()));
             return;
         }
 
         // Full replacement covers the month as a half-open range, from the first day up to, but
         // not including, the first day of the next month.
         _eventRepository.Delete(x => x.StartDate >= date && x.StartDate < endDate);
-        _eventRepository.InsertOrReplaceRaw(apiEvents.Select(x => x.ToSleepFood()));
+        _eventRepository.InsertOrReplaceRaw(apiEvents.Select(x => x.ToDb()));
     }
 
     private void UpdateLocalSleeps(DataSyncDto entry)
@@ -112,7 +113,7 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
             var localItems = _sleepRepository.AllRaw(
                 x => x.StartTime >= date && x.StartTime < endDate);
 
-            var localDict = localItems.Select(x => x.ToApi(false)).ToSafeDictionary(
+            var localDict = localItems.Select(x => x.ToApi()).ToSafeDictionary(
                 x => x.SyncId!,
                 x => x);
 
@@ -138,13 +139,13 @@ public sealed partial class DataSyncFacade : IDataSyncFacade
             foreach (var (key, localItem) in localDict.Where(item => !apiDict.ContainsKey(item.Key)))
                 _sleepRepository.Delete(x => x.SyncId == key);
 
-            _sleepRepository.AddRaw(toAdd.Select(x => x.ToSleepItem()));
-            _sleepRepository.UpdateRaw(toUpdate.Select(x => x.ToSleepItem()));
+            _sleepRepository.AddRaw(toAdd.Select(x => x.ToDb()));
+            _sleepRepository.UpdateRaw(toUpdate.Select(x => x.ToDb()));
             return;
         }
 
         _sleepRepository.Delete(x => x.StartTime >= date && x.StartTime < endDate);
-        _sleepRepository.InsertOrReplaceRaw(apiItems.Select(x => x.ToSleepItem()));
+        _sleepRepository.InsertOrReplaceRaw(apiItems.Select(x => x.ToDb()));
     }
     
     /// <summary>

@@ -12,4 +12,9 @@ public abstract record ApiModelBase
     public int DbId { get; set; }
     [JsonPropertyName("syncId")]
     public string SyncId { get; set; }
+
+    /// <summary>
+    /// A record without SyncId cannot be matched with its copy on the other side.
+    /// </summary>
+    public bool IsValid() => SyncId is not null;
 }
