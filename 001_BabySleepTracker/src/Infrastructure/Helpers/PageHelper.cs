@@ -13,7 +13,7 @@ namespace BabySleepTracker.Infrastructure.Helpers
 {
     public static class PageHelper
     {
-        public static Thickness GetBottomButtonMargin(Page page = null)
+        public static Thickness GetBottomButtonMargin(this Page page)
         {
             var indent = 16;
 
