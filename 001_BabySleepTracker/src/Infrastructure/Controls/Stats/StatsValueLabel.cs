@@ -1,3 +1,4 @@
+using System;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Models.Common.Stats.Base;
 using BabySleepTracker.Models.Common.Stats.StatsValues;
@@ -13,7 +14,7 @@ namespace BabySleepTracker.Infrastructure.Controls.Stats
     {
         public static readonly BindableProperty ValueProperty = BindableProperty.Create(
             nameof(Value), typeof(IStatsValue), typeof(StatsValueLabel),
-            propertyChanged: (b, _, n) => ((Label)b).Text = GetText((IStatsValue)n));
+            propertyChanged: (b, _, n) => ((StatsValueLabel)b).Text = ((StatsValueLabel)b).GetText((IStatsValue)n));
 
         public IStatsValue Value
         {
@@ -21,7 +22,7 @@ namespace BabySleepTracker.Infrastructure.Controls.Stats
             set => SetValue(ValueProperty, value);
         }
 
-        private static string GetText(IStatsValue value)
+        protected virtual string GetText(IStatsValue value)
         {
             if (value is null)
             {
@@ -38,6 +39,27 @@ namespace BabySleepTracker.Infrastructure.Controls.Stats
                 TimeStatsValue time when time.CalculationType == StatsCalculationTypeEnum.Time => time.Value.ToString(@"hh\:mm"),
                 TimeStatsValue time => StringManager.GetDurationShortString(time.Value),
                 IntStatsValue count => count.Value.ToString(),
+                _ => value.Placeholder
+            };
+        }
+    }
+
+    /// <summary>
+    /// Label showing a difference between two stats values: its size with a plus or minus sign.
+    /// </summary>
+    public class StatsValueWithSignLabel : StatsValueLabel
+    {
+        protected override string GetText(IStatsValue value)
+        {
+            if (value is null || !value.IsActiveForCompare)
+            {
+                return value?.Placeholder;
+            }
+
+            return value switch
+            {
+                TimeStatsValue time => (time.Value < TimeSpan.Zero ? "-" : "+") + StringManager.GetDurationShortString(time.Value.Duration()),
+                IntStatsValue count => (count.Value < 0 ? "-" : "+") + Math.Abs(count.Value),
                 _ => value.Placeholder
             };
         }
