@@ -2,7 +2,7 @@
  * Code-behind for a tappable bordered cell whose grid, labels and bindings all come from its
  * compiled XAML.
  */
-using BabySleepTracker.Infrastructure.Widgets.Borders;
+using BabySleepTracker.Infrastructure.Controls.Borders;
 using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.Notifications.List.Cells

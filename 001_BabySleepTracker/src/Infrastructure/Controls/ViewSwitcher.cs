@@ -1,0 +1,45 @@
+/*
+ * Shows only the child at SelectedIndex; a lazy child builds its content the first time it is
+ * shown with a binding context, which the content then takes.
+ */
+using Xamarin.Forms;
+
+namespace BabySleepTracker.Infrastructure.Controls
+{
+    public class ViewSwitcher : Grid
+    {
+        public static readonly BindableProperty SelectedIndexProperty = BindableProperty.Create(
+            nameof(SelectedIndex), typeof(int), typeof(ViewSwitcher), 0, BindingMode.TwoWay,
+            propertyChanged: (b, _, _) => ((ViewSwitcher)b).ShowSelected());
+
+        public int SelectedIndex
+        {
+            get => (int)GetValue(SelectedIndexProperty);
+            set => SetValue(SelectedIndexProperty, value);
+        }
+
+        protected override void OnChildAdded(Element child)
+        {
+            base.OnChildAdded(child);
+            ShowSelected();
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            ShowSelected();
+        }
+
+        private void ShowSelected()
+        {
+            for (var i = 0; i < Children.Count; i++)
+            {
+                var view = Children[i];
+                view.IsVisible = i == SelectedIndex;
+
+                if (view.IsVisible && view.BindingContext != null && view is ILazyView { IsLoaded: false } lazyView)
+                    lazyView.LoadView();
+            }
+        }
+    }
+}
