@@ -1,3 +1,4 @@
+using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Resources;
 using Xamarin.Forms;
 
@@ -10,19 +11,20 @@ namespace BabySleepTracker.Infrastructure.Factories
     {
         /// <summary>
         /// The text comes from ToString on any object, so passing null throws. A null
-        /// fontAttributes becomes FontAttributes.None.
+        /// fontAttributes becomes FontAttributes.None; a null fontSize is the size of main text
+        /// (of secondary text for Secondary).
         /// </summary>
-        public static Span Primary(object text, double fontSize, FontAttributes? fontAttributes = default)
+        public static Span Primary(object text, double? fontSize = null, FontAttributes? fontAttributes = default)
         {
-            var primarySpan = Build(text.ToString(), fontSize, fontAttributes ?? FontAttributes.None, 
+            var primarySpan = Build(text.ToString(), fontSize ?? FontSizes.Body, fontAttributes ?? FontAttributes.None, 
                 Colors.PrimaryTextLight, Colors.PrimaryTextDark);
 
             return primarySpan;
         }
         
-        public static Span Secondary(object text, double fontSize, FontAttributes? fontAttributes = default)
+        public static Span Secondary(object text, double? fontSize = null, FontAttributes? fontAttributes = default)
         {
-            var primarySpan = Build(text.ToString(), fontSize, fontAttributes ?? FontAttributes.None, 
+            var primarySpan = Build(text.ToString(), fontSize ?? FontSizes.Hint, fontAttributes ?? FontAttributes.None, 
                 Colors.SecondaryTextLight, Colors.SecondaryTextDark);
 
             return primarySpan;
@@ -32,10 +34,11 @@ namespace BabySleepTracker.Infrastructure.Factories
         /// Both light and dark must be given for a theme colour to be set. If either is null the
         /// span keeps the default text colour.
         /// </summary>
-        public static Span Default(object text, double fontSize, FontAttributes? fontAttributes = default,
-            Color? light = null, Color? dark = null)
+        public static Span Default(object text, double? fontSize = null, FontAttributes? fontAttributes = default,
+            Color? timeStateLightTextColor = null, Color? timeStateDarkTextColor = null)
         {
-            var primarySpan = Build(text.ToString(), fontSize, fontAttributes ?? FontAttributes.None, light, dark);
+            var primarySpan = Build(text.ToString(), fontSize ?? FontSizes.Body, fontAttributes ?? FontAttributes.None,
+                timeStateLightTextColor, timeStateDarkTextColor);
             return primarySpan;
         }
 

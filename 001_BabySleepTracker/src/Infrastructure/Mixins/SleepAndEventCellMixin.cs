@@ -14,25 +14,25 @@ namespace BabySleepTracker.Infrastructure.Mixins;
 
 public static class SleepAndEventCellMixin
 {
-    public static IEnumerable<Span> GetTimeStampSpans(DateTimeOffset timeStamp, DateTime selectedDate, bool withTimeZone)
+    public static IEnumerable<Span> GetTimeStampSpans(DateTimeOffset dt, DateTime selectedDate, bool showUtc)
     {
         var tsSpans = new List<Span>
         {
-            SpanFactory.Secondary(I18nHelper.Time(timeStamp), FontSizes.Hint, FontAttributes.Bold)
+            SpanFactory.Secondary(I18nHelper.Time(dt), FontSizes.Hint, FontAttributes.Bold)
         };
 
-        if (withTimeZone)
+        if (showUtc)
         {
-            var timeZone = TimeZoneHelper.TimeZoneToString(timeStamp.Offset);
+            var timeZone = TimeZoneHelper.TimeZoneToString(dt.Offset);
             
             tsSpans.Add(SpanFactory.Secondary($" ({timeZone})", FontSizes.Hint, FontAttributes.Bold));
         }
 
-        // timeStamp.Date is the date in the stamp's own offset, so 23:30 on the 4th, shown while
+        // dt.Date is the date in the stamp's own offset, so 23:30 on the 4th, shown while
         // the 5th is selected, gets the date suffix.
-        if (selectedDate.Date != timeStamp.Date)
+        if (selectedDate.Date != dt.Date)
         {
-            var rightDateString = timeStamp.DateTime;
+            var rightDateString = dt.DateTime;
             var rightDate = $", {I18nHelper.DayMonthShort(rightDateString)}";
             tsSpans.Add(SpanFactory.Secondary(rightDate, FontSizes.Smallest));
         }

@@ -1,6 +1,7 @@
 /*
- * The keys the server holds for a link; none for an empty account.
+ * The keys the server holds for a link, and when it last got data; none for an empty account.
  */
+using System;
 using System.Text.Json.Serialization;
 
 namespace BabySleepTracker.Models.Rest.Sync.Response
@@ -9,5 +10,11 @@ namespace BabySleepTracker.Models.Rest.Sync.Response
     {
         [JsonPropertyName("keys")]
         public string[] Keys { get; set; }
+
+        /// <summary>
+        /// When the server data was last written; MinValue when it holds none.
+        /// </summary>
+        [JsonPropertyName("lastDate")]
+        public DateTime LastDate { get; set; }
     }
 }
