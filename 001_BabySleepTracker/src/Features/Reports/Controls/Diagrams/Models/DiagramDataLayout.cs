@@ -91,8 +91,8 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Models
             {
                 var item = segments[i];
 
-                // Segments of type None (no data) get no row. The time they cover is absorbed into
-                // the gap row before the next real segment.
+                // None (no data) segments get no row. The time they cover is absorbed into the gap row
+                // before the next real segment.
                 if (item.SegmentType == DiagramSegmentTypeEnum.None)
                 {
                     continue;

@@ -1,6 +1,5 @@
 /*
- * Maps the login reply; the accessToken key fills the differently named Token property, and
- * linkId the account's link id.
+ * Maps the login reply; the accessToken key fills the differently named Token property.
  */
 using System.Text.Json.Serialization;
 
@@ -10,10 +9,6 @@ namespace BabySleepTracker.Models.Rest.Auth.Login.Response
     {
         [JsonPropertyName("accessToken")]
         public string Token { get; set; }
-
-        /// <summary>
-        /// The account's link id, which names its data in sync requests.
-        /// </summary>
         [JsonPropertyName("linkId")]
         public string LinkId { get; set; }
     }
