@@ -11,20 +11,20 @@ namespace BabySleepTracker.Infrastructure.Factories
     {
         /// <summary>
         /// The text comes from ToString on any object, so passing null throws. A null
-        /// attributes becomes FontAttributes.None; a null fontSize is the size of main text
+        /// fontAttributes becomes FontAttributes.None; a null fontSize is the size of main text
         /// (of secondary text for Secondary).
         /// </summary>
-        public static Span Primary(object text, double? fontSize = null, FontAttributes? attributes = default)
+        public static Span Primary(object text, double? fontSize = null, FontAttributes? fontAttributes = default)
         {
-            var primarySpan = Build(text.ToString(), fontSize ?? FontSizes.Body, attributes ?? FontAttributes.None, 
+            var primarySpan = Build(text.ToString(), fontSize ?? FontSizes.Body, fontAttributes ?? FontAttributes.None, 
                 Colors.PrimaryTextLight, Colors.PrimaryTextDark);
 
             return primarySpan;
         }
         
-        public static Span Secondary(object text, double? fontSize = null, FontAttributes? attributes = default)
+        public static Span Secondary(object text, double? fontSize = null, FontAttributes? fontAttributes = default)
         {
-            var primarySpan = Build(text.ToString(), fontSize ?? FontSizes.Hint, attributes ?? FontAttributes.None, 
+            var primarySpan = Build(text.ToString(), fontSize ?? FontSizes.Hint, fontAttributes ?? FontAttributes.None, 
                 Colors.SecondaryTextLight, Colors.SecondaryTextDark);
 
             return primarySpan;
@@ -34,22 +34,22 @@ namespace BabySleepTracker.Infrastructure.Factories
         /// Both light and dark must be given for a theme colour to be set. If either is null the
         /// span keeps the default text colour.
         /// </summary>
-        public static Span Default(object text, double? fontSize = null, FontAttributes? attributes = default,
+        public static Span Default(object text, double? fontSize = null, FontAttributes? fontAttributes = default,
             Color? timeStateLightTextColor = null, Color? timeStateDarkTextColor = null)
         {
-            var primarySpan = Build(text.ToString(), fontSize ?? FontSizes.Body, attributes ?? FontAttributes.None,
+            var primarySpan = Build(text.ToString(), fontSize ?? FontSizes.Body, fontAttributes ?? FontAttributes.None,
                 timeStateLightTextColor, timeStateDarkTextColor);
             return primarySpan;
         }
 
         private static Span Build(string text, double fontSize,
-            FontAttributes attributes, Color? light, Color? dark)
+            FontAttributes fontAttributes, Color? light, Color? dark)
         {
             var primarySpan = new Span
             {
                 Text = text,
                 FontSize = fontSize,
-                FontAttributes = attributes
+                FontAttributes = fontAttributes
             };
             
             // Theme colours are applied only as a pair, so one colour alone is ignored.

@@ -1,14 +1,14 @@
 /*
- * Turns value into a fraction of total clamped to 0..1. A zero total gives 0; for example, 30 of
+ * Turns value into a fraction of maxValue clamped to 0..1. A zero max gives 0; for example, 30 of
  * 120 gives 0.25 and 150 of 120 gives 1.
  */
 namespace BabySleepTracker.Infrastructure.Helpers;
 
 public static class DoubleHelper
 {
-    public static double CalculatePercent(double value, double total)
+    public static double CalculatePercent(double value, double maxValue)
     {
-        if (total == 0)
+        if (maxValue == 0)
             return 0f;
 
         var positiveValue = value;
@@ -18,7 +18,7 @@ public static class DoubleHelper
             positiveValue = 0;
         }
 
-        var percent = positiveValue / total;
+        var percent = positiveValue / maxValue;
 
         if (percent < 0)
         {

@@ -14,25 +14,25 @@ namespace BabySleepTracker.Infrastructure.Mixins;
 
 public static class SleepAndEventCellMixin
 {
-    public static IEnumerable<Span> GetTimeStampSpans(DateTimeOffset dt, DateTime selectedDate, bool showUtc)
+    public static IEnumerable<Span> GetTimeStampSpans(DateTimeOffset timeStamp, DateTime selectedDate, bool withTimeZone)
     {
         var tsSpans = new List<Span>
         {
-            SpanFactory.Secondary(I18nHelper.Time(dt), FontSizes.Hint, FontAttributes.Bold)
+            SpanFactory.Secondary(I18nHelper.Time(timeStamp), FontSizes.Hint, FontAttributes.Bold)
         };
 
-        if (showUtc)
+        if (withTimeZone)
         {
-            var timeZone = TimeZoneHelper.TimeZoneToString(dt.Offset);
+            var timeZone = TimeZoneHelper.TimeZoneToString(timeStamp.Offset);
             
             tsSpans.Add(SpanFactory.Secondary($" ({timeZone})", FontSizes.Hint, FontAttributes.Bold));
         }
 
-        // dt.Date is the date in the stamp's own offset, so 23:30 on the 4th, shown while
+        // timeStamp.Date is the date in the stamp's own offset, so 23:30 on the 4th, shown while
         // the 5th is selected, gets the date suffix.
-        if (selectedDate.Date != dt.Date)
+        if (selectedDate.Date != timeStamp.Date)
         {
-            var rightDateString = dt.DateTime;
+            var rightDateString = timeStamp.DateTime;
             var rightDate = $", {I18nHelper.DayMonthShort(rightDateString)}";
             tsSpans.Add(SpanFactory.Secondary(rightDate, FontSizes.Smallest));
         }
