@@ -21,6 +21,12 @@ public static class ElementExtensions
         return layout;
     }
 
+    public static Label Paddings(this Label label, double left = 0, double top = 0, double right = 0, double bottom = 0)
+    {
+        label.Padding = new Thickness(left, top, right, bottom);
+        return label;
+    }
+
     // Every font element (Label, Span, Button, ...) shares the one FontSize and FontAttributes property.
     public static TFont FontSize<TFont>(this TFont fontElement, double size)
         where TFont : BindableObject, IFontElement

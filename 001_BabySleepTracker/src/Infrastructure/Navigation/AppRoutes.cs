@@ -10,7 +10,6 @@ using BabySleepTracker.Features.Children.List;
 using BabySleepTracker.Features.Events.EventEditor;
 using BabySleepTracker.Features.Events.EventExcelExport;
 using BabySleepTracker.Features.Faq.Pages;
-using BabySleepTracker.Features.Norms.NormsList;
 using BabySleepTracker.Features.Notes.Editor;
 using BabySleepTracker.Features.Notes.Export;
 using BabySleepTracker.Features.Notes.List;
@@ -76,7 +75,6 @@ public static class AppRoutes
         Routing.RegisterRoute(nameof(NotificationsListPage), typeof(NotificationsListPage));
         Routing.RegisterRoute(nameof(NotificationsEditorPage), typeof(NotificationsEditorPage));
         Routing.RegisterRoute(nameof(NoteExportPage), typeof(NoteExportPage));
-        Routing.RegisterRoute(nameof(NormsListPage), typeof(NormsListPage));
         Routing.RegisterRoute(nameof(FutureSleepEditorPage), typeof(FutureSleepEditorPage));
         Routing.RegisterRoute(nameof(FaqPage), typeof(FaqPage));
         Routing.RegisterRoute(nameof(EventExcelExportPage), typeof(EventExcelExportPage));
