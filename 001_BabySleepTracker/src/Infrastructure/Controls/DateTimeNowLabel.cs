@@ -4,7 +4,7 @@ using System.Globalization;
 using Xamarin.Forms;
 using Xamarin.CommunityToolkit.Markup;
 
-namespace BabySleepTracker.Infrastructure.Controls.Toolbars
+namespace BabySleepTracker.Infrastructure.Controls
 {
     public sealed class DateTimeNowLabel : Label
     {
