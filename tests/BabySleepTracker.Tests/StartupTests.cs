@@ -1,8 +1,9 @@
 /*
  * The startup flow as a user walks it from a first launch: loader, onboarding, billing offer,
- * login (skipped) and the day-calculation step.
+ * login (skipped), the day-calculation step and the child entry.
  */
 using BabySleepTracker.Features.AppStartup.Onboarding;
+using BabySleepTracker.Features.AppStartup.StartupChild;
 using BabySleepTracker.Features.AppStartup.StartupBilling;
 using BabySleepTracker.Features.AppStartup.StartupDayCalculation;
 using BabySleepTracker.Features.AppStartup.StartupLogin;
@@ -38,6 +39,9 @@ public sealed class StartupTests : HostTestBase
 
         Session.Tap("Пропустить");
         WaitFor<StartupDayCalculationPage>();
-        Assert.Contains("Выбрать", Session.Screen());
+        Session.Tap("Выбрать");
+        WaitFor<StartupChildPage>();
+        Session.Type("Имя", "Аня");
+        Assert.Contains("Имя: \"Аня\"", Session.Screen());
     }
 }
