@@ -32,6 +32,9 @@ public sealed class HostSession
     /// <summary>The longest a command waits for the app to settle.</summary>
     public TimeSpan Budget { get; set; } = TimeSpan.FromSeconds(30);
 
+    /// <summary>The longest tap and type wait for their target to come on screen.</summary>
+    public TimeSpan WaitBudget { get; set; } = TimeSpan.FromSeconds(10);
+
     /// <summary>How long nothing must happen for the app to count as settled.</summary>
     public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(300);
 
@@ -97,6 +100,7 @@ public sealed class HostSession
 
     public void Tap(string text)
     {
+        WaitUntil(() => Find(Read().Taps.Where(t => t.Tap != null), t => t.Text, text) != null);
         OnMain(() =>
         {
             var screen = Read();
@@ -115,6 +119,7 @@ public sealed class HostSession
     /// <summary>Types into the entry or editor (or sets the picker) named by its placeholder, title or label.</summary>
     public void Type(string field, string text)
     {
+        WaitUntil(() => Find(Read().Fields, f => f.Name, field) != null);
         OnMain(() =>
         {
             var screen = Read();
@@ -123,6 +128,19 @@ public sealed class HostSession
             Enter(input, text);
         });
         RunUntilIdle();
+    }
+
+    /// <summary>Waits, as a user does, up to WaitBudget for the screen to show what is asked (work off the main thread may still run).</summary>
+    public bool WaitUntil(Func<bool> shown)
+    {
+        var until = DateTime.UtcNow + WaitBudget;
+        while (!OnMain(shown) && DateTime.UtcNow < until)
+        {
+            Thread.Sleep(100);
+            RunUntilIdle();
+        }
+
+        return OnMain(shown);
     }
 
     /// <summary>The phone's back button: closes the top popup, else the page handles it (navigation and Shell pop).</summary>

@@ -3,7 +3,13 @@
  * test gets a new data folder, so that Start() is a first launch. These tests run one at a time,
  * since Xamarin.Forms keeps the running application and its platform in static state.
  */
+using BabySleepTracker.Features.AppStartup.Onboarding;
+using BabySleepTracker.Features.AppStartup.StartupBilling;
+using BabySleepTracker.Features.AppStartup.StartupChild;
+using BabySleepTracker.Features.AppStartup.StartupDayCalculation;
+using BabySleepTracker.Features.AppStartup.StartupLogin;
 using BabySleepTracker.Host;
+using Xamarin.Forms;
 using Xunit;
 
 namespace BabySleepTracker.Tests;
@@ -29,6 +35,35 @@ public abstract class HostTestBase : IDisposable
 
     /// <summary>Starts the app on this test's data folder and waits until it settles.</summary>
     protected void Start() => Session.Start(DataDir);
+
+    /// <summary>Waits until the page in front is a T (the app may still work off the main thread).</summary>
+    protected T WaitFor<T>() where T : Page
+    {
+        Session.WaitUntil(() => Session.CurrentPage is T);
+        return Assert.IsType<T>(Session.CurrentPage);
+    }
+
+    /// <summary>
+    /// A first launch walked as a user does: onboarding, billing offer and login skipped, the
+    /// day calculation chosen, a child entered and saved; the main shell is then on screen.
+    /// </summary>
+    protected void StartWithChild(string name = "Аня", string birthday = "2026-06-01")
+    {
+        Start();
+        WaitFor<OnboardingPage>();
+        Session.Tap("Пропустить");
+        WaitFor<StartupBillingPage>();
+        Session.Tap("Пропустить");
+        WaitFor<StartupLoginPage>();
+        Session.Tap("Пропустить");
+        WaitFor<StartupDayCalculationPage>();
+        Session.Tap("Выбрать");
+        WaitFor<StartupChildPage>();
+        Session.Type("Имя", name);
+        Session.Type("Дата рождения", birthday);
+        Session.Tap("Сохранить");
+        Session.WaitUntil(() => Session.App.MainPage is Shell);
+    }
 
     public void Dispose()
     {

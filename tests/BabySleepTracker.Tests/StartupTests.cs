@@ -1,47 +1,34 @@
 /*
  * The startup flow as a user walks it from a first launch: loader, onboarding, billing offer,
- * login (skipped), the day-calculation step and the child entry.
+ * login (skipped), the day-calculation step and the child entry, then the main shell's tabs.
  */
-using BabySleepTracker.Features.AppStartup.Onboarding;
-using BabySleepTracker.Features.AppStartup.StartupChild;
-using BabySleepTracker.Features.AppStartup.StartupBilling;
-using BabySleepTracker.Features.AppStartup.StartupDayCalculation;
-using BabySleepTracker.Features.AppStartup.StartupLogin;
-using Xamarin.Forms;
+using BabySleepTracker.Features;
+using BabySleepTracker.Features.Events.EventList;
+using BabySleepTracker.Features.Menu;
+using BabySleepTracker.Features.Sleeps.SleepList.Pages;
+using BabySleepTracker.Features.Stats.Views;
 using Xunit;
 
 namespace BabySleepTracker.Tests;
 
 public sealed class StartupTests : HostTestBase
 {
-    private T WaitFor<T>() where T : Page
-    {
-        for (var i = 0; i < 100 && Session.CurrentPage is not T; i++)
-        {
-            Thread.Sleep(100);
-            Session.RunUntilIdle();
-        }
-
-        return Assert.IsType<T>(Session.CurrentPage);
-    }
-
     [Fact]
-    public void FirstLaunchWalksTheStartupSteps()
+    public void FirstLaunchWalksTheStartupStepsToTheMainShell()
     {
-        Start();
-        WaitFor<OnboardingPage>();
+        StartWithChild();
 
-        Session.Tap("Пропустить");
-        WaitFor<StartupBillingPage>();
-
-        Session.Tap("Пропустить");
-        WaitFor<StartupLoginPage>();
-
-        Session.Tap("Пропустить");
-        WaitFor<StartupDayCalculationPage>();
-        Session.Tap("Выбрать");
-        WaitFor<StartupChildPage>();
-        Session.Type("Имя", "Аня");
-        Assert.Contains("Имя: \"Аня\"", Session.Screen());
+        Assert.IsType<AppShell>(Session.App.MainPage);
+        Assert.IsType<SleepListPage>(Session.CurrentPage);
+        Session.Tap("События");
+        WaitFor<EventListPage>();
+        Session.Tap("Статистика");
+        WaitFor<SleepStatsPage>();
+        Session.Tap("Навигация");
+        WaitFor<MenuPage>();
+        Assert.Contains("Аня", Session.Screen());
+        Session.Tap("Сны");
+        WaitFor<SleepListPage>();
+        Assert.Empty(Session.Errors);
     }
 }
