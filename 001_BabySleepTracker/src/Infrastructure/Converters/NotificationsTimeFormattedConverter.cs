@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using BabySleepTracker.Data.Infrastructure.Extensions;
+using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Factories;
 using Microsoft.Extensions.DependencyInjection;
 using Xamarin.Forms;
