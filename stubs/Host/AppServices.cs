@@ -1,9 +1,14 @@
 /*
  * Stand-in for the platform services that the Android head registered for the app: toasts are
  * printed (and kept for tests), the country comes from the current culture, screen tracking and
- * the permission prompts answer as a device where the user allowed everything.
+ * the permission prompts answer as a device where the user allowed everything. The Android head's own
+ * permission class and platform service are handed in, and its workers run at each start.
  */
 using System.Globalization;
+using Android.Content;
+using AndroidX.Work;
+using BabySleepTracker.Droid.Infrastructure.Workers;
+using BabySleepTracker.Droid.PlatformServices;
 using BabySleepTracker.Infrastructure.Permissions;
 using BabySleepTracker.Infrastructure.PlatformServices;
 using Xamarin.Essentials;
@@ -22,6 +27,14 @@ public static class AppServices
         DependencyService.RegisterSingleton<ICountryService>(new CountryService());
         DependencyService.RegisterSingleton<IFirebaseLogger>(new FirebaseLogger());
         DependencyService.RegisterSingleton<INotificationsPermission>(new GrantedPermission());
+        DependencyService.RegisterSingleton<IAllowNotificationsPermission>(new AllowNotificationsPermission());
+        DependencyService.RegisterSingleton<IDroidDependencyService>(new DroidDependencyService());
+    }
+
+    /// <summary>Runs the Android head's workers once, as its work scheduler did at each start.</summary>
+    public static void RunWorkers()
+    {
+        new LocalBackupWorker(new Context(), new WorkerParameters()).DoWork();
     }
 
     private sealed class ToastService : IToastService

@@ -13,7 +13,9 @@ public static class Program
     public static HostSession CreateSession() => new(() =>
     {
         AppServices.Register();
-        return new BabySleepTracker.App();
+        var app = new BabySleepTracker.App();
+        AppServices.RunWorkers();
+        return app;
     });
 
     public static int Main(string[] args)

@@ -3,8 +3,7 @@ using System.Threading.Tasks;
 using Android.Content;
 using AndroidX.Work;
 using BabySleepTracker.Const;
-using BabySleepTracker.Data;
-using BabySleepTracker.Data.Infrastructure.Helpers;
+using BabySleepTracker.Infrastructure.Data;
 using BabySleepTracker.Droid.PlatformServices;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Settings;
@@ -30,11 +29,11 @@ namespace BabySleepTracker.Droid.Infrastructure.Workers
             {
                 Task.Run(async () =>
                 {
-                    if (await PermissionHelper.CheckWriteStorageAsync())
+                    if (await PermissionHelper.CheckAndRequestWriteStorageAsync())
                     {
                         var bytes = await SqlitePlatform.GetDbBytes(DatabaseNames.TrackerDbName);
 
-                        await new DroidDependencyService().SaveToDownloadsAsync(bytes, FileHelper.GetBackupFileName());
+                        await new DroidDependencyService().SaveToDownloadsAsync(bytes, FileSystemHelper.BackupFileName);
 
                         BackupSettings.BackupSettings_LastAutoBackupDate = NodaTimeHelper.Today;
                     }
