@@ -9,6 +9,8 @@ using Android.Content;
 using AndroidX.Work;
 using BabySleepTracker.Droid.Infrastructure.Workers;
 using BabySleepTracker.Droid.PlatformServices;
+using BabySleepTracker.Infrastructure;
+using BabySleepTracker.Infrastructure.Data;
 using BabySleepTracker.Infrastructure.Permissions;
 using BabySleepTracker.Infrastructure.PlatformServices;
 using Xamarin.Essentials;
@@ -30,6 +32,12 @@ public static class AppServices
         DependencyService.RegisterSingleton<IAllowNotificationsPermission>(new AllowNotificationsPermission());
         DependencyService.RegisterSingleton<IDroidDependencyService>(new DroidDependencyService());
     }
+
+    /// <summary>
+    /// A launch on the phone starts a new process; here the app's static database context of an
+    /// earlier launch is closed, so that it opens the database of the data folder now in use.
+    /// </summary>
+    public static void NewLaunch() => DependencyContainer.Current.Resolve<DbContextBase>().CloseConnection();
 
     /// <summary>Runs the Android head's workers once, as its work scheduler did at each start.</summary>
     public static void RunWorkers()

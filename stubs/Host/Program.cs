@@ -13,6 +13,7 @@ public static class Program
     public static HostSession CreateSession() => new(() =>
     {
         AppServices.Register();
+        AppServices.NewLaunch();
         var app = new BabySleepTracker.App();
         AppServices.RunWorkers();
         return app;

@@ -192,6 +192,10 @@ public sealed class ScreenReader
             case ListView listView:
                 WalkListView(listView);
                 return;
+            case BabySleepTracker.Infrastructure.Controls.Ads.AdvBannerBase:
+                // The ad service has no stand-in ads: the slot the page keeps for its banner stays empty.
+                Show("ad", "(empty slot)", null);
+                return;
         }
 
         if (element is View view && ItemsOf(view) is { } items)

@@ -53,7 +53,7 @@ public sealed class InAppBillingImplementation
 {
     private readonly List<(ItemType Type, InAppBillingPurchase Purchase)> _purchases = new();
 
-    /// <summary>For tests only: when true, a purchase succeeds and is kept.</summary>
+    /// <summary>For tests only: when true, a purchase succeeds and is kept; when false, the store holds none.</summary>
     public static bool Paid { get; set; }
 
     /// <summary>The price text shown for every product.</summary>
@@ -90,6 +90,8 @@ public sealed class InAppBillingImplementation
 
     public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType)
     {
+        if (!Paid)
+            return Task.FromResult(Enumerable.Empty<InAppBillingPurchase>());
         lock (_purchases)
             return Task.FromResult<IEnumerable<InAppBillingPurchase>>(
                 _purchases.Where(p => p.Type == itemType).Select(p => p.Purchase).ToList());
