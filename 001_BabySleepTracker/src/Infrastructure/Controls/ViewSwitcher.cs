@@ -23,13 +23,20 @@ namespace BabySleepTracker.Infrastructure.Controls
             ShowSelected();
         }
 
+        // A lazy view hands its binding context to the view it loads, so it loads once the context is there.
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            ShowSelected();
+        }
+
         private void ShowSelected()
         {
             for (var i = 0; i < Children.Count; i++)
             {
                 var view = Children[i];
                 view.IsVisible = i == SelectedIndex;
-                if (view.IsVisible && view is ILazyView { IsLoaded: false } lazyView)
+                if (view.IsVisible && BindingContext != null && view is ILazyView { IsLoaded: false } lazyView)
                 {
                     lazyView.LoadView();
                 }
