@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using BabySleepTracker.Features.TimeCalc.Models;
 using BabySleepTracker.Infrastructure;
 using BabySleepTracker.Infrastructure.Extensions;
@@ -139,7 +140,7 @@ namespace BabySleepTracker.Features.TimeCalc.Controls
             SelectedEndDate = state.EndDate.Date;
         }
 
-        protected override void OnPropertyChanged(string propertyName = null)
+        protected override void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             switch (propertyName)
             {
