@@ -22,6 +22,8 @@ public static class AppServices
         DependencyService.RegisterSingleton<ICountryService>(new CountryService());
         DependencyService.RegisterSingleton<IFirebaseLogger>(new FirebaseLogger());
         DependencyService.RegisterSingleton<INotificationsPermission>(new GrantedPermission());
+        // The Android head handed in its AllowNotificationsPermission under this name.
+        DependencyService.RegisterSingleton<IAllowNotificationsPermission>(new GrantedPermission());
     }
 
     private sealed class ToastService : IToastService
@@ -45,7 +47,7 @@ public static class AppServices
         }
     }
 
-    private sealed class GrantedPermission : INotificationsPermission
+    private sealed class GrantedPermission : INotificationsPermission, IAllowNotificationsPermission
     {
         public Task<PermissionStatus> CheckStatusAsync() => Task.FromResult(PermissionStatus.Granted);
 

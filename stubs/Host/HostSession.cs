@@ -5,6 +5,8 @@
  * front (Program) and the tests drive the app through this class.
  */
 using System.Globalization;
+using BabySleepTracker.Infrastructure.Helpers;
+using Plugin.LocalNotification.Platforms.Shared;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -28,6 +30,9 @@ public sealed class HostSession
 
     /// <summary>Exceptions that escaped the app's work on the main thread (a crash on a phone).</summary>
     public List<Exception> Errors { get; } = new();
+
+    /// <summary>The local notifications that came while the app ran, oldest first.</summary>
+    public List<NotificationRequest> Notifications { get; } = new();
 
     /// <summary>The longest a command waits for the app to settle.</summary>
     public TimeSpan Budget { get; set; } = TimeSpan.FromSeconds(30);
@@ -69,6 +74,7 @@ public sealed class HostSession
             Console.Error.WriteLine($"error: {exception}");
         };
         Dispatcher.OnQueueDrained = SyncPages;
+        ResetAppStatics();
         OnMain(() =>
         {
             FormsPlatform.Init(Dispatcher, DataDir);
@@ -76,6 +82,24 @@ public sealed class HostSession
             App.SendStart();
         });
         RunUntilIdle();
+    }
+
+    /// <summary>
+    /// A start is a new app process: the app's service container (with its database) and its
+    /// static caches are made again from the data folder, as after a process start.
+    /// </summary>
+    private static void ResetAppStatics()
+    {
+        var assembly = typeof(BabySleepTracker.App).Assembly;
+        assembly.GetType("BabySleepTracker.Infrastructure.DependencyContainer")
+            ?.GetField("_current", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+            ?.SetValue(null, null);
+        foreach (var type in assembly.GetTypes())
+        {
+            type.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly)
+                .FirstOrDefault(p => p.Name == "Cache" && p.SetMethod != null && !p.PropertyType.IsValueType)
+                ?.SetValue(null, null);
+        }
     }
 
     /// <summary>The app goes to the background, as when the user leaves it.</summary>
@@ -241,6 +265,27 @@ public sealed class HostSession
         foreach (var page in come)
         {
             Safely(page.SendAppearing);
+        }
+
+        // The system shows a notification whose time has come while the app runs.
+        ShowDueNotifications();
+    }
+
+    /// <summary>
+    /// Shows the local notifications whose time has come on the phone's clock (the app's time plus
+    /// what Advance moved on), as the system does while the app runs.
+    /// </summary>
+    private void ShowDueNotifications()
+    {
+        if (LocalNotificationCenter.Current.GetPendingNotificationList().Result.Count == 0)
+        {
+            return;
+        }
+
+        foreach (var request in LocalNotificationCenter.Current.TakeDue(NodaTimeHelper.Now + Dispatcher.Skipped))
+        {
+            Notifications.Add(request);
+            Console.WriteLine($"notification: {request.Title}: {request.Description}");
         }
     }
 

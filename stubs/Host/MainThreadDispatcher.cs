@@ -35,6 +35,12 @@ public sealed class MainThreadDispatcher
         get { lock (_gate) return _clock.Elapsed + _skipped; }
     }
 
+    /// <summary>How far Advance has moved the clock ahead of real time.</summary>
+    public TimeSpan Skipped
+    {
+        get { lock (_gate) return _skipped; }
+    }
+
     public SynchronizationContext Context { get; }
 
     /// <summary>The thread the app runs on: the one that pumps (or last pumped) this dispatcher.</summary>

@@ -158,10 +158,18 @@ public sealed class ScreenReader
 
                 return;
             case Button button:
-                Show("button", button.Text, button);
+                Show("button", string.IsNullOrEmpty(button.Text) ? ColorName(button.BackgroundColor) : button.Text, button);
+                return;
+            case View swatch when !((IElementController)swatch).LogicalChildren.Any() && CommandOf(swatch) != null:
+                // A tappable view without text or content (a colour swatch) shows its colour.
+                Show("button", ColorName(swatch.BackgroundColor), swatch);
                 return;
             case ImageButton imageButton:
                 Show("button", ImageName(imageButton.Source), imageButton);
+                return;
+            case Image image when FindTap(image) != null:
+                // An image inside a tappable control (an icon button) shows its file name.
+                Show("button", ImageName(image.Source), image);
                 return;
             case InputView input:
                 var placeholder = input.Placeholder;
@@ -445,6 +453,8 @@ public sealed class ScreenReader
     /// <summary>A property that controls of different makers share by name (the most derived one if hidden).</summary>
     private static object Property(object target, string name) =>
         target.GetType().GetProperties().FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0)?.GetValue(target);
+
+    private static string ColorName(Color color) => $"[{color.ToHex()}]";
 
     private static string ImageName(ImageSource source) => source switch
     {

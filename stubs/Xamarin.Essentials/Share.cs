@@ -42,6 +42,7 @@ public static class Share
         if (!string.Equals(Path.GetFullPath(request.File.FullPath), target, StringComparison.Ordinal))
             System.IO.File.Copy(request.File.FullPath, target, overwrite: true);
         LastSharedPath = target;
+        Console.WriteLine($"shared: {target}");
         return Task.CompletedTask;
     }
 
