@@ -84,7 +84,7 @@ public sealed class NotesTests : HostTestBase
 
         Session.Tap("Настройки");
         AddRule(night);
-        Session.Advance(TimeSpan.FromMinutes(31));
+        Session.Advance(TimeSpan.FromMinutes(2));
         Assert.Single(Session.Notifications);
         Assert.Empty(Session.Errors);
     }
@@ -99,7 +99,7 @@ public sealed class NotesTests : HostTestBase
             Session.Tap("Ночной сон");
         }
 
-        Session.Type("Интервал", "00:30");
+        Session.Type("Интервал", "00:02");
         Session.Tap("Сохранить");
         WaitFor<NotificationsListPage>();
         Session.WaitUntil(() => Session.Screen().Contains("-> От начала"));
