@@ -163,6 +163,10 @@ public sealed class ScreenReader
             case ImageButton imageButton:
                 Show("button", ImageName(imageButton.Source), imageButton);
                 return;
+            case Image image when FindTap(image) != null:
+                // An image inside a tappable control (an icon button) shows its file name.
+                Show("button", ImageName(image.Source), image);
+                return;
             case InputView input:
                 var placeholder = input.Placeholder;
                 var name = string.IsNullOrEmpty(placeholder) ? _lastLabel : placeholder;

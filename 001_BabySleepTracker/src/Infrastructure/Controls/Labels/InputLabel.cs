@@ -34,21 +34,21 @@ public sealed class InputLabelWithPlaceholder : InputLabel
         typeof(bool),
         typeof(InputLabelWithPlaceholder),
         false,
-        BindingMode.TwoWay);
+        BindingMode.OneWay);
 
     public static readonly BindableProperty FilledContentProperty = BindableProperty.Create(
         nameof(FilledContent),
         typeof(string),
         typeof(InputLabelWithPlaceholder),
         string.Empty,
-        BindingMode.TwoWay);
+        BindingMode.OneWay);
 
     public static readonly BindableProperty EmptyContentProperty = BindableProperty.Create(
         nameof(EmptyContent),
         typeof(string),
         typeof(InputLabelWithPlaceholder),
         string.Empty,
-        BindingMode.TwoWay);
+        BindingMode.OneWay);
 
     public InputLabelWithPlaceholder()
     {
