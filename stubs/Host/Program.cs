@@ -1,7 +1,9 @@
 /*
  * Stand-in for the phone: starts the app through the host and gives it a console screen.
  * Usage: BabySleepTracker.Host [--data <folder>]   (or BST_DATA_DIR); a new folder is a first launch.
- * Commands on standard input: tap <text>, type <field> = <text>, back, pick <path>, wait <seconds>, quit.
+ *        [--server <address>]   (or BST_SERVER): the server address the user enters, e.g. http://127.0.0.1:5080.
+ * Commands on standard input: tap <text> ("<text> #2": the second showing it), type <field> = <text>, back, pick <path>, answer <text> (the next prompt's answer),
+ *          wait <seconds>, quit.
  */
 using System.Collections.Concurrent;
 
@@ -22,6 +24,11 @@ public static class Program
         var dataDir = at >= 0 && at + 1 < args.Length
             ? args[at + 1]
             : Environment.GetEnvironmentVariable("BST_DATA_DIR") ?? Path.Combine(Environment.CurrentDirectory, "bst-data");
+
+        // The address the user enters for the app's server (the app adds "/api").
+        var server = Array.IndexOf(args, "--server");
+        BabySleepTracker.Infrastructure.Rest.Infrastructure.HttpClientFacade.SetBaseAddress(
+            server >= 0 && server + 1 < args.Length ? args[server + 1] : Environment.GetEnvironmentVariable("BST_SERVER"));
 
         var session = CreateSession();
         session.Start(dataDir);
