@@ -658,10 +658,17 @@ public sealed class SleepListViewModel : ListViewModelBase
 		{
 			Items =
 			{
+				new ContextMenuSelectableItem(LocalizedResources.Edit_Verb),
 				new ContextMenuSelectableItem(LocalizedResources.Remove_Verb, true)
 			}
 		});
-		if (action == LocalizedResources.Remove_Verb)
+		if (action == LocalizedResources.Edit_Verb)
+		{
+			// The planned sleep editor edits the sleep handed on under its key.
+			NavigationHelper.Add("FutureSleepEditorPage", FutureSleepEditor.FutureSleepEditorPage.SleepToEditKey, item.InnerItem);
+			await Shell.Current.GoToAsync("FutureSleepEditorPage");
+		}
+		else if (action == LocalizedResources.Remove_Verb)
 		{
 			if (DeviceHelper.IsAndroid)
 			{
