@@ -5,6 +5,13 @@
  * front (Program) and the tests drive the app through this class.
  */
 using System.Globalization;
+using BabySleepTracker.Infrastructure;
+using BabySleepTracker.Infrastructure.Data;
+using BabySleepTracker.Infrastructure.Data.Repositories.Children;
+using BabySleepTracker.Infrastructure.Data.Repositories.DayNotes;
+using BabySleepTracker.Infrastructure.Data.Repositories.Events;
+using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
+using BabySleepTracker.Infrastructure.Data.Repositories.StatsSettings;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -14,6 +21,7 @@ namespace BabySleepTracker.Host;
 public sealed class HostSession
 {
     private readonly Func<Application> _createApp;
+    private static bool _launchedBefore;
     private List<Page> _shown = new();
 
     public HostSession(Func<Application> createApp)
@@ -55,6 +63,12 @@ public sealed class HostSession
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("BST_DATA_DIR", DataDir);
         Platform.DataDirectory = DataDir;
+        if (_launchedBefore)
+        {
+            ForgetLastLaunch();
+        }
+
+        _launchedBefore = true;
         MainThread.Dispatcher = action =>
         {
             if (Dispatcher.IsMainThread)
@@ -82,6 +96,23 @@ public sealed class HostSession
             App.SendStart();
         });
         RunUntilIdle();
+    }
+
+    /// <summary>
+    /// A phone starts each launch in a new process; here the process stays, so what the app keeps
+    /// for the whole process is let go the way a restored backup lets it go: the database connection
+    /// closes and the static caches empty, and the next use reads the new data folder.
+    /// </summary>
+    private static void ForgetLastLaunch()
+    {
+        DependencyContainer.Current.Resolve<DbContextBase>().CloseConnection();
+        PlaceRepository.Cache = null;
+        TagRepository.Cache = null;
+        EventCategoryRepository.Cache = null;
+        SleepStatsRepository.Cache = null;
+        EventStatsRepository.Cache = null;
+        ChildrenRepository.Cache = null;
+        NoteRepository.DayStatusesCache = null;
     }
 
     /// <summary>The app goes to the background, as when the user leaves it.</summary>
