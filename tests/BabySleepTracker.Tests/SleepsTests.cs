@@ -21,7 +21,6 @@ using BabySleepTracker.Infrastructure.Rest.Infrastructure;
 using BabySleepTracker.Infrastructure.ViewModels.Items.Base;
 using BabySleepTracker.Models.Dto.Sleep;
 using BabySleepTracker.Models.Enums;
-using BabySleepTracker.Models.Extensions;
 using BabySleepTracker.Resources;
 using ClosedXML.Excel;
 using Xunit;
@@ -265,20 +264,18 @@ public sealed class SleepRuleTests
     }
 
     [Fact]
-    public void MidnightDayCutsASleepAcrossMidnightAtTheDayBoundary()
+    public void DayBoundariesDateThePreviousDaysItemsBeforeTheSelectedDayAndDrawABorderBetweenDays()
     {
-        var evening = SleepsTests.PastSleep(new DateTime(2026, 3, 4, 22, 0, 0), new DateTime(2026, 3, 5, 6, 15, 0), true);
-        var midnight = new DateTimeOffset(2026, 3, 5, 0, 0, 0, evening.Start.Offset);
+        var selected = new DateTime(2026, 3, 5);
+        var items = new[] { TimeStateEnum.Past, TimeStateEnum.Past, TimeStateEnum.Present, TimeStateEnum.Present, TimeStateEnum.Future }
+            .Select(x => (ISleepOrWake)new SleepDto { TimeState = x })
+            .ToList();
 
-        evening.InputDate = new DateTime(2026, 3, 5);
-        Assert.Equal(midnight, evening.StartWithCorrection(SleepDayCalculationEnum.Midnight));
-        Assert.Equal(evening.End.Value, evening.EndWithCorrection(SleepDayCalculationEnum.Midnight));
-        Assert.Equal(evening.Start, evening.StartWithCorrection(SleepDayCalculationEnum.NightFirst));
+        Probe.Dates(selected, items);
 
-        evening.InputDate = new DateTime(2026, 3, 4);
-        Assert.Equal(evening.Start, evening.StartWithCorrection(SleepDayCalculationEnum.Midnight));
-        Assert.Equal(midnight, evening.EndWithCorrection(SleepDayCalculationEnum.Midnight));
-        Assert.True(evening.IsCrossingMidnight());
+        Assert.Equal(new[] { 4, 4, 5, 5, 6 }, items.Select(x => x.InputDate.Day));
+        Assert.Equal(new[] { 1, 3 }, Probe.Borders(selected, items));
+        Assert.Equal(new[] { 1 }, Probe.Borders(selected, items.Take(4).ToList()));
     }
 
     [Fact]
@@ -301,6 +298,15 @@ public sealed class SleepRuleTests
         }
 
         public static IReadOnlyList<ISleepOrWake> Wakes(params ISleep[] ordered) => InsertWakes(ordered).ToList();
+
+        public static void Dates(DateTime date, IReadOnlyList<ISleepOrWake> items) => SetInputDate(date, items);
+
+        /// <summary>The places in the list after which a day border comes.</summary>
+        public static IReadOnlyList<int> Borders(DateTime date, IReadOnlyList<ISleepOrWake> items)
+        {
+            int past = 0, present = 0;
+            return items.Select((x, i) => GetDayBorderCell(date, x, items, ref past, ref present) == null ? -1 : i).Where(i => i >= 0).ToList();
+        }
 
         public static bool ShortEnough(DateTimeOffset start, DateTimeOffset end, int hours) => MaxWakeDurationCheck(start, end, hours);
 
