@@ -270,7 +270,7 @@ namespace BabySleepTracker.Features.Sleeps.FutureSleepEditor
                 
                 // For an existing plan, the interval is shown as the time between now and its
                 // start. This fits the "from now" base, which is the default.
-                _interval = TimeSpanHelper.GetDuration(sleepToEdit.Start, now);
+                _interval = TimeSpanHelper.GetDuration(now, sleepToEdit.Start);
                 
                 placeId = sleepToEdit.PlaceId;
             }
