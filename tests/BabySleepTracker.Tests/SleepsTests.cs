@@ -45,7 +45,8 @@ public sealed class SleepsTests : HostTestBase
         running.Start = running.Start.AddMinutes(-5);
         sleeps.AddOrUpdate(running);
         Session.Advance(TimeSpan.FromSeconds(2));
-        Assert.Contains("5 Минут", Session.Screen());
+        // The running sleep's cell now counts from the earlier start (a minute may have turned meanwhile).
+        Assert.Matches(@"сон:\s+[56] Минут", Session.Screen());
 
         Session.Tap(LocalizedResources.SleepList_StopSleep);
         Session.WaitUntil(() => Session.Screen().Contains(LocalizedResources.SleepList_StartSleep));
