@@ -5,6 +5,13 @@
  * front (Program) and the tests drive the app through this class.
  */
 using System.Globalization;
+using BabySleepTracker.Infrastructure;
+using BabySleepTracker.Infrastructure.Data;
+using BabySleepTracker.Infrastructure.Data.Repositories.Children;
+using BabySleepTracker.Infrastructure.Data.Repositories.DayNotes;
+using BabySleepTracker.Infrastructure.Data.Repositories.Events;
+using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
+using BabySleepTracker.Infrastructure.Data.Repositories.StatsSettings;
 using BabySleepTracker.Infrastructure.Helpers;
 using Plugin.LocalNotification.Platforms.Shared;
 using Rg.Plugins.Popup.Services;
@@ -16,6 +23,7 @@ namespace BabySleepTracker.Host;
 public sealed class HostSession
 {
     private readonly Func<Application> _createApp;
+    private static bool _launchedBefore;
     private List<Page> _shown = new();
 
     public HostSession(Func<Application> createApp)
@@ -43,6 +51,9 @@ public sealed class HostSession
     /// <summary>How long nothing must happen for the app to count as settled.</summary>
     public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(300);
 
+    /// <summary>The texts the next prompts (DisplayPromptAsync) get, as if typed; with none queued a prompt is cancelled.</summary>
+    public static Queue<string> PromptAnswers { get; } = new();
+
     private static IReadOnlyList<Page> Popups => PopupNavigation.Instance.PopupStack;
 
     /// <summary>The page in front: the top popup, else the innermost page shown.</summary>
@@ -57,6 +68,12 @@ public sealed class HostSession
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("BST_DATA_DIR", DataDir);
         Platform.DataDirectory = DataDir;
+        if (_launchedBefore)
+        {
+            ForgetLastLaunch();
+        }
+
+        _launchedBefore = true;
         MainThread.Dispatcher = action =>
         {
             if (Dispatcher.IsMainThread)
@@ -74,9 +91,11 @@ public sealed class HostSession
             Console.Error.WriteLine($"error: {exception}");
         };
         Dispatcher.OnQueueDrained = SyncPages;
-        ResetAppStatics();
         OnMain(() =>
         {
+            MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.PromptRequested");
+            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.PromptRequested",
+                (_, prompt) => prompt.SetResult(PromptAnswers.TryDequeue(out var answer) ? answer : null));
             FormsPlatform.Init(Dispatcher, DataDir);
             App = _createApp();
             App.SendStart();
@@ -85,21 +104,20 @@ public sealed class HostSession
     }
 
     /// <summary>
-    /// A start is a new app process: the app's service container (with its database) and its
-    /// static caches are made again from the data folder, as after a process start.
+    /// A phone starts each launch in a new process; here the process stays, so what the app keeps
+    /// for the whole process is let go the way a restored backup lets it go: the database connection
+    /// closes and the static caches empty, and the next use reads the new data folder.
     /// </summary>
-    private static void ResetAppStatics()
+    private static void ForgetLastLaunch()
     {
-        var assembly = typeof(BabySleepTracker.App).Assembly;
-        assembly.GetType("BabySleepTracker.Infrastructure.DependencyContainer")
-            ?.GetField("_current", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-            ?.SetValue(null, null);
-        foreach (var type in assembly.GetTypes())
-        {
-            type.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly)
-                .FirstOrDefault(p => p.Name == "Cache" && p.SetMethod != null && !p.PropertyType.IsValueType)
-                ?.SetValue(null, null);
-        }
+        DependencyContainer.Current.Resolve<DbContextBase>().CloseConnection();
+        PlaceRepository.Cache = null;
+        TagRepository.Cache = null;
+        EventCategoryRepository.Cache = null;
+        SleepStatsRepository.Cache = null;
+        EventStatsRepository.Cache = null;
+        ChildrenRepository.Cache = null;
+        NoteRepository.DayStatusesCache = null;
     }
 
     /// <summary>The app goes to the background, as when the user leaves it.</summary>
@@ -124,14 +142,14 @@ public sealed class HostSession
 
     public void Tap(string text)
     {
-        WaitUntil(() => Find(Read().Taps.Where(t => t.Tap != null), t => t.Text, text) != null);
+        WaitUntil(() => FindTap(Read().Taps.Where(t => t.Tap != null), text) != null);
         OnMain(() =>
         {
             var screen = Read();
-            var target = Find(screen.Taps.Where(t => t.Tap != null), t => t.Text, text);
+            var target = FindTap(screen.Taps.Where(t => t.Tap != null), text);
             if (target == null)
             {
-                var what = Find(screen.Taps, t => t.Text, text) != null ? "can't be tapped now" : "is not on screen";
+                var what = FindTap(screen.Taps, text) != null ? "can't be tapped now" : "is not on screen";
                 throw new InvalidOperationException($"'{text}' {what}:{Environment.NewLine}{string.Join(Environment.NewLine, screen.Lines)}");
             }
 
@@ -214,6 +232,9 @@ public sealed class HostSession
                 case "pick":
                     FilePicker.PendingPaths.Enqueue(Path.GetFullPath(argument));
                     return $"next file pick: {argument}";
+                case "answer":
+                    PromptAnswers.Enqueue(argument);
+                    return $"next prompt answer: {argument}";
                 case "wait":
                     Advance(TimeSpan.FromSeconds(double.Parse(argument, CultureInfo.InvariantCulture)));
                     break;
@@ -221,7 +242,7 @@ public sealed class HostSession
                 case "screen":
                     break;
                 default:
-                    return "commands: tap <text> | type <field> = <text> | back | pick <path> | wait <seconds> | screen | quit";
+                    return "commands: tap <text> | type <field> = <text> | back | pick <path> | answer <text> | wait <seconds> | screen | quit";
             }
         }
         catch (InvalidOperationException exception)
@@ -323,6 +344,16 @@ public sealed class HostSession
                 timePicker.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture);
                 break;
         }
+    }
+
+    /// <summary>"text #n" is the n-th of the targets showing that same text; else as Find.</summary>
+    private static TapTarget FindTap(IEnumerable<TapTarget> taps, string text)
+    {
+        var nth = System.Text.RegularExpressions.Regex.Match(text, @"^(.+) #(\d+)$");
+        return nth.Success
+            ? taps.Where(t => string.Equals(t.Text?.Trim(), nth.Groups[1].Value, StringComparison.OrdinalIgnoreCase))
+                .ElementAtOrDefault(int.Parse(nth.Groups[2].Value, CultureInfo.InvariantCulture) - 1)
+            : Find(taps, t => t.Text, text);
     }
 
     /// <summary>The first whose text is the one asked for (any case), else the first that contains it.</summary>
