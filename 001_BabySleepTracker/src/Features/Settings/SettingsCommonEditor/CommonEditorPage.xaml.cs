@@ -10,6 +10,7 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Features.Settings.SettingsCommonEditor
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CommonEditorPage : PageWithBanner
     {
         public CommonEditorPage()
