@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Essentials' Launcher, Browser, Email and Clipboard: nothing is opened or
-// sent; the last address, message and copied text are kept for the host to show.
+// sent; the last address, message and copied text are kept for the host to show, and what would
+// open is printed.
 namespace Xamarin.Essentials;
 
 public static class Launcher
@@ -9,6 +10,7 @@ public static class Launcher
     public static Task OpenAsync(string uri)
     {
         LastUri = uri;
+        Console.WriteLine($"launcher: {uri}");
         return Task.CompletedTask;
     }
 }
@@ -20,6 +22,7 @@ public static class Browser
     public static Task OpenAsync(string uri)
     {
         LastUri = uri;
+        Console.WriteLine($"browser: {uri}");
         return Task.CompletedTask;
     }
 }
@@ -40,6 +43,7 @@ public static class Email
     public static Task ComposeAsync(EmailMessage message)
     {
         LastMessage = message;
+        Console.WriteLine($"email: {string.Join(", ", message.To)}: {message.Subject}");
         return Task.CompletedTask;
     }
 }
