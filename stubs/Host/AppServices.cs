@@ -1,8 +1,7 @@
 /*
  * Stand-in for the platform services that the Android head registered for the app: toasts are
  * printed (and kept for tests), the country comes from the current culture, screen tracking and
- * the permission prompts answer as a device where the user allowed everything (exact alarms and
- * battery optimisation included); "Downloads" is a folder in the data folder.
+ * the permission prompts answer as a device where the user allowed everything.
  */
 using System.Globalization;
 using BabySleepTracker.Infrastructure.Permissions;
@@ -23,7 +22,6 @@ public static class AppServices
         DependencyService.RegisterSingleton<ICountryService>(new CountryService());
         DependencyService.RegisterSingleton<IFirebaseLogger>(new FirebaseLogger());
         DependencyService.RegisterSingleton<INotificationsPermission>(new GrantedPermission());
-        DependencyService.RegisterSingleton<IDroidDependencyService>(new DroidServices());
     }
 
     private sealed class ToastService : IToastService
@@ -52,30 +50,5 @@ public static class AppServices
         public Task<PermissionStatus> CheckStatusAsync() => Task.FromResult(PermissionStatus.Granted);
 
         public Task<PermissionStatus> RequestAsync() => Task.FromResult(PermissionStatus.Granted);
-    }
-
-    private sealed class DroidServices : IDroidDependencyService
-    {
-        public bool CanUseExactsAlarms => true;
-
-        public bool IsInPowerWhiteList => true;
-
-        public void GoToExactAlarmSettings()
-        {
-        }
-
-        public void GoToPowerSettings()
-        {
-        }
-
-        public Task<bool> SaveToDownloadsAsync(string pathToData) =>
-            SaveToDownloadsAsync(File.ReadAllBytes(pathToData), Path.GetFileName(pathToData));
-
-        public async Task<bool> SaveToDownloadsAsync(byte[] data, string fileName)
-        {
-            var downloads = Directory.CreateDirectory(Path.Combine(FileSystem.AppDataDirectory, "Downloads")).FullName;
-            await File.WriteAllBytesAsync(Path.Combine(downloads, fileName), data);
-            return true;
-        }
     }
 }

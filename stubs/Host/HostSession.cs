@@ -197,7 +197,7 @@ public sealed class HostSession
                 case "screen":
                     break;
                 default:
-                    return "commands: tap <text>[ #n] | type <field> = <text> | back | pick <path> | wait <seconds> | screen | quit";
+                    return "commands: tap <text> | type <field> = <text> | back | pick <path> | wait <seconds> | screen | quit";
             }
         }
         catch (InvalidOperationException exception)
@@ -280,22 +280,11 @@ public sealed class HostSession
         }
     }
 
-    /// <summary>
-    /// The first whose text is the one asked for (any case), else the first that contains it;
-    /// "text #n" takes the n-th of them (e.g. a button that shares its text with a tab).
-    /// </summary>
+    /// <summary>The first whose text is the one asked for (any case), else the first that contains it.</summary>
     private static T Find<T>(IEnumerable<T> items, Func<T, string> textOf, string text) where T : class
     {
-        var skip = 0;
-        var hash = text.LastIndexOf(" #", StringComparison.Ordinal);
-        if (hash > 0 && int.TryParse(text[(hash + 2)..], out var nth) && nth > 0)
-        {
-            skip = nth - 1;
-            text = text[..hash];
-        }
-
         var list = items.Where(i => !string.IsNullOrEmpty(textOf(i))).ToList();
-        return list.Where(i => string.Equals(textOf(i).Trim(), text, StringComparison.OrdinalIgnoreCase)).Skip(skip).FirstOrDefault()
-            ?? list.Where(i => textOf(i).Contains(text, StringComparison.OrdinalIgnoreCase)).Skip(skip).FirstOrDefault();
+        return list.FirstOrDefault(i => string.Equals(textOf(i).Trim(), text, StringComparison.OrdinalIgnoreCase))
+            ?? list.FirstOrDefault(i => textOf(i).Contains(text, StringComparison.OrdinalIgnoreCase));
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the phone: starts the app through the host and gives it a console screen.
  * Usage: BabySleepTracker.Host [--data <folder>]   (or BST_DATA_DIR); a new folder is a first launch.
- * Commands on standard input: tap <text> (tap <text> #n: the n-th with that text), type <field> = <text>, back, pick <path>, wait <seconds>, quit.
+ * Commands on standard input: tap <text>, type <field> = <text>, back, pick <path>, wait <seconds>, quit.
  */
 using System.Collections.Concurrent;
 

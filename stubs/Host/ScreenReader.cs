@@ -192,14 +192,6 @@ public sealed class ScreenReader
             case ListView listView:
                 WalkListView(listView);
                 return;
-            case Image image:
-                // An icon alone is shown only where it is all a tappable shows (e.g. a row of social links).
-                if (TapOwner(image) is { } owner && !HasText(owner))
-                {
-                    Show("image", ImageName(image.Source), image);
-                }
-
-                return;
         }
 
         if (element is View view && ItemsOf(view) is { } items)
@@ -286,25 +278,6 @@ public sealed class ScreenReader
 
         return null;
     }
-
-    /// <summary>The nearest element (this one or around it) that a finger on it would tap.</summary>
-    private static Element TapOwner(Element element)
-    {
-        for (var e = element; e != null && e is not Page; e = e.Parent)
-        {
-            if (e is VisualElement visual && TakesTouches(visual) && (e is Button or ImageButton
-                || (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().Any() == true || CommandOf(e) != null))
-            {
-                return e;
-            }
-        }
-
-        return null;
-    }
-
-    private static bool HasText(Element element) =>
-        element is Label { Text.Length: > 0 } or Label { FormattedText: not null }
-        || ((IElementController)element).LogicalChildren.Any(HasText);
 
     /// <summary>A control of the app that takes taps through a Command property of its own.</summary>
     private static Action CommandOf(Element element)
