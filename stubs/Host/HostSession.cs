@@ -7,6 +7,7 @@
 using System.Globalization;
 using BabySleepTracker.Infrastructure;
 using BabySleepTracker.Infrastructure.Data;
+using BabySleepTracker.Infrastructure.Services;
 using BabySleepTracker.Infrastructure.Data.Repositories.Children;
 using BabySleepTracker.Infrastructure.Data.Repositories.DayNotes;
 using BabySleepTracker.Infrastructure.Data.Repositories.Events;
@@ -111,6 +112,11 @@ public sealed class HostSession
     private static void ForgetLastLaunch()
     {
         DependencyContainer.Current.Resolve<DbContextBase>().CloseConnection();
+        // The service container and the log are made once per process; they go with it.
+        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+        typeof(DependencyContainer).GetField("_current", flags)!.SetValue(null, null);
+        typeof(LogService).GetField("_current", flags)!.SetValue(null, null);
+        Serilog.Log.CloseAndFlush();
         PlaceRepository.Cache = null;
         TagRepository.Cache = null;
         EventCategoryRepository.Cache = null;
