@@ -3,6 +3,8 @@
  * reminder rules: which local notifications the facade schedules for a sleep's start and end.
  */
 using System.Reflection;
+using BabySleepTracker.Features.Billing;
+using BabySleepTracker.Features.Menu;
 using BabySleepTracker.Features.Notes.Editor;
 using BabySleepTracker.Features.Notes.List;
 using BabySleepTracker.Features.Notifications.Infrastructure;
@@ -15,6 +17,7 @@ using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Models.Dto.Planning;
 using BabySleepTracker.Models.Dto.Sleep;
 using BabySleepTracker.Resources;
+using Plugin.InAppBilling;
 using Plugin.LocalNotification.Platforms.Shared;
 using Xunit;
 
@@ -89,7 +92,49 @@ public sealed class NotesTests : HostTestBase
         Assert.Empty(Session.Errors);
     }
 
-    private void AddRule(bool night)
+    [Fact]
+    public void PaidAppSchedulesRemindersWhenASleepStartsAndReschedulesThemWhenItEnds()
+    {
+        StartWithChild();
+        Session.Tap("Навигация");
+        Session.Tap("Покупки");
+        WaitFor<BillingPage>();
+        InAppBillingImplementation.Paid = true;
+        try
+        {
+            Session.Tap("sub_month_1");
+            Session.Tap("Да");
+            Assert.True(Session.WaitUntil(() => AppFeatures.IsPaidVersion));
+        }
+        finally
+        {
+            InAppBillingImplementation.Paid = false;
+        }
+
+        Session.Back();
+        WaitFor<MenuPage>();
+        Session.Tap("Напоминания");
+        var night = DayTimeHelper.IsNightTime(NodaTimeHelper.Now.TimeOfDay);
+        AddRule(night, interval: "01:00");
+        AddRule(night, "От конца", "01:00");
+        var pending = () => LocalNotificationCenter.Current.GetPendingNotificationList().Result.Select(r => r.Description).ToList();
+
+        Session.Tap("Сны");
+        Session.Tap("Начать");
+        Assert.True(Session.WaitUntil(() => Session.Screen().Contains("Завершить")));
+        var fromStart = night ? LocalizedResources.Notifications_FromNightStart : LocalizedResources.Notifications_FromDayStart;
+        Assert.Contains(fromStart, pending());
+
+        // Ending the sleep drops the reminder from its start for the one from its end.
+        Session.Tap("Завершить");
+        Assert.True(Session.WaitUntil(() => Session.Screen().Contains("Начать")));
+        Assert.DoesNotContain(fromStart, pending());
+        Assert.Contains(night ? LocalizedResources.Notifications_FromNightEnd : LocalizedResources.Notifications_FromDayEnd, pending());
+        LocalNotificationCenter.Current.Cancel(LocalNotificationCenter.Current.GetPendingNotificationList().Result.Select(r => r.NotificationId).ToArray());
+        Assert.Empty(Session.Errors);
+    }
+
+    private void AddRule(bool night, string point = "От начала", string interval = "00:02")
     {
         Session.Tap("[ic_plus]");
         WaitFor<NotificationsEditorPage>();
@@ -99,10 +144,16 @@ public sealed class NotesTests : HostTestBase
             Session.Tap("Ночной сон");
         }
 
-        Session.Type("Интервал", "00:02");
+        if (point != "От начала")
+        {
+            Session.Tap("От начала");
+            Session.Tap(point);
+        }
+
+        Session.Type("Интервал", interval);
         Session.Tap("Сохранить");
         WaitFor<NotificationsListPage>();
-        Session.WaitUntil(() => Session.Screen().Contains("-> От начала"));
+        Session.WaitUntil(() => Session.Screen().Contains("-> " + point));
     }
 
     [Fact]
