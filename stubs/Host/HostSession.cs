@@ -25,6 +25,7 @@ public sealed class HostSession
 {
     private readonly Func<Application> _createApp;
     private static bool _launchedBefore;
+    private TimeSpan _skippedBeforeStart;
     private List<Page> _shown = new();
 
     public HostSession(Func<Application> createApp)
@@ -75,6 +76,7 @@ public sealed class HostSession
         }
 
         _launchedBefore = true;
+        _skippedBeforeStart = Dispatcher.Skipped;
         MainThread.Dispatcher = action =>
         {
             if (Dispatcher.IsMainThread)
@@ -300,7 +302,7 @@ public sealed class HostSession
 
     /// <summary>
     /// Shows the local notifications whose time has come on the phone's clock (the app's time plus
-    /// what Advance moved on), as the system does while the app runs.
+    /// what Advance moved on since this start), as the system does while the app runs.
     /// </summary>
     private void ShowDueNotifications()
     {
@@ -309,7 +311,7 @@ public sealed class HostSession
             return;
         }
 
-        foreach (var request in LocalNotificationCenter.Current.TakeDue(NodaTimeHelper.Now + Dispatcher.Skipped))
+        foreach (var request in LocalNotificationCenter.Current.TakeDue(NodaTimeHelper.Now + Dispatcher.Skipped - _skippedBeforeStart))
         {
             Notifications.Add(request);
             Console.WriteLine($"notification: {request.Title}: {request.Description}");
