@@ -22,6 +22,7 @@ public static class AppServices
         DependencyService.RegisterSingleton<ICountryService>(new CountryService());
         DependencyService.RegisterSingleton<IFirebaseLogger>(new FirebaseLogger());
         DependencyService.RegisterSingleton<INotificationsPermission>(new GrantedPermission());
+        DependencyService.RegisterSingleton<IAllowNotificationsPermission>(new GrantedPermission());
     }
 
     private sealed class ToastService : IToastService
@@ -45,7 +46,7 @@ public static class AppServices
         }
     }
 
-    private sealed class GrantedPermission : INotificationsPermission
+    private sealed class GrantedPermission : INotificationsPermission, IAllowNotificationsPermission
     {
         public Task<PermissionStatus> CheckStatusAsync() => Task.FromResult(PermissionStatus.Granted);
 

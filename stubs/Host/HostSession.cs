@@ -72,16 +72,37 @@ public sealed class HostSession
             Console.Error.WriteLine($"error: {exception}");
         };
         Dispatcher.OnQueueDrained = SyncPages;
+        ResetAppStatics();
         OnMain(() =>
         {
-            MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.PromptRequested");
-            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.PromptRequested",
+            MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.SendPrompt");
+            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.SendPrompt",
                 (_, prompt) => prompt.SetResult(PromptAnswers.TryDequeue(out var answer) ? answer : null));
             FormsPlatform.Init(Dispatcher, DataDir);
             App = _createApp();
             App.SendStart();
         });
         RunUntilIdle();
+    }
+
+    /// <summary>
+    /// A start is a new app process: the database is opened again in the data folder and the
+    /// app's static caches are made again from it. (The service container stays, as services that
+    /// the app keeps in static fields hold on to it; its database context reopens.)
+    /// </summary>
+    private static void ResetAppStatics()
+    {
+        var assembly = typeof(BabySleepTracker.App).Assembly;
+        var container = assembly.GetType("BabySleepTracker.Infrastructure.DependencyContainer")
+            ?.GetField("_current", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+            ?.GetValue(null) as BabySleepTracker.Infrastructure.DependencyContainer;
+        container?.Resolve<BabySleepTracker.Infrastructure.Data.DbContextBase>().CloseConnection();
+        foreach (var type in assembly.GetTypes())
+        {
+            type.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly)
+                .FirstOrDefault(p => p.Name == "Cache" && p.SetMethod != null && !p.PropertyType.IsValueType)
+                ?.SetValue(null, null);
+        }
     }
 
     /// <summary>The app goes to the background, as when the user leaves it.</summary>
@@ -238,6 +259,9 @@ public sealed class HostSession
             return;
         }
 
+        // The root page is on the platform now, as after the platform sets it: alerts and prompts
+        // that it queued go out.
+        App.MainPage.IsPlatformEnabled = true;
         var visible = ScreenReader.PageChain(Root).Concat(Popups.SelectMany(ScreenReader.PageChain)).ToList();
         var gone = _shown.Where(p => !visible.Contains(p)).Reverse().ToList();
         var come = visible.Where(p => !_shown.Contains(p)).ToList();

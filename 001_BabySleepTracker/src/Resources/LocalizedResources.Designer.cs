@@ -4350,7 +4350,7 @@ namespace BabySleepTracker.Resources {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Вход.
+        ///   Ищет локализованную строку, похожую на Регистрация.
         /// </summary>
         public static string Auth_Registration {
             get {

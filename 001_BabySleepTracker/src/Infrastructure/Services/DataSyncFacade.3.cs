@@ -80,8 +80,8 @@ namespace BabySleepTracker.Infrastructure.Services
             ChildrenRepository.Cache = null;
         }
         /// <summary>
-        /// Same reconciliation as for children, applied to event categories; no cache is reset
-        /// here.
+        /// Same reconciliation as for children, applied to event categories; the raw writes run no
+        /// hooks, so the category cache is reset here.
         /// </summary>
         private void UpdateLocalEventCategories(DataSyncDto entry)
         {
@@ -124,6 +124,8 @@ namespace BabySleepTracker.Infrastructure.Services
                 _eventCategoryRepository.Delete(false);
                 _eventCategoryRepository.InsertOrReplaceRaw(data.Select(EventCategoryConverter.ToDb));
             }
+
+            EventCategoryRepository.Cache = null;
         }
         /// <summary>
         /// Same reconciliation for sleep statistics settings, with StatsConversion applied to each

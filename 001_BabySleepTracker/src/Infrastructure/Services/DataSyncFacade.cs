@@ -224,10 +224,7 @@ namespace BabySleepTracker.Infrastructure.Services
                     {
                         if (await PopupManager.ShowConfirmationAsync(LocalizedResources.Warning, LocalizedResources.Sync_SyncAfterLogin_Confirmation0))
                         {
-                            // Choosing the cloud side wipes local data before downloading. If the
-                            // cloud turns out to have no keys, ForceDownloadAsync skips the wipe
-                            // and the download.
-                            await ForceDownloadAsync(linkId, true);
+                            await ForceUploadAsync(linkId);
                             SyncKeysHelper.Clear();
                             SyncPreferences.Sync_IsFirstSyncFired = true;
                         }
@@ -236,7 +233,10 @@ namespace BabySleepTracker.Infrastructure.Services
                     {
                         if (await PopupManager.ShowConfirmationAsync(LocalizedResources.Warning, LocalizedResources.Sync_SyncAfterLogin_Confirmation1))
                         {
-                            await ForceUploadAsync(linkId);
+                            // Choosing the cloud side wipes local data before downloading. If the
+                            // cloud turns out to have no keys, ForceDownloadAsync skips the wipe
+                            // and the download.
+                            await ForceDownloadAsync(linkId, true);
                             SyncKeysHelper.Clear();
                             SyncPreferences.Sync_IsFirstSyncFired = true;
                         }
