@@ -1,0 +1,200 @@
+/*
+ * Children, the user profile, sync and the Excel report through the host, against the server
+ * stand-in started on a free loopback port; the address is set as the host sets the one the user
+ * enters. The account jobs need the full version: the test buys it on the store stand-in and the
+ * startup billing step restores it.
+ */
+using BabySleepTracker.Const;
+using BabySleepTracker.Features.AppStartup.Onboarding;
+using BabySleepTracker.Features.AppStartup.StartupBilling;
+using BabySleepTracker.Features.AppStartup.StartupChild;
+using BabySleepTracker.Features.AppStartup.StartupDayCalculation;
+using BabySleepTracker.Features.AppStartup.StartupLogin;
+using BabySleepTracker.Features.Events.EventList;
+using BabySleepTracker.Features.Menu;
+using BabySleepTracker.Features.Sleeps.SleepList.Pages;
+using BabySleepTracker.Features.UserProfile;
+using BabySleepTracker.Host;
+using BabySleepTracker.Infrastructure.Rest.Infrastructure;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Hosting;
+using Plugin.InAppBilling;
+using Xamarin.Forms;
+using Xunit;
+
+namespace BabySleepTracker.Tests;
+
+/// <summary>The server stand-in for the class; at the end the store forgets the purchases the tests made.</summary>
+public sealed class AccountServer : IDisposable
+{
+    private readonly WebApplication _server = Server.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
+
+    public AccountServer()
+    {
+        _server.Start();
+        Address = _server.Urls.First();
+    }
+
+    public string Address { get; }
+
+    public void Dispose()
+    {
+        _server.StopAsync().Wait();
+        ((System.Collections.IList)typeof(InAppBillingImplementation)
+            .GetField("_purchases", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!
+            .GetValue(CrossInAppBilling.Current)!).Clear();
+    }
+}
+
+public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
+{
+    public AccountTests(AccountServer server)
+    {
+        HttpClientFacade.SetBaseAddress(server.Address);
+        AppServices.Toasts.Clear();
+    }
+
+    [Fact]
+    public void ProfileRegistersLogsOutLogsInResetsAndChangesThePasswordAndIsDeleted()
+    {
+        StartPaidWithChild();
+        OpenProfile();
+
+        Session.Tap("Регистрация #2");
+        Session.Type("Email", "a@b");
+        Session.Tap("Регистрация #2");
+        Session.Type("Email", "olga@example.com");
+        Session.Tap("Регистрация #2");
+        Assert.Equal(new[] { "Поле \"Email\" не может быть пустым.", "Поле \"Email\" не может быть пустым.", "Поле \"Пароль\" не может быть пустым." },
+            AppServices.Toasts);
+
+        Session.Type("Пароль", "secret12");
+        Session.Tap("Регистрация #2");
+        Session.Tap("Нет");
+        Assert.Contains("label: olga@example.com", Session.Screen());
+
+        HostSession.PromptAnswers.Enqueue("newsecret1");
+        Session.Tap("olga@example.com");
+        Session.Tap("Изменить пароль");
+        Session.Tap("olga@example.com");
+        Session.Tap("Выход");
+        Session.Tap("Да");
+        Session.Tap("Вход");
+        Assert.Contains("entry: Email: \"olga@example.com\"", Session.Screen());
+
+        Session.Tap("Забыл пароль");
+        Assert.Contains("На указанный email отправлено письмо с временным паролем.", Session.Screen());
+        Session.Tap("Ок");
+
+        Session.Type("Пароль", "secret12");
+        Session.Tap("Вход #2");
+        Assert.Contains("В учетных данных допущены ошибки", Session.Screen());
+        Session.Back();
+        Session.Type("Пароль", "newsecret1");
+        Session.Tap("Вход #2");
+        Session.Tap("Использовать данные сервера");
+        Session.Tap("Да");
+        Assert.Contains("label: olga@example.com", Session.Screen());
+
+        Session.Tap("olga@example.com");
+        Session.Tap("Удалить аккаунт");
+        Session.Tap("Да");
+        Assert.Equal("Аккаунт успешно удален.", AppServices.Toasts.Last());
+        Session.Tap("Вход");
+        Session.Type("Email", "olga@example.com");
+        Session.Type("Пароль", "newsecret1");
+        Session.Tap("Вход #2");
+        Assert.Contains("Пользователь с такими учетными данными не найден", Session.Screen());
+        Assert.Empty(Session.Errors);
+    }
+
+    [Fact]
+    public void SyncUploadsOneDeviceAndASecondDataFolderDownloadsIt()
+    {
+        StartPaidWithChild();
+        Session.Tap("Начать");
+        DeclineWidget();
+        Session.Tap("Завершить");
+        OpenProfile();
+        Session.Type("Email", "ivan@example.com");
+        Session.Type("Пароль", "secret12");
+        Session.Tap("Регистрация #2");
+        Session.Tap("Нет");
+        // A change after the first upload goes up with the profile's sync.
+        Session.Tap("События");
+        Session.Tap("Добавить событие");
+        Session.Tap("Кормление");
+        DeclineWidget();
+        Session.Tap("Навигация");
+        Session.Tap("Синхронизация");
+        var sleeps = Items<SleepListPage>(Session, "Сны");
+        var events = Items<EventListPage>(Session, "События");
+        Session.Stop();
+
+        var second = Program.CreateSession();
+        second.Start(DataDir + "-second");
+        second.WaitUntil(() => second.CurrentPage is OnboardingPage);
+        second.Tap("Пропустить");
+        second.WaitUntil(() => second.CurrentPage is StartupBillingPage);
+        second.Tap("Пропустить");
+        second.WaitUntil(() => second.CurrentPage is StartupLoginPage);
+        second.Type("Email", "ivan@example.com");
+        second.Type("Пароль", "secret12");
+        second.Tap("Вход и скачать");
+        second.WaitUntil(() => second.App.MainPage is Shell);
+        Assert.Equal(sleeps, Items<SleepListPage>(second, "Сны"));
+        Assert.Equal(events, Items<EventListPage>(second, "События"));
+        Assert.Contains(sleeps, x => x.Contains("Дневной сон"));
+        Assert.Contains(events, x => x.Contains("Кормление"));
+        second.Stop();
+        Assert.Empty(Session.Errors.Concat(second.Errors));
+        Directory.Delete(second.DataDir, true);
+    }
+
+    private static List<string> Items<TPage>(HostSession session, string tab) where TPage : Page
+    {
+        session.Tap(tab);
+        session.WaitUntil(() => session.CurrentPage is TPage);
+        // The rows of the day (a time and what it is), without the stats and the running wake.
+        return session.Screen().Split(Environment.NewLine).Where(x => x.StartsWith("item: ") && x.Contains(" | ") && char.IsDigit(x[6])).ToList();
+    }
+
+    /// <summary>The full version offers the widget after the first entry.</summary>
+    private void DeclineWidget()
+    {
+        if (Session.Screen().Contains("Показывать в виджете"))
+        {
+            Session.Tap("Нет");
+        }
+    }
+
+    private void OpenProfile()
+    {
+        Session.Tap("Навигация");
+        WaitFor<MenuPage>();
+        Session.Tap("Профиль");
+        WaitFor<UserProfilePage>();
+    }
+
+    /// <summary>The startup flow with a full-version purchase restored on the billing step.</summary>
+    private void StartPaidWithChild()
+    {
+        Start();
+        WaitFor<OnboardingPage>();
+        InAppBillingImplementation.Paid = true;
+        CrossInAppBilling.Current.PurchaseAsync(BillingIds.SleepTrackerFullVersion, ItemType.InAppPurchase).Wait();
+        InAppBillingImplementation.Paid = false;
+        Session.Tap("Пропустить");
+        WaitFor<StartupBillingPage>();
+        Session.Tap("Восстановить");
+        WaitFor<StartupLoginPage>();
+        Session.Tap("Пропустить");
+        WaitFor<StartupDayCalculationPage>();
+        Session.Tap("Выбрать");
+        WaitFor<StartupChildPage>();
+        Session.Type("Имя", "Аня");
+        Session.Type("Дата рождения", "2026-06-01");
+        Session.Tap("Сохранить");
+        Session.WaitUntil(() => Session.App.MainPage is Shell);
+    }
+}
