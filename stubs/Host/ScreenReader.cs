@@ -158,7 +158,7 @@ public sealed class ScreenReader
 
                 return;
             case Button button:
-                Show("button", button.Text, button);
+                Show("button", string.IsNullOrEmpty(button.Text) ? ImageName(button.ImageSource) ?? _lastLabel : button.Text, button);
                 return;
             case ImageButton imageButton:
                 Show("button", ImageName(imageButton.Source), imageButton);
@@ -200,11 +200,23 @@ public sealed class ScreenReader
             return;
         }
 
+        var shown = _lines.Count + (_itemTexts?.Count ?? 0);
         foreach (var child in ((IElementController)element).LogicalChildren.ToList())
         {
             Walk(child);
         }
+
+        // A view that takes taps and shows no text (an image button, a colour box) goes by its
+        // image, else by the label before it.
+        if (_lines.Count + (_itemTexts?.Count ?? 0) == shown && element is View tapped
+            && (CommandOf(tapped) != null || tapped.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
+        {
+            Show("button", ImageName(ImageIn(tapped)?.Source) ?? _lastLabel, tapped);
+        }
     }
+
+    private static Image ImageIn(Element element) => element as Image
+        ?? ((IElementController)element).LogicalChildren.Select(ImageIn).FirstOrDefault(i => i != null);
 
     private void Show(string kind, string text, Element tappable)
     {

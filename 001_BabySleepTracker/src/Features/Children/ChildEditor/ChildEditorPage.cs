@@ -5,7 +5,9 @@ using Xamarin.Forms;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Pages;
 using BabySleepTracker.Infrastructure.Helpers;
+using Xamarin.Forms.Xaml;
 
+[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class ChildEditorPage : PageWithBanner
 {
     public static string ChildForEditKey => nameof(ChildForEditKey);

@@ -185,6 +185,7 @@ namespace BabySleepTracker.Features.Children.ChildEditor
                     SyncId      = _originalItem.SyncId,
                     Name        = Name,
                     Birthday    = Birthday,
+                    IsSelected  = _originalItem.IsSelected,
                     ColorLight = ColorLight,
                     ColorDark = ColorDark
                 };
