@@ -10,11 +10,14 @@ using BabySleepTracker.Features.AppStartup.StartupBilling;
 using BabySleepTracker.Features.AppStartup.StartupChild;
 using BabySleepTracker.Features.AppStartup.StartupDayCalculation;
 using BabySleepTracker.Features.AppStartup.StartupLogin;
+using BabySleepTracker.Features.Children.ChildEditor;
+using BabySleepTracker.Features.Children.List;
 using BabySleepTracker.Features.Events.EventList;
 using BabySleepTracker.Features.Menu;
 using BabySleepTracker.Features.Sleeps.SleepList.Pages;
 using BabySleepTracker.Features.UserProfile;
 using BabySleepTracker.Host;
+using BabySleepTracker.Infrastructure.Data.Repositories.Children;
 using BabySleepTracker.Infrastructure.Rest.Infrastructure;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Hosting;
@@ -149,6 +152,59 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         second.Stop();
         Assert.Empty(Session.Errors.Concat(second.Errors));
         Directory.Delete(second.DataDir, true);
+    }
+
+    [Fact]
+    public void ChildrenAddEditSelectAndDelete()
+    {
+        StartPaidWithChild();
+        Session.Tap("Навигация");
+        Session.Tap("Дети");
+        WaitFor<ChildrenListPage>();
+        Session.Tap("[ic_plus]");
+        WaitFor<ChildEditorPage>();
+        Session.Type("Имя", "Боря");
+        Session.Type("Дата рождения", "2025-03-01");
+        Session.Tap("Сохранить");
+        WaitFor<ChildrenListPage>();
+        Assert.Contains("item: Боря | 1 Год, 9 Месяцев, 17 Дней", Session.Screen());
+
+        Session.Tap("Боря");
+        Session.Tap("Редактировать");
+        WaitFor<ChildEditorPage>();
+        Session.Type("Имя", "Борис");
+        Session.Type("Дата рождения", "2025-02-01");
+        var colour = ChildrenRepository.Cache.ColorLight;
+        Session.Tap("Цвет");
+        Session.Tap("Цвета");
+        Session.Tap("Цвета #9");
+        Session.Tap("Сохранить");
+        Session.Tap("Сохранить");
+        WaitFor<ChildrenListPage>();
+        Assert.Contains("item: Борис | 1 Год, 10 Месяцев, 17 Дней", Session.Screen());
+        Assert.DoesNotContain("Боря", Session.Screen());
+
+        // Аня is selected; the other tabs follow the child chosen here.
+        Session.Tap("Аня");
+        Session.Tap("Выбрать");
+        Assert.Contains("item: Аня | 6 Месяцев, 17 Дней | 28 Недель | 28 Недель: [x]", Session.Screen());
+        Session.Tap("Сны");
+        WaitFor<SleepListPage>();
+        Assert.Contains("label: 6мес. 17д.", Session.Screen());
+        Session.Tap("Навигация");
+        Session.Tap("Борис");
+        Session.Tap("Выбрать");
+        Assert.NotEqual(colour, ChildrenRepository.Cache.ColorLight);
+        Session.Tap("Сны");
+        WaitFor<SleepListPage>();
+        Assert.Contains("label: 1г. 10мес. 17д.", Session.Screen());
+
+        Session.Tap("Навигация");
+        Session.Tap("Аня");
+        Session.Tap("Удалить");
+        Assert.DoesNotContain("Аня", Session.Screen());
+        Assert.Contains("item: Борис", Session.Screen());
+        Assert.Empty(Session.Errors);
     }
 
     private static List<string> Items<TPage>(HostSession session, string tab) where TPage : Page
