@@ -12,6 +12,7 @@ using BabySleepTracker.Features.AppStartup.StartupDayCalculation;
 using BabySleepTracker.Features.AppStartup.StartupLogin;
 using BabySleepTracker.Features.Children.ChildEditor;
 using BabySleepTracker.Features.Children.List;
+using BabySleepTracker.Features.Events.EventExcelExport;
 using BabySleepTracker.Features.Events.EventList;
 using BabySleepTracker.Features.Menu;
 using BabySleepTracker.Features.Sleeps.SleepList.Pages;
@@ -204,6 +205,25 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         Session.Tap("Удалить");
         Assert.DoesNotContain("Аня", Session.Screen());
         Assert.Contains("item: Борис", Session.Screen());
+        Assert.Empty(Session.Errors);
+    }
+
+    [Fact]
+    public void EventExcelReportIsBuiltByTheServer()
+    {
+        StartWithChild();
+        Session.Tap("События");
+        WaitFor<EventListPage>();
+        Session.Tap("Добавить событие");
+        Session.Tap("Кормление");
+        Session.Tap("[ic_share]");
+        WaitFor<EventExcelExportPage>();
+        Session.Tap("Создать");
+        Session.Tap("Поделиться..");
+
+        var report = Directory.GetFiles(Path.Combine(DataDir, "cache"), "*.xlsx").Single();
+        using var workbook = new ClosedXML.Excel.XLWorkbook(report);
+        Assert.Contains("Кормление", workbook.Worksheet(1).Cell(4, 2).GetString());
         Assert.Empty(Session.Errors);
     }
 
