@@ -109,6 +109,7 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         Session.Type("Пароль", "newsecret1");
         Session.Tap("Вход #2");
         Assert.Contains("Пользователь с такими учетными данными не найден", Session.Screen());
+        Session.Back();
         Assert.Empty(Session.Errors);
     }
 
