@@ -15,6 +15,7 @@ using BabySleepTracker.Features.Children.List;
 using BabySleepTracker.Features.Events.EventExcelExport;
 using BabySleepTracker.Features.Events.EventList;
 using BabySleepTracker.Features.Menu;
+using BabySleepTracker.Features.Settings.SettingsUserProfile;
 using BabySleepTracker.Features.Sleeps.SleepList.Pages;
 using BabySleepTracker.Features.UserProfile;
 using BabySleepTracker.Host;
@@ -124,17 +125,24 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         Session.Type("Email", "ivan@example.com");
         Session.Type("Пароль", "secret12");
         Session.Tap("Регистрация #2");
-        Session.Tap("Нет");
-        // A change after the first upload goes up with the profile's sync.
+        // The first login uploads everything and offers automatic sync: on at each start.
+        Session.Tap("Да");
+        WaitFor<SyncSettingsPage>();
+        Session.Tap("Автоматическая синхронизация");
+        Session.Tap("Автоматически");
+        Session.Tap("При запуске приложения");
+        // A later change goes up with the sync the loader starts at the next start.
         Session.Tap("События");
         Session.Tap("Добавить событие");
         Session.Tap("Кормление");
         DeclineWidget();
-        Session.Tap("Навигация");
-        Session.Tap("Синхронизация");
-        var sleeps = Items<SleepListPage>(Session, "Сны");
-        var events = Items<EventListPage>(Session, "События");
         Session.Stop();
+        var again = Program.CreateSession();
+        again.Start(DataDir);
+        again.WaitUntil(() => again.App.MainPage is Shell);
+        var sleeps = Items<SleepListPage>(again, "Сны");
+        var events = Items<EventListPage>(again, "События");
+        again.Stop();
 
         var second = Program.CreateSession();
         second.Start(DataDir + "-second");
@@ -152,7 +160,7 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         Assert.Contains(sleeps, x => x.Contains("Дневной сон"));
         Assert.Contains(events, x => x.Contains("Кормление"));
         second.Stop();
-        Assert.Empty(Session.Errors.Concat(second.Errors));
+        Assert.Empty(Session.Errors.Concat(again.Errors).Concat(second.Errors));
         Directory.Delete(second.DataDir, true);
     }
 
