@@ -21,6 +21,7 @@ using BabySleepTracker.Features.UserProfile;
 using BabySleepTracker.Host;
 using BabySleepTracker.Infrastructure.Data.Repositories.Children;
 using BabySleepTracker.Infrastructure.Rest.Infrastructure;
+using BabySleepTracker.Infrastructure.Validation.UserProfile;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Hosting;
 using Plugin.InAppBilling;
@@ -112,6 +113,16 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         Assert.Contains("Пользователь с такими учетными данными не найден", Session.Screen());
         Session.Back();
         Assert.Empty(Session.Errors);
+    }
+
+    [Theory]
+    [InlineData("a@b.c", "1234567", false, false)]
+    [InlineData("ab@c.d", "12345678", true, true)]
+    [InlineData("      ", "        ", false, false)]
+    public void LoginNeedsSixCharactersAndThePasswordEight(string login, string password, bool loginValid, bool passwordValid)
+    {
+        Assert.Equal(loginValid, new EmailValidationRule().IsValid(login));
+        Assert.Equal(passwordValid, new PasswordValidationRule().IsValid(password));
     }
 
     [Fact]
