@@ -96,8 +96,8 @@ public sealed class HostSession
         Dispatcher.OnQueueDrained = SyncPages;
         OnMain(() =>
         {
-            MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.PromptRequested");
-            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.PromptRequested",
+            MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.SendPrompt");
+            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.SendPrompt",
                 (_, prompt) => prompt.SetResult(PromptAnswers.TryDequeue(out var answer) ? answer : null));
             FormsPlatform.Init(Dispatcher, DataDir);
             App = _createApp();
@@ -282,6 +282,9 @@ public sealed class HostSession
             return;
         }
 
+        // The root page is on the platform now, as after the platform sets it: alerts and prompts
+        // that it queued go out.
+        App.MainPage.IsPlatformEnabled = true;
         var visible = ScreenReader.PageChain(Root).Concat(Popups.SelectMany(ScreenReader.PageChain)).ToList();
         var gone = _shown.Where(p => !visible.Contains(p)).Reverse().ToList();
         var come = visible.Where(p => !_shown.Contains(p)).ToList();

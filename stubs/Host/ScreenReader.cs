@@ -158,7 +158,7 @@ public sealed class ScreenReader
 
                 return;
             case Button button:
-                Show("button", string.IsNullOrEmpty(button.Text) ? ColorName(button.BackgroundColor) : button.Text, button);
+                Show("button", string.IsNullOrEmpty(button.Text) ? ImageName(button.ImageSource) ?? (button.BackgroundColor.IsDefault ? _lastLabel : ColorName(button.BackgroundColor)) : button.Text, button);
                 return;
             case View swatch when !((IElementController)swatch).LogicalChildren.Any() && CommandOf(swatch) != null:
                 // A tappable view without text or content (a colour swatch) shows its colour.
@@ -212,11 +212,23 @@ public sealed class ScreenReader
             return;
         }
 
+        var shown = _lines.Count + (_itemTexts?.Count ?? 0);
         foreach (var child in ((IElementController)element).LogicalChildren.ToList())
         {
             Walk(child);
         }
+
+        // A view that takes taps and shows no text (an image button, a colour box) goes by its
+        // image, else by the label before it.
+        if (_lines.Count + (_itemTexts?.Count ?? 0) == shown && element is View tapped
+            && (CommandOf(tapped) != null || tapped.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
+        {
+            Show("button", ImageName(ImageIn(tapped)?.Source) ?? _lastLabel, tapped);
+        }
     }
+
+    private static Image ImageIn(Element element) => element as Image
+        ?? ((IElementController)element).LogicalChildren.Select(ImageIn).FirstOrDefault(i => i != null);
 
     private void Show(string kind, string text, Element tappable)
     {
