@@ -196,9 +196,9 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         Session.Type("Имя", "Борис");
         Session.Type("Дата рождения", "2025-02-01");
         var colour = ChildrenRepository.Cache.ColorLight;
-        Session.Tap("Цвет");
+        Session.Tap("[#FFF5F5F5]");
         Session.Tap("Цвета");
-        Session.Tap("Цвета #9");
+        Session.Tap("[#FF00008B]");
         Session.Tap("Сохранить");
         Session.Tap("Сохранить");
         WaitFor<ChildrenListPage>();
@@ -279,11 +279,11 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         WaitFor<OnboardingPage>();
         InAppBillingImplementation.Paid = true;
         CrossInAppBilling.Current.PurchaseAsync(BillingIds.SleepTrackerFullVersion, ItemType.InAppPurchase).Wait();
-        InAppBillingImplementation.Paid = false;
         Session.Tap("Пропустить");
         WaitFor<StartupBillingPage>();
         Session.Tap("Восстановить");
         WaitFor<StartupLoginPage>();
+        InAppBillingImplementation.Paid = false;
         Session.Tap("Пропустить");
         WaitFor<StartupDayCalculationPage>();
         Session.Tap("Выбрать");
