@@ -77,7 +77,7 @@ namespace BabySleepTracker.Features.Events.Infrastructure
             TableQuery<SleepFoodDb> q = EventRepository.Table().Where(x => x.ChildIdForSync == childId && queryStart <= x.StartDate && x.StartDate <= queryEnd);
             if (categories?.Any() is true)
             {
-                q = q.Where(x => categories.Contains(x.CategoryIdForSync));
+                q = q.Where(x => Enumerable.Contains(categories, x.CategoryIdForSync));
             }
 
             var sleepFoods = q

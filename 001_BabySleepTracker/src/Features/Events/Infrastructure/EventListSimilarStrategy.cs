@@ -238,7 +238,7 @@ namespace BabySleepTracker.Features.Events.Infrastructure
                             eventsStart <= x.StartDate && x.StartDate <= eventsEnd);
             
             if (includedCategories != null && includedCategories.Any())
-                eventQuery = eventQuery.Where(x => includedCategories.Contains(x.CategoryIdForSync));
+                eventQuery = eventQuery.Where(x => Enumerable.Contains(includedCategories, x.CategoryIdForSync));
 
             // ToArray runs the SQLite query first; conversion and sorting then happen in memory,
             // and the border helpers rely on this ascending Start order.
@@ -405,7 +405,7 @@ namespace BabySleepTracker.Features.Events.Infrastructure
                             eventsStart <= x.StartDate && x.StartDate <= eventsEnd);
             
             if (includedCategories != null && includedCategories.Any())
-                eventQuery = eventQuery.Where(x => includedCategories.Contains(x.CategoryIdForSync));
+                eventQuery = eventQuery.Where(x => Enumerable.Contains(includedCategories, x.CategoryIdForSync));
 
             var eventsDb = eventQuery
                 .ToArray()
