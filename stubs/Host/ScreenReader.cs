@@ -158,10 +158,15 @@ public sealed class ScreenReader
 
                 return;
             case Button button:
-                Show("button", button.Text, button);
+                // A button with no text (a colour to pick) is shown by its colour.
+                Show("button", string.IsNullOrEmpty(button.Text) ? $"[{button.BackgroundColor.ToHex()}]" : button.Text, button);
                 return;
             case ImageButton imageButton:
                 Show("button", ImageName(imageButton.Source), imageButton);
+                return;
+            case Frame { Content: null } swatch when FindTap(swatch) != null:
+                // A tappable frame with nothing inside (a colour swatch) is shown by its colour.
+                Show("button", $"[{swatch.BackgroundColor.ToHex()}]", swatch);
                 return;
             case Image image when FindTap(image) != null:
                 // An image inside a tappable control (an icon button) shows its file name.
