@@ -78,6 +78,7 @@ public sealed class HostSession
             MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.PromptRequested",
                 (_, prompt) => prompt.SetResult(PromptAnswers.TryDequeue(out var answer) ? answer : null));
             FormsPlatform.Init(Dispatcher, DataDir);
+            AppLaunch.Reset();
             App = _createApp();
             App.SendStart();
         });
