@@ -158,15 +158,14 @@ public sealed class ScreenReader
 
                 return;
             case Button button:
-                // A button with no text (a colour to pick) is shown by its colour.
-                Show("button", string.IsNullOrEmpty(button.Text) ? $"[{button.BackgroundColor.ToHex()}]" : button.Text, button);
+                Show("button", string.IsNullOrEmpty(button.Text) ? ColorName(button.BackgroundColor) : button.Text, button);
+                return;
+            case View swatch when !((IElementController)swatch).LogicalChildren.Any() && CommandOf(swatch) != null:
+                // A tappable view without text or content (a colour swatch) shows its colour.
+                Show("button", ColorName(swatch.BackgroundColor), swatch);
                 return;
             case ImageButton imageButton:
                 Show("button", ImageName(imageButton.Source), imageButton);
-                return;
-            case Frame { Content: null } swatch when FindTap(swatch) != null:
-                // A tappable frame with nothing inside (a colour swatch) is shown by its colour.
-                Show("button", $"[{swatch.BackgroundColor.ToHex()}]", swatch);
                 return;
             case Image image when FindTap(image) != null:
                 // An image inside a tappable control (an icon button) shows its file name.
@@ -200,6 +199,10 @@ public sealed class ScreenReader
                 return;
             case ListView listView:
                 WalkListView(listView);
+                return;
+            case BabySleepTracker.Infrastructure.Controls.Ads.AdvBannerBase:
+                // The ad service has no stand-in ads: the slot the page keeps for its banner stays empty.
+                Show("ad", "(empty slot)", null);
                 return;
         }
 
@@ -454,6 +457,8 @@ public sealed class ScreenReader
     /// <summary>A property that controls of different makers share by name (the most derived one if hidden).</summary>
     private static object Property(object target, string name) =>
         target.GetType().GetProperties().FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0)?.GetValue(target);
+
+    private static string ColorName(Color color) => $"[{color.ToHex()}]";
 
     private static string ImageName(ImageSource source) => source switch
     {

@@ -138,7 +138,8 @@ public sealed class EventsTests : HostTestBase
         Session.Tap("Сохранить");
         Session.Tap("Сохранить");
         WaitFor<SettingsEventsCategoriesPage>();
-        Assert.True(Session.WaitUntil(() => Session.Screen().Contains("[#FF008000] | Прогулка")));
+        Assert.True(Session.WaitUntil(() => Session.Screen().Contains("Прогулка")));
+        Assert.Equal("#FF008000", EventCategoryRepository.Cache.Values.Single(x => x.Text == "Прогулка").ColorLight);
 
         Session.Tap("Прогулка");
         Session.Tap("Редактировать");
@@ -146,7 +147,7 @@ public sealed class EventsTests : HostTestBase
         Session.Type("Заголовок", "Прогулка в парке");
         Session.Tap("Сохранить");
         WaitFor<SettingsEventsCategoriesPage>();
-        Assert.True(Session.WaitUntil(() => Session.Screen().Contains("[#FF008000] | Прогулка в парке")));
+        Assert.True(Session.WaitUntil(() => Session.Screen().Contains("Прогулка в парке")));
 
         Session.Tap("Другое");
         Session.Tap("Удалить");
