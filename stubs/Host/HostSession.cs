@@ -5,6 +5,14 @@
  * front (Program) and the tests drive the app through this class.
  */
 using System.Globalization;
+using BabySleepTracker.Infrastructure;
+using BabySleepTracker.Infrastructure.Data;
+using BabySleepTracker.Infrastructure.Services;
+using BabySleepTracker.Infrastructure.Data.Repositories.Children;
+using BabySleepTracker.Infrastructure.Data.Repositories.DayNotes;
+using BabySleepTracker.Infrastructure.Data.Repositories.Events;
+using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
+using BabySleepTracker.Infrastructure.Data.Repositories.StatsSettings;
 using BabySleepTracker.Infrastructure.Helpers;
 using Plugin.LocalNotification.Platforms.Shared;
 using Rg.Plugins.Popup.Services;
@@ -16,6 +24,7 @@ namespace BabySleepTracker.Host;
 public sealed class HostSession
 {
     private readonly Func<Application> _createApp;
+    private static bool _launchedBefore;
     private List<Page> _shown = new();
 
     public HostSession(Func<Application> createApp)
@@ -60,6 +69,12 @@ public sealed class HostSession
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("BST_DATA_DIR", DataDir);
         Platform.DataDirectory = DataDir;
+        if (_launchedBefore)
+        {
+            ForgetLastLaunch();
+        }
+
+        _launchedBefore = true;
         MainThread.Dispatcher = action =>
         {
             if (Dispatcher.IsMainThread)
@@ -77,7 +92,6 @@ public sealed class HostSession
             Console.Error.WriteLine($"error: {exception}");
         };
         Dispatcher.OnQueueDrained = SyncPages;
-        ResetAppStatics();
         OnMain(() =>
         {
             MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.PromptRequested");
@@ -91,31 +105,30 @@ public sealed class HostSession
     }
 
     /// <summary>
-    /// A start is a new app process: the app's service container (with its database) and its
-    /// static caches are made again from the data folder, as after a process start.
+    /// A phone starts each launch in a new process; here the process stays, so what the app keeps
+    /// for the whole process is let go the way a restored backup lets it go: the database connection
+    /// closes and the static caches empty, and the next use reads the new data folder.
     /// </summary>
-    private static readonly List<BabySleepTracker.Infrastructure.Data.DbContextBase> EarlierContexts = new();
+    private static readonly List<DbContextBase> EarlierContexts = new();
 
-    private static void ResetAppStatics()
+    private static void ForgetLastLaunch()
     {
-        var assembly = typeof(BabySleepTracker.App).Assembly;
-        var container = assembly.GetType("BabySleepTracker.Infrastructure.DependencyContainer")
-            ?.GetField("_current", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-        // The database contexts of earlier launches close: what still holds one (a static field of the app) opens
-        // the data folder in use when it next reads.
-        if (container?.GetValue(null) is BabySleepTracker.Infrastructure.DependencyContainer earlier)
-        {
-            EarlierContexts.Add(earlier.Resolve<BabySleepTracker.Infrastructure.Data.DbContextBase>());
-        }
-
-        EarlierContexts.ForEach(x => x?.CloseConnection());
-        container?.SetValue(null, null);
-        foreach (var type in assembly.GetTypes())
-        {
-            type.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly)
-                .FirstOrDefault(p => p.Name == "Cache" && p.SetMethod != null && !p.PropertyType.IsValueType)
-                ?.SetValue(null, null);
-        }
+        // Every earlier launch's database context closes: a static field of the app may still hold one
+        // (the event list strategies do), and it then opens the new data folder when it next reads.
+        EarlierContexts.Add(DependencyContainer.Current.Resolve<DbContextBase>());
+        EarlierContexts.ForEach(x => x.CloseConnection());
+        // The service container and the log are made once per process; they go with it.
+        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+        typeof(DependencyContainer).GetField("_current", flags)!.SetValue(null, null);
+        typeof(LogService).GetField("_current", flags)!.SetValue(null, null);
+        Serilog.Log.CloseAndFlush();
+        PlaceRepository.Cache = null;
+        TagRepository.Cache = null;
+        EventCategoryRepository.Cache = null;
+        SleepStatsRepository.Cache = null;
+        EventStatsRepository.Cache = null;
+        ChildrenRepository.Cache = null;
+        NoteRepository.DayStatusesCache = null;
     }
 
     /// <summary>The app goes to the background, as when the user leaves it.</summary>

@@ -77,7 +77,10 @@ namespace BabySleepTracker.Features.Settings.SettingsSleeps
                         // that option too), so a stored Separate value is moved to EndToEnd here
                         // rather than left in a state the UI cannot show or select.
                         if (SleepNumberingType == SleepNumberingTypeEnum.Separate)
+                        {
                             SleepNumberingType = SleepNumberingTypeEnum.EndToEnd;
+                            OnPropertyChanged(nameof(NumberingTypeString));
+                        }
 
                         // Event numbering follows the same rule: SeparateByTime is not kept under
                         // Midnight counting and falls back to EndToEnd.
