@@ -111,9 +111,14 @@ public sealed class HostSession
     /// for the whole process is let go the way a restored backup lets it go: the database connection
     /// closes and the static caches empty, and the next use reads the new data folder.
     /// </summary>
+    private static readonly List<DbContextBase> EarlierContexts = new();
+
     private static void ForgetLastLaunch()
     {
-        DependencyContainer.Current.Resolve<DbContextBase>().CloseConnection();
+        // Every earlier launch's database context closes: a static field of the app may still hold one
+        // (the event list strategies do), and it then opens the new data folder when it next reads.
+        EarlierContexts.Add(DependencyContainer.Current.Resolve<DbContextBase>());
+        EarlierContexts.ForEach(x => x.CloseConnection());
         // The service container and the log are made once per process; they go with it.
         const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
         typeof(DependencyContainer).GetField("_current", flags)!.SetValue(null, null);
