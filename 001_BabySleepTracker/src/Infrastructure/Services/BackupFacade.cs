@@ -71,11 +71,11 @@ public sealed class BackupFacade : IBackupFacade
         {
             var settings = InitialDataHelper.CreateCommonShortReviewSettings();
             var types = settings.Select(x => x.Type).ToArray();
-            _reviewStatsRepository.Delete(x => !types.Contains(x.TypeNew), true);
+            _reviewStatsRepository.Delete(x => !Enumerable.Contains(types, x.TypeNew), true);
 
             var sleepSettings = InitialDataHelper.CreateCommonSleepListSettings();
             var sleepTypes = sleepSettings.Select(x => x.Type).ToArray();
-            _statsRepository.Delete(x => !sleepTypes.Contains(x.TypeNew), true);
+            _statsRepository.Delete(x => !Enumerable.Contains(sleepTypes, x.TypeNew), true);
         }
 
         // Purchase state is reconciled last, after the restored data is in place.
