@@ -80,7 +80,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
 
                 // An unfinished sleep counts as ending now, so a sleep still in progress in the
                 // middle of the list yields a wake from now to the next start.
-                var duration = TimeSpanHelper.GetDuration(next.Start, current.EndOrNow());
+                var duration = TimeSpanHelper.GetDuration(current.EndOrNow(), next.Start);
 
                 if (!duration.IsGreatThanZero())
                     continue;
