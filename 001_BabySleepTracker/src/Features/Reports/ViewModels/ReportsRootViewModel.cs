@@ -188,7 +188,7 @@ namespace BabySleepTracker.Features.Reports.ViewModels
         public bool IsChartActive => SelectedReport == 3;
 
         public bool IsSettingsVisible => IsChartActive;
-        public bool IsSummaryActive => SelectedReport == 4;
+        public bool IsSummaryActive => SelectedReport == 5;
 
         /// <summary>
         /// On phones the padding is 8 left and right with none top and bottom; other devices keep
