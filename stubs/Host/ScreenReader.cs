@@ -194,6 +194,12 @@ public sealed class ScreenReader
                 return;
         }
 
+        // An app control that shows only an image and takes taps through its own Command (e.g. a round "+" button).
+        if (element is View imageView && Property(element, "Source") is ImageSource source && Property(element, "Command") is System.Windows.Input.ICommand)
+        {
+            Show("button", ImageName(source), imageView);
+        }
+
         if (element is View view && ItemsOf(view) is { } items)
         {
             WalkItems(view, items.Source, items.Template);

@@ -10,6 +10,8 @@ using BabySleepTracker.Features.Children.List;
 using BabySleepTracker.Features.Events.EventEditor;
 using BabySleepTracker.Features.Events.EventExcelExport;
 using BabySleepTracker.Features.Faq.Pages;
+using BabySleepTracker.Features.Norms.NormsEditor;
+using BabySleepTracker.Features.Norms.NormsList;
 using BabySleepTracker.Features.Notes.Editor;
 using BabySleepTracker.Features.Notes.Export;
 using BabySleepTracker.Features.Notes.List;
@@ -83,5 +85,7 @@ public static class AppRoutes
         Routing.RegisterRoute(nameof(AdviserListPage), typeof(AdviserListPage));
         Routing.RegisterRoute(nameof(AdviserDetailsPage), typeof(AdviserDetailsPage));
         Routing.RegisterRoute(nameof(AboutPage), typeof(AboutPage));
+        Routing.RegisterRoute(nameof(NormsListPage), typeof(NormsListPage));
+        Routing.RegisterRoute(nameof(NormsEditorPage), typeof(NormsEditorPage));
     }
 }

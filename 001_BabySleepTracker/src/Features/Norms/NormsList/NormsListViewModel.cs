@@ -6,6 +6,7 @@ using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Navigation;
 using BabySleepTracker.Infrastructure.Settings;
 using BabySleepTracker.Infrastructure.ViewModels;
+using BabySleepTracker.Features.Norms.NormsEditor;
 using BabySleepTracker.Features.Norms.NormsList.ViewModels.Items;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
