@@ -158,10 +158,19 @@ public sealed class ScreenReader
 
                 return;
             case Button button:
-                Show("button", button.Text, button);
+                // A button with no text (a colour to pick) is shown by its colour.
+                Show("button", string.IsNullOrEmpty(button.Text) ? $"[{button.BackgroundColor.ToHex()}]" : button.Text, button);
                 return;
             case ImageButton imageButton:
                 Show("button", ImageName(imageButton.Source), imageButton);
+                return;
+            case Frame { Content: null } swatch when FindTap(swatch) != null:
+                // A tappable frame with nothing inside (a colour swatch) is shown by its colour.
+                Show("button", $"[{swatch.BackgroundColor.ToHex()}]", swatch);
+                return;
+            case Image image when FindTap(image) != null:
+                // An image inside a tappable control (an icon button) shows its file name.
+                Show("button", ImageName(image.Source), image);
                 return;
             case InputView input:
                 var placeholder = input.Placeholder;
@@ -192,12 +201,6 @@ public sealed class ScreenReader
             case ListView listView:
                 WalkListView(listView);
                 return;
-        }
-
-        // An app control that shows only an image and takes taps through its own Command (e.g. a round "+" button).
-        if (element is View imageView && Property(element, "Source") is ImageSource source && Property(element, "Command") is System.Windows.Input.ICommand)
-        {
-            Show("button", ImageName(source), imageView);
         }
 
         if (element is View view && ItemsOf(view) is { } items)
