@@ -67,7 +67,7 @@ public abstract class EventListStrategy
     // A null category list means no category filter, while an empty list matches nothing.
     if (categories != null)
     {
-      dbEvents = dbEvents.Where(x => categories.Contains(x.CategoryIdForSync));
+      dbEvents = dbEvents.Where(x => Enumerable.Contains(categories, x.CategoryIdForSync));
     }
 
     // Ordering by start is required later: InsertGapes and the sleep relation assume events in
