@@ -38,6 +38,9 @@ public sealed class HostSession
     /// <summary>How long nothing must happen for the app to count as settled.</summary>
     public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(300);
 
+    /// <summary>The texts the next prompts (DisplayPromptAsync) get, as if typed; with none queued a prompt is cancelled.</summary>
+    public static Queue<string> PromptAnswers { get; } = new();
+
     private static IReadOnlyList<Page> Popups => PopupNavigation.Instance.PopupStack;
 
     /// <summary>The page in front: the top popup, else the innermost page shown.</summary>
@@ -71,6 +74,9 @@ public sealed class HostSession
         Dispatcher.OnQueueDrained = SyncPages;
         OnMain(() =>
         {
+            MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.PromptRequested");
+            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.PromptRequested",
+                (_, prompt) => prompt.SetResult(PromptAnswers.TryDequeue(out var answer) ? answer : null));
             FormsPlatform.Init(Dispatcher, DataDir);
             App = _createApp();
             App.SendStart();
@@ -100,14 +106,14 @@ public sealed class HostSession
 
     public void Tap(string text)
     {
-        WaitUntil(() => Find(Read().Taps.Where(t => t.Tap != null), t => t.Text, text) != null);
+        WaitUntil(() => FindTap(Read().Taps.Where(t => t.Tap != null), text) != null);
         OnMain(() =>
         {
             var screen = Read();
-            var target = Find(screen.Taps.Where(t => t.Tap != null), t => t.Text, text);
+            var target = FindTap(screen.Taps.Where(t => t.Tap != null), text);
             if (target == null)
             {
-                var what = Find(screen.Taps, t => t.Text, text) != null ? "can't be tapped now" : "is not on screen";
+                var what = FindTap(screen.Taps, text) != null ? "can't be tapped now" : "is not on screen";
                 throw new InvalidOperationException($"'{text}' {what}:{Environment.NewLine}{string.Join(Environment.NewLine, screen.Lines)}");
             }
 
@@ -190,6 +196,9 @@ public sealed class HostSession
                 case "pick":
                     FilePicker.PendingPaths.Enqueue(Path.GetFullPath(argument));
                     return $"next file pick: {argument}";
+                case "answer":
+                    PromptAnswers.Enqueue(argument);
+                    return $"next prompt answer: {argument}";
                 case "wait":
                     Advance(TimeSpan.FromSeconds(double.Parse(argument, CultureInfo.InvariantCulture)));
                     break;
@@ -197,7 +206,7 @@ public sealed class HostSession
                 case "screen":
                     break;
                 default:
-                    return "commands: tap <text> | type <field> = <text> | back | pick <path> | wait <seconds> | screen | quit";
+                    return "commands: tap <text> | type <field> = <text> | back | pick <path> | answer <text> | wait <seconds> | screen | quit";
             }
         }
         catch (InvalidOperationException exception)
@@ -278,6 +287,16 @@ public sealed class HostSession
                 timePicker.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture);
                 break;
         }
+    }
+
+    /// <summary>"text #n" is the n-th of the targets showing that same text; else as Find.</summary>
+    private static TapTarget FindTap(IEnumerable<TapTarget> taps, string text)
+    {
+        var nth = System.Text.RegularExpressions.Regex.Match(text, @"^(.+) #(\d+)$");
+        return nth.Success
+            ? taps.Where(t => string.Equals(t.Text?.Trim(), nth.Groups[1].Value, StringComparison.OrdinalIgnoreCase))
+                .ElementAtOrDefault(int.Parse(nth.Groups[2].Value, CultureInfo.InvariantCulture) - 1)
+            : Find(taps, t => t.Text, text);
     }
 
     /// <summary>The first whose text is the one asked for (any case), else the first that contains it.</summary>
