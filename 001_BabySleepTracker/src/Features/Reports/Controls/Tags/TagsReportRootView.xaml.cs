@@ -202,8 +202,8 @@ namespace BabySleepTracker.Features.Reports.Controls.Tags
 
 			SleepDto[] sleeps = await Task.Run(() =>
 			{
-				var tagIdString = SelectedTag.Id.ToString();
-				var tagIdString2 = SelectedTag.Id + OtherConstant.Separator;
+				var tagIdString = SelectedTag.SyncId;
+				var tagIdString2 = SelectedTag.SyncId + OtherConstant.Separator;
 				var query = _sleepRepository.Table();
 				if (Start.HasValue)
 				{
