@@ -106,6 +106,12 @@ public sealed class HostSession
                 .FirstOrDefault(p => p.Name == "Cache" && p.SetMethod != null && !p.PropertyType.IsValueType)
                 ?.SetValue(null, null);
         }
+
+        // The earlier launch's timer tasks and message recipients went with its process.
+        ((System.Collections.IList)typeof(BabySleepTracker.Infrastructure.Helpers.AppTimerQueue)
+            .GetField("_tasks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            ?.GetValue(BabySleepTracker.App.TimerQueue))?.Clear();
+        CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Reset();
     }
 
     /// <summary>The app goes to the background, as when the user leaves it.</summary>
