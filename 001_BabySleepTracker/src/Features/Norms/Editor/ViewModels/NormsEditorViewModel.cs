@@ -123,11 +123,15 @@ namespace BabySleepTracker.Features.Norms.Editor.ViewModels
                 return;
             }
 
-            if (Items.Any(x => !x.IsUserInputValid) || monthMin > monthMax)
+            if (Items.Any(x => x.MinValue == TimeSpan.Zero || x.MaxValue == TimeSpan.Zero))
             {
                 await PopupManager.ShowErrorAsync(LocalizedResources.Norms_Editor_Error_Equals);
                 return;
             }
+
+            // A maximum below its minimum is shown in the error colour and is not saved.
+            if (Items.Any(x => !x.IsUserInputValid) || monthMin > monthMax)
+                return;
 
             InputTransparent = true;
             ShowAnimation();
