@@ -277,13 +277,13 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
         /// </summary>
         protected static bool MaxWakeDurationCheck(DateTime start, DateTime end, int maxWakeInHours = 20)
         {
-            var wakeDuration = TimeSpanHelper.GetDuration(end, start);
+            var wakeDuration = TimeSpanHelper.GetDuration(start, end);
             return wakeDuration.TotalHours < maxWakeInHours;
         }
 
         protected static bool MaxWakeDurationCheck(DateTimeOffset start, DateTimeOffset end, int maxWakeInHours = 20)
         {
-            var wakeDuration = TimeSpanHelper.GetDuration(end, start);
+            var wakeDuration = TimeSpanHelper.GetDuration(start, end);
             return wakeDuration.TotalHours < maxWakeInHours;
         }
 
