@@ -99,7 +99,8 @@ namespace BabySleepTracker.Infrastructure.Data
             db.InsertAll(dbDefaultShortReviewSettings);
 
             var categories = InitialDataHelper.CreateDefaultEventCategories();
-            var dbCategories = categories.Select(x => x.ToDb());
+            // InsertAll gives no SyncId (the repositories give one on add), so each category gets it here.
+            var dbCategories = categories.Select(x => x with { SyncId = System.Guid.NewGuid().ToString() }).Select(x => x.ToDb());
             db.InsertAll(dbCategories);
 
             // Categories are read back from the table so that each one carries the SyncId it was
