@@ -52,8 +52,8 @@ public sealed class StatsTests : HostTestBase
             WaitFor<SleepStatsPage>();
             Session.Tap("Бодрствование");
             // Each past day: wakes of 3 h, 2 h 30 min and 4 h 30 min beside 14 h of sleep.
-            Assert.Contains("Бодрствование | 10 | Часов | 10 | Часов", Session.Screen());
-            Assert.Contains("Общая продолжительность сна и пробуждений | 24 | Часа | 24 | Часа", Session.Screen());
+            Shows("Бодрствование | 10 | Часов | 10 | Часов");
+            Shows("Общая продолжительность сна и пробуждений | 24 | Часа | 24 | Часа");
 
             // The night of 10 h 30 min lies within the norm of 10 to 12 h for six months.
             Session.Tap("Сны #2");
@@ -61,14 +61,20 @@ public sealed class StatsTests : HostTestBase
             Session.WaitUntil(() => (night = Find<SleepStatsRootWidget>().Single().Items.OfType<StatsTextCellItem>().FirstOrDefault(x => x.StatType == "ss_night_sleep_duration")) != null);
             Assert.Equal(6, night.Data.Count(x => x.NormStatus == NormStatusEnum.Equal));
 
-            Assert.Contains("Ночной сон | 10 | Часов | 30 | Минут", Session.Screen());
+            Shows("Ночной сон | 10 | Часов | 30 | Минут");
+
+            // Three feedings a day, each of 20 minutes.
+            Session.Tap("События #2");
+            Shows("Кормление: общая | 3 | 3 | 3 | 3 | 3 | 3");
+            Shows("Кормление (продолжительность): общая | 1 | Час | 1 | Час");
+            Session.Tap("Сны #2");
 
             // Two weeks take the short cells; the mode button turns them into bars.
             var startField = Session.Screen().Split('\n').First(x => x.StartsWith("date: "))["date: ".Length..].Split(':')[0];
             Session.Type(startField, DateTime.Today.AddDays(-13).ToString("yyyy-MM-dd"));
-            Assert.Contains("10 ч 30 м | 10 ч 30 м | 10 ч 30 м", Session.Screen());
+            Shows("10 ч 30 м | 10 ч 30 м | 10 ч 30 м");
             Session.Tap("ic_mode_bar");
-            Assert.Contains("Ночной сон | 10:30 | 10:30", Session.Screen());
+            Shows("Ночной сон | 10:30 | 10:30");
             Assert.Empty(Session.Errors);
         }
         finally
@@ -96,10 +102,10 @@ public sealed class StatsTests : HostTestBase
 
             // Sleep and wake per day: day sleep, night sleep, wake, and their sum.
             Session.Tap("месяц");
-            Assert.Contains("03:30 10:30 10:00 | 24:00", Session.Screen());
+            Shows("03:30 10:30 10:00 | 24:00");
 
             Session.Tap("График");
-            Assert.Contains("10 ч 30 м", Session.Screen());
+            Shows("10 ч 30 м");
             var chart = Find<ChartRootControl>().Single();
             Assert.Contains(chart.ChartData, x => x.NightSleepMinutes == 630 && x.WakeMinutes == 600);
             Session.Tap("ic_settings");
@@ -112,10 +118,10 @@ public sealed class StatsTests : HostTestBase
             Session.Tap("Распределение событий по меткам");
             Session.Tap("Метка, по которой будет проанализировано среднесуточное время событий.");
             Session.Tap(_tag);
-            Assert.Contains("Кол-во снов\nlabel: 7", Session.Screen());
+            Shows("Кол-во снов\nlabel: 7");
 
             Session.Tap("Отчет");
-            Assert.Contains("Всего: | 21", Session.Screen());
+            Shows("Всего: | 21");
             Assert.Empty(Session.Errors);
         }
         finally
@@ -131,7 +137,7 @@ public sealed class StatsTests : HostTestBase
         Session.Tap("Навигация");
         Session.Tap("Нормы");
         WaitFor<NormsListPage>();
-        Assert.Contains("5 - 6 Месяцев", Session.Screen());
+        Shows("5 - 6 Месяцев");
 
         Session.Tap("ic_plus");
         WaitFor<NormsEditorPage>();
@@ -143,7 +149,7 @@ public sealed class StatsTests : HostTestBase
         Session.Type("09:00", "11:30");
         Session.Tap("Сохранить");
         WaitFor<NormsListPage>();
-        Assert.Contains("3 Года 4 Месяца - 4 Года\nlabel: Ночной сон ({0}): 09:00 - 11:30", Session.Screen());
+        Shows("3 Года 4 Месяца - 4 Года\nlabel: Ночной сон ({0}): 09:00 - 11:30");
 
         Session.Tap("3 Года 4 Месяца - 4 Года");
         Session.Tap("Редактировать");
@@ -151,14 +157,14 @@ public sealed class StatsTests : HostTestBase
         Session.Type("09:00", "12:00");
         Session.Tap("Сохранить");
         WaitFor<NormsListPage>();
-        Assert.Contains("Ночной сон ({0}): 09:00 - 12:00", Session.Screen());
+        Shows("Ночной сон ({0}): 09:00 - 12:00");
 
         // An age range that meets another norm's is refused.
         Session.Tap("ic_plus");
         Session.Type("От", "6");
         Session.Type("До", "6");
         Session.Tap("Сохранить");
-        Assert.Contains("Диапазоны возрастов должны быть уникальны.", Session.Screen());
+        Shows("Диапазоны возрастов должны быть уникальны.");
         Session.Back();
         Session.Back();
 
@@ -177,17 +183,17 @@ public sealed class StatsTests : HostTestBase
 
         Session.Tap("Статистика");
         Session.Tap("Бодрствование");
-        Assert.Contains("Бодрствование | 10 | Часов", Session.Screen());
-        Assert.Contains("min:", Session.Screen());
+        Shows("Бодрствование | 10 | Часов");
+        Shows("min:");
         Session.Tap("ic_settings");
         WaitFor<SettingsShortReviewPage>();
         Session.Tap("Минимум и максимум");
         Session.Back();
         WaitFor<SleepStatsPage>();
-        Assert.DoesNotContain("min:", Session.Screen());
+        Assert.True(Session.WaitUntil(() => !Session.Screen().Contains("min:")));
 
         Session.Tap("Сны #1");
-        Assert.Contains("item: Бодрствование |", Session.Screen());
+        Shows("item: Бодрствование |");
         Session.Tap("Навигация");
         Session.Tap("Настройки");
         Session.Tap("Сны #2");
@@ -196,7 +202,7 @@ public sealed class StatsTests : HostTestBase
         Session.Tap("Бодрствование");
         Session.Tap("Выключить");
         Session.Tap("Сны #1");
-        Assert.DoesNotContain("item: Бодрствование |", Session.Screen());
+        Assert.True(Session.WaitUntil(() => !Session.Screen().Contains("item: Бодрствование |")));
         Assert.Empty(Session.Errors);
     }
 
@@ -234,7 +240,7 @@ public sealed class StatsTests : HostTestBase
 
             foreach (var hour in new[] { 8.0, 12.0, 16.0 })
             {
-                events.AddOrUpdate(new EventDto { ChildId = child.DbId, ChildIdForSync = child.SyncId, CategoryId = category?.SyncId, Start = At(day, hour), End = At(day, hour + 1 / 3.0) });
+                events.AddOrUpdate(new EventDto { ChildId = child.DbId, ChildIdForSync = child.SyncId, CategoryId = category?.SyncId, Start = At(day, hour), End = At(day, hour).AddMinutes(20) });
             }
         }
     }
@@ -250,6 +256,9 @@ public sealed class StatsTests : HostTestBase
         Session.Dispatcher.RunHere(() => billing.MakePurchaseAsync(ItemType.InAppPurchase, BillingIds.SleepTrackerFullVersion));
         Assert.True(Session.WaitUntil(() => BillingPreferences.Billing_BillingState == BillingTypeEnum.Full));
     }
+
+    /// <summary>Waits, as a user does, until the screen shows the text (the app may still load off the main thread).</summary>
+    private void Shows(string text) => Assert.True(Session.WaitUntil(() => Session.Screen().Contains(text)), Session.Screen());
 
     /// <summary>The views of type T on the page in front.</summary>
     private List<T> Find<T>() where T : Element => Session.Dispatcher.RunHere(() =>
