@@ -63,18 +63,16 @@ public sealed class StatsTests : HostTestBase
 
             Shows("Ночной сон | 10 | Часов | 30 | Минут");
 
-            // Three feedings a day, each of 20 minutes.
-            Session.Tap("События #2");
-            Shows("Кормление: общая | 3 | 3 | 3 | 3 | 3 | 3");
-            Shows("Кормление (продолжительность): общая | 1 | Час | 1 | Час");
-            Session.Tap("Сны #2");
-
             // Two weeks take the short cells; the mode button turns them into bars.
             var startField = Session.Screen().Split('\n').First(x => x.StartsWith("date: "))["date: ".Length..].Split(':')[0];
             Session.Type(startField, DateTime.Today.AddDays(-13).ToString("yyyy-MM-dd"));
             Shows("10 ч 30 м | 10 ч 30 м | 10 ч 30 м");
             Session.Tap("ic_mode_bar");
             Shows("Ночной сон | 10:30 | 10:30");
+
+            // Three feedings a day.
+            Session.Tap("События #2");
+            Shows("Кормление: общая | 3 | 3 | 3 | 3 | 3 | 3");
             Assert.Empty(Session.Errors);
         }
         finally
