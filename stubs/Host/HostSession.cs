@@ -136,7 +136,6 @@ public sealed class HostSession
             .GetField("_tasks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             ?.GetValue(BabySleepTracker.App.TimerQueue))?.Clear();
         CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Reset();
-        MainThreadDispatcher.Main.NewLaunch();
     }
 
     /// <summary>The app goes to the background, as when the user leaves it.</summary>

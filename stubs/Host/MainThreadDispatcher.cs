@@ -41,22 +41,7 @@ public sealed class MainThreadDispatcher
         get { lock (_gate) return _skipped; }
     }
 
-    public SynchronizationContext Context { get; private set; }
-
-    /// <summary>
-    /// A new launch: the work and timers of the earlier launch are dropped, and what its awaits post
-    /// back later is dropped too, as its process is gone.
-    /// </summary>
-    public void NewLaunch()
-    {
-        lock (_gate)
-        {
-            ((DispatcherContext)Context).Retired = true;
-            Context = new DispatcherContext(this);
-            _queue.Clear();
-            _timers.Clear();
-        }
-    }
+    public SynchronizationContext Context { get; }
 
     /// <summary>The thread the app runs on: the one that pumps (or last pumped) this dispatcher.</summary>
     public bool IsMainThread => Thread.CurrentThread == _thread;
@@ -259,15 +244,7 @@ public sealed class MainThreadDispatcher
 
         public DispatcherContext(MainThreadDispatcher dispatcher) => _dispatcher = dispatcher;
 
-        public bool Retired { get; set; }
-
-        public override void Post(SendOrPostCallback d, object state)
-        {
-            if (!Retired)
-            {
-                _dispatcher.Post(() => d(state));
-            }
-        }
+        public override void Post(SendOrPostCallback d, object state) => _dispatcher.Post(() => d(state));
 
         public override void Send(SendOrPostCallback d, object state)
         {
