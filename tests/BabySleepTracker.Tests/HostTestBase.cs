@@ -3,6 +3,7 @@
  * test gets a new data folder, so that Start() is a first launch. These tests run one at a time,
  * since Xamarin.Forms keeps the running application and its platform in static state.
  */
+using BabySleepTracker.Features.AppStartup.Loader;
 using BabySleepTracker.Features.AppStartup.Onboarding;
 using BabySleepTracker.Features.AppStartup.StartupBilling;
 using BabySleepTracker.Features.AppStartup.StartupChild;
@@ -69,6 +70,8 @@ public abstract class HostTestBase : IDisposable
     {
         if (Session.App != null)
         {
+            // A loader still at work would finish into the next test's data folder.
+            Session.WaitUntil(() => Session.CurrentPage is not LoaderPage);
             Session.Stop();
         }
 
