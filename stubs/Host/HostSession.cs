@@ -5,6 +5,7 @@
  * front (Program) and the tests drive the app through this class.
  */
 using System.Globalization;
+using BabySleepTracker.Features.AppStartup.Loader;
 using BabySleepTracker.Infrastructure;
 using BabySleepTracker.Infrastructure.Data;
 using BabySleepTracker.Infrastructure.Services;
@@ -25,6 +26,7 @@ public sealed class HostSession
 {
     private readonly Func<Application> _createApp;
     private static bool _launchedBefore;
+    private static HostSession _lastSession;
     private TimeSpan _skippedBeforeStart;
     private List<Page> _shown = new();
 
@@ -72,8 +74,12 @@ public sealed class HostSession
         Platform.DataDirectory = DataDir;
         if (_launchedBefore)
         {
+            // The earlier launch's loader would otherwise finish into this launch.
+            _lastSession?.WaitUntil(() => _lastSession.CurrentPage is not LoaderPage);
             ForgetLastLaunch();
         }
+
+        _lastSession = this;
 
         _launchedBefore = true;
         _skippedBeforeStart = Dispatcher.Skipped;

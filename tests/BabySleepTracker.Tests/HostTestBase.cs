@@ -44,6 +44,9 @@ public abstract class HostTestBase : IDisposable
         return Assert.IsType<T>(Session.CurrentPage);
     }
 
+    /// <summary>The startup pages that StartWithChild walked, in order.</summary>
+    protected List<Type> StartupSteps { get; } = new();
+
     /// <summary>
     /// A first launch walked as a user does: onboarding, billing offer and login skipped, the
     /// day calculation chosen, a child entered and saved; the main shell is then on screen.
@@ -51,19 +54,29 @@ public abstract class HostTestBase : IDisposable
     protected void StartWithChild(string name = "Аня", string birthday = "2026-06-01")
     {
         Start();
-        WaitFor<OnboardingPage>();
-        Session.Tap("Пропустить");
-        WaitFor<StartupBillingPage>();
-        Session.Tap("Пропустить");
-        WaitFor<StartupLoginPage>();
-        Session.Tap("Пропустить");
-        WaitFor<StartupDayCalculationPage>();
-        Session.Tap("Выбрать");
-        WaitFor<StartupChildPage>();
-        Session.Type("Имя", name);
-        Session.Type("Дата рождения", birthday);
-        Session.Tap("Сохранить");
-        Session.WaitUntil(() => Session.App.MainPage is Shell);
+        while (Session.WaitUntil(() => Session.CurrentPage is OnboardingPage or StartupBillingPage or StartupLoginPage
+                   or StartupDayCalculationPage or StartupChildPage))
+        {
+            var page = Session.CurrentPage;
+            StartupSteps.Add(page.GetType());
+            switch (page)
+            {
+                case StartupDayCalculationPage:
+                    Session.Tap("Выбрать");
+                    break;
+                case StartupChildPage:
+                    Session.Type("Имя", name);
+                    Session.Type("Дата рождения", birthday);
+                    Session.Tap("Сохранить");
+                    Session.WaitUntil(() => Session.App.MainPage is Shell);
+                    return;
+                default:
+                    Session.Tap("Пропустить");
+                    break;
+            }
+
+            Session.WaitUntil(() => Session.CurrentPage != page);
+        }
     }
 
     public void Dispose()

@@ -3,6 +3,11 @@
  * login (skipped), the day-calculation step and the child entry, then the main shell's tabs.
  */
 using BabySleepTracker.Features;
+using BabySleepTracker.Features.AppStartup.Onboarding;
+using BabySleepTracker.Features.AppStartup.StartupBilling;
+using BabySleepTracker.Features.AppStartup.StartupChild;
+using BabySleepTracker.Features.AppStartup.StartupDayCalculation;
+using BabySleepTracker.Features.AppStartup.StartupLogin;
 using BabySleepTracker.Features.Events.EventList;
 using BabySleepTracker.Features.Menu;
 using BabySleepTracker.Features.Sleeps.SleepList.Pages;
@@ -17,6 +22,11 @@ public sealed class StartupTests : HostTestBase
     public void FirstLaunchWalksTheStartupStepsToTheMainShell()
     {
         StartWithChild();
+        Assert.Equal(new[]
+        {
+            typeof(OnboardingPage), typeof(StartupBillingPage), typeof(StartupLoginPage),
+            typeof(StartupDayCalculationPage), typeof(StartupChildPage),
+        }, StartupSteps);
 
         Assert.IsType<AppShell>(Session.App.MainPage);
         Assert.IsType<SleepListPage>(Session.CurrentPage);

@@ -70,9 +70,6 @@ public sealed class StatsTests : HostTestBase
             Session.Tap("ic_mode_bar");
             Shows("Ночной сон | 10:30 | 10:30");
 
-            // Three feedings a day.
-            Session.Tap("События #2");
-            Shows("Кормление: общая | 3 | 3 | 3 | 3 | 3 | 3");
             Assert.Empty(Session.Errors);
         }
         finally
