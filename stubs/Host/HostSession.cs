@@ -28,6 +28,7 @@ public sealed class HostSession
     private static bool _launchedBefore;
     private static HostSession _lastSession;
     private TimeSpan _skippedBeforeStart;
+    private bool _restartAsked;
     private List<Page> _shown = new();
 
     public HostSession(Func<Application> createApp)
@@ -106,6 +107,8 @@ public sealed class HostSession
             MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.PromptArguments>(PromptAnswers, "Xamarin.SendPrompt",
                 (_, prompt) => prompt.SetResult(PromptAnswers.TryDequeue(out var answer) ? answer : null));
             FormsPlatform.Init(Dispatcher, DataDir);
+            // On the phone the activity restarts the app when asked (e.g. after a language change).
+            EventAggregator.Subscribe<BabySleepTracker.Models.Common.EventAggregator.RestartAppMessage>(this, () => _restartAsked = true);
             App = _createApp();
             App.SendStart();
         });
@@ -151,8 +154,21 @@ public sealed class HostSession
         RunUntilIdle();
     }
 
-    /// <summary>Runs the app's queued work and due timers until it settles. False if the budget ran out.</summary>
-    public bool RunUntilIdle() => Dispatcher.RunUntilIdle(Budget, Quiet);
+    /// <summary>
+    /// Runs the app's queued work and due timers until it settles, then makes the restart that the
+    /// app asked for: a new launch on the same data folder. False if the budget ran out.
+    /// </summary>
+    public bool RunUntilIdle()
+    {
+        var settled = Dispatcher.RunUntilIdle(Budget, Quiet);
+        if (_restartAsked)
+        {
+            _restartAsked = false;
+            Start(DataDir);
+        }
+
+        return settled;
+    }
 
     /// <summary>Lets time pass on the dispatcher's clock (timers fire), then waits until the app settles.</summary>
     public void Advance(TimeSpan time)

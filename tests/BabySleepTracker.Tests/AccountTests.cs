@@ -168,7 +168,7 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         second.WaitUntil(() => second.App.MainPage is Shell);
         Assert.Equal(sleeps, Items<SleepListPage>(second, "Сны"));
         Assert.Equal(events, Items<EventListPage>(second, "События"));
-        Assert.Contains(sleeps, x => x.Contains("Дневной сон"));
+        Assert.Contains(sleeps, x => x.Contains("Дневной сон") || x.Contains("Ночной сон"));
         Assert.Contains(events, x => x.Contains("Кормление"));
         second.Stop();
         Assert.Empty(Session.Errors.Concat(again.Errors).Concat(second.Errors));

@@ -18,6 +18,7 @@ using BabySleepTracker.Host;
 using BabySleepTracker.Infrastructure;
 using BabySleepTracker.Infrastructure.Data.Repositories.Children;
 using BabySleepTracker.Infrastructure.Data.Repositories.Events;
+using BabySleepTracker.Infrastructure.Data.Repositories.StatsSettings;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Preferences;
 using BabySleepTracker.Infrastructure.Rest.Infrastructure;
@@ -114,6 +115,16 @@ public sealed class EventsTests : HostTestBase
         Session.Tap("Удалить");
         Assert.True(Session.WaitUntil(() => !Session.Screen().Contains("Перерыв")));
         Assert.Empty(Events.All(x => x.ChildIdForSync == ChildrenRepository.Cache.SyncId));
+
+        // An event running past midnight keeps its start date.
+        Session.Tap("[ic_arrow_left]");
+        Session.Tap("[ic_plus]");
+        WaitFor<EventEditorPage>();
+        Session.Type("Начало", "23:30");
+        Session.Type("Окончание", "00:20");
+        Session.Tap("Сохранить");
+        WaitFor<EventListPage>();
+        Assert.True(Session.WaitUntil(() => Session.Screen().Contains("Общая: 50 Минут")));
         Assert.Empty(Session.Errors);
     }
 
@@ -126,6 +137,9 @@ public sealed class EventsTests : HostTestBase
         Session.Tap("Сутки ведутся");
         Session.Tap("Подобное точному времени");
         Assert.Equal(EventDayCalculationEnum.SimilarSleeps, EventPreferences.EventDayCalculation);
+        Session.Tap("Нумерация событий");
+        Session.Tap("Отключена");
+        Assert.Equal(EventNumberingTypeEnum.None, EventPreferences.EventNumberingType);
 
         Session.Tap("События #2");
         WaitFor<SettingsEventsCategoriesPage>();
@@ -141,6 +155,9 @@ public sealed class EventsTests : HostTestBase
         Assert.True(Session.WaitUntil(() => Session.Screen().Contains("Прогулка")));
         Assert.Equal("#FF008000", EventCategoryRepository.Cache.Values.Single(x => x.Text == "Прогулка").ColorLight);
 
+        var walkId = CategoryId("Прогулка");
+        var walkStats = () => DependencyContainer.Current.Resolve<IEventStatsRepository>().All().Count(x => x.EventCategoryIdForSync == walkId);
+        var statsCount = walkStats();
         Session.Tap("Прогулка");
         Session.Tap("Редактировать");
         WaitFor<CommonEditorPage>();
@@ -148,11 +165,21 @@ public sealed class EventsTests : HostTestBase
         Session.Tap("Сохранить");
         WaitFor<SettingsEventsCategoriesPage>();
         Assert.True(Session.WaitUntil(() => Session.Screen().Contains("Прогулка в парке")));
+        Assert.Equal(statsCount, walkStats());
 
         Session.Tap("Другое");
         Session.Tap("Удалить");
         Assert.True(Session.WaitUntil(() => !Session.Screen().Contains("Другое")));
         Assert.Equal(new[] { "Кормление", "Перерыв", "Прогулка в парке" }, EventCategoryRepository.Cache.Values.OrderBy(x => x.Order).Select(x => x.Text));
+
+        // With the numbering off the list numbers no event.
+        Session.Back();
+        Session.Back();
+        var list = (EventListViewModel)WaitFor<EventListPage>().BindingContext;
+        Session.Tap("Добавить событие");
+        Session.Tap("Кормление");
+        Assert.True(Session.WaitUntil(() => list.Items.OfType<EventCellItem>().Any()));
+        Assert.Null(list.Items.OfType<EventCellItem>().Single().Order);
         Assert.Empty(Session.Errors);
     }
 

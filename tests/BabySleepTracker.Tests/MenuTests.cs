@@ -4,6 +4,7 @@
  */
 using System.Reflection;
 using BabySleepTracker.Features.About;
+using BabySleepTracker.Features.AppStartup.Loader;
 using BabySleepTracker.Features.Advisers.Detail;
 using BabySleepTracker.Features.Advisers.List.Pages;
 using BabySleepTracker.Features.Billing;
@@ -37,6 +38,7 @@ using BabySleepTracker.Infrastructure.Services;
 using BabySleepTracker.Models.Dto.ReleaseNotes;
 using BabySleepTracker.Models.Dto.Sleep;
 using BabySleepTracker.Models.Enums;
+using BabySleepTracker.Resources;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -96,34 +98,34 @@ public sealed class MenuTests : HostTestBase
     public void ChosenLanguageBringsAdvisersAndItsFaqNotes()
     {
         OpenSettings();
+        var launch = Session.App;
         Session.Tap("Выбранный язык");
         Session.Tap("русский");
+        Assert.True(Session.WaitUntil(() => Session.Screen().Contains(LocalizedResources.ApplyChanges)));
         Session.Tap("Да");
-        Assert.Equal("ru", LanguagePreferences.SelectedLanguage);
 
-        // The new language applies from the next launch.
-        Session.Stop();
-        var again = Program.CreateSession();
-        again.Start(DataDir);
-        again.Tap("Навигация");
-        again.Tap("Советы");
-        Assert.True(again.WaitUntil(() => again.CurrentPage is AdviserListPage));
-        again.Tap("Марина Соколова");
-        Assert.True(again.WaitUntil(() => again.CurrentPage is AdviserDetailsPage));
-        again.Tap("[ic_telegramm]");
+        // The app restarts on the same data folder, and the new language applies at once.
+        Assert.True(Session.WaitUntil(() => Session.App != launch));
+        Assert.Equal("ru", LanguagePreferences.SelectedLanguage);
+        Assert.True(Session.WaitUntil(() => Session.CurrentPage is not LoaderPage));
+        Session.Tap("Навигация");
+        Session.Tap("Советы");
+        Assert.True(Session.WaitUntil(() => Session.CurrentPage is AdviserListPage));
+        Session.Tap("Марина Соколова");
+        Assert.True(Session.WaitUntil(() => Session.CurrentPage is AdviserDetailsPage));
+        Session.Tap("[ic_telegramm]");
         Assert.Equal("https://t.me/marina_sokolova_son", Launcher.LastUri);
 
-        again.Back();
-        again.Back();
-        again.Tap("Справка");
-        Assert.True(again.WaitUntil(() => again.CurrentPage is FaqPage));
-        Assert.Contains("Как использовать синхронизацию?", again.Screen());
-        Assert.DoesNotContain("AppStore", again.Screen());
-        again.Tap("Инструкция по переходу в AppGallery.");
-        again.Tap("Да");
+        Session.Back();
+        Session.Back();
+        Session.Tap("Справка");
+        Assert.True(Session.WaitUntil(() => Session.CurrentPage is FaqPage));
+        Assert.Contains("Как использовать синхронизацию?", Session.Screen());
+        Assert.DoesNotContain("AppStore", Session.Screen());
+        Session.Tap("Инструкция по переходу в AppGallery.");
+        Session.Tap("Да");
         Assert.Contains("AppGallery", Browser.LastUri);
-        Assert.Empty(again.Errors);
-        again.Stop();
+        Assert.Empty(Session.Errors);
     }
 
     [Fact]

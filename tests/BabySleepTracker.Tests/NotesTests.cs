@@ -74,6 +74,14 @@ public sealed class NotesTests : HostTestBase
         Session.Tap("Напоминания");
         WaitFor<NotificationsListPage>();
 
+        // The interval opens at 01:00 and takes a typed 00:00.
+        Session.Tap("[ic_plus]");
+        var editor = WaitFor<NotificationsEditorPage>();
+        Session.Type("Интервал", "00:00");
+        Assert.Equal(TimeSpan.Zero, ((NotificationsEditorViewModel)editor.BindingContext).Interval);
+        Session.Back();
+        WaitFor<NotificationsListPage>();
+
         AddRule(night);
         Assert.Contains("-> От начала", Session.Screen());
         Session.Tap("Напоминания");
@@ -177,6 +185,12 @@ public sealed class NotesTests : HostTestBase
         Session.Tap("[ic_plus]");
         Assert.Contains("label: 4 Часа", Session.Screen());
         Session.Tap("Добавить");
+        Assert.Contains("label: 5 Часов", Session.Screen());
+
+        // After a reset the sum follows the times again.
+        Session.Tap("Сброс");
+        Assert.Contains("label: 8 Часов", Session.Screen());
+        Session.Type("Сумма", "03:00");
         Assert.Contains("label: 5 Часов", Session.Screen());
         Assert.Empty(Session.Errors);
     }

@@ -7,6 +7,7 @@ using BabySleepTracker.Features.Norms.NormsEditor;
 using BabySleepTracker.Features.Norms.NormsList;
 using BabySleepTracker.Features.Reports.Controls.Chart;
 using BabySleepTracker.Features.Reports.Controls.Diagrams.Models;
+using BabySleepTracker.Features.Reports.Controls.Diagrams.HoursDiagram;
 using BabySleepTracker.Features.Reports.Pages;
 using BabySleepTracker.Features.Settings.SettingsChart;
 using BabySleepTracker.Features.Settings.SettingsNorms;
@@ -63,6 +64,14 @@ public sealed class StatsTests : HostTestBase
 
             Shows("Ночной сон | 10 | Часов | 30 | Минут");
 
+            // The arrows move the whole period by its length.
+            var stats = Find<SleepStatsRootWidget>().Single();
+            var (start, end) = (stats.StartDate, stats.EndDate);
+            Session.Tap("[ic_arrow_left]");
+            Assert.True(Session.WaitUntil(() => stats.StartDate == start - (end - start) && stats.EndDate == start));
+            Session.Tap("[ic_arrow_right]");
+            Assert.True(Session.WaitUntil(() => stats.StartDate == start && stats.EndDate == end));
+
             // Two weeks take the short cells; the mode button turns them into bars.
             var startField = Session.Screen().Split('\n').First(x => x.StartsWith("date: "))["date: ".Length..].Split(':')[0];
             Session.Type(startField, DateTime.Today.AddDays(-13).ToString("yyyy-MM-dd"));
@@ -91,6 +100,12 @@ public sealed class StatsTests : HostTestBase
             Session.Tap("Диаграммы");
             WaitFor<ReportsRootPage>();
             Assert.True(Session.WaitUntil(() => Find<DiagramSegmentWidget>().Any(x => x.NormalColor != Color.Transparent)));
+            var diagram = Find<HoursDiagramRootWidget>().Single();
+            var (start, end) = (diagram.StartDate, diagram.EndDate);
+            Session.Tap("[ic_arrow_left]");
+            Assert.True(Session.WaitUntil(() => diagram.StartDate == start - (end - start) && diagram.EndDate == start));
+            Session.Tap("[ic_arrow_right]");
+            Assert.True(Session.WaitUntil(() => diagram.StartDate == start && diagram.EndDate == end));
 
             Session.Tap("Плитки");
             Assert.True(Session.WaitUntil(() => Find<DiagramSegmentWidget>().Count > 14));

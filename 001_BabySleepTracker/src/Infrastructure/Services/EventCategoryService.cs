@@ -39,16 +39,19 @@ public class EventCategoryService : IEventCategoryService
 
         // Only a category not yet stored (DbId 0) is moved to the end; an existing one keeps its
         // Order.
-        if (category.DbId == 0)
+        var isNew = category.DbId == 0;
+        if (isNew)
         {
             category.Order = lastIndex + 1;
         }
 
         _eventCategoryRepository.AddOrUpdate(category);
         
+        // Only a new category gets its statistics settings, at lastIndex + 1; an existing one keeps its own.
+        if (!isNew)
+            return;
+
         var settings = new List<EventStatsDto>(6);
-        // Settings are always created at lastIndex + 1, even when an existing category kept its
-        // own Order.
         settings.AddRange(EventsFactory.CreateSettingsForCategory(category.SyncId, lastIndex + 1));
 
         _eventStatsData.AddOrUpdate(settings);

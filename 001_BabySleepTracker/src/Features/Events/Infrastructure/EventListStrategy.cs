@@ -242,7 +242,7 @@ public abstract class EventListStrategy
         }
       }
     }
-    else
+    else if (EventPreferences.EventNumberingType == EventNumberingTypeEnum.SeparateByCategory)
     {
       var orders = new Dictionary<int, int>();
       foreach (EventCellItem item in events)

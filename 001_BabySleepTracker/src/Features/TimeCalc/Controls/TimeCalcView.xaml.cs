@@ -37,11 +37,6 @@ namespace BabySleepTracker.Features.TimeCalc.Controls
 
             InitializeComponent();
 
-            foreach (INotifyPropertyChanged notifyObject in TimeItems.OfType<INotifyPropertyChanged>())
-            {
-                notifyObject.PropertyChanged += OnTimeCalcPropertyChanged;
-            }
-
             // The bottom margin comes from the page, so the button sits clear of the page's bottom
             // area.
             btnAction.Margin = PageHelper.GetBottomButtonMargin(TimeCalcPage.Current);
@@ -123,6 +118,11 @@ namespace BabySleepTracker.Features.TimeCalc.Controls
             }
 
             TimeItems = new ObservableRangeCollection<ITimeCalcItem>(items);
+
+            foreach (INotifyPropertyChanged notifyObject in TimeItems.OfType<INotifyPropertyChanged>())
+            {
+                notifyObject.PropertyChanged += OnTimeCalcPropertyChanged;
+            }
         }
 
         public ICommand AddTimeItemCommand => CommandHelper.Create(OnAddTimeItem);

@@ -14,18 +14,23 @@ namespace BabySleepTracker.Infrastructure.Controls.Pickers
     {
         public static readonly BindableProperty SelectedDateProperty = BindableProperty.Create(
             nameof(SelectedDate), typeof(DateTime?), typeof(DatePickerControl), null, BindingMode.TwoWay,
-            propertyChanged: (b, _, _) => ((DatePickerControl)b).UpdateClearButton());
+            propertyChanged: (b, _, _) =>
+            {
+                ((DatePickerControl)b).UpdateClearButton();
+                ((DatePickerControl)b).ShowStartDate();
+            });
 
         public static readonly BindableProperty DefaultDateProperty = BindableProperty.Create(
-            nameof(DefaultDate), typeof(DateTime), typeof(DatePickerControl), DateTime.Today);
+            nameof(DefaultDate), typeof(DateTime), typeof(DatePickerControl), DateTime.Today,
+            propertyChanged: (b, _, _) => ((DatePickerControl)b).ShowStartDate());
 
         public static readonly BindableProperty MinimumDateProperty = BindableProperty.Create(
             nameof(MinimumDate), typeof(DateTime), typeof(DatePickerControl), new DateTime(1900, 1, 1),
-            propertyChanged: (b, _, n) => ((DatePickerControl)b)._picker.MinimumDate = (DateTime)n);
+            propertyChanged: (b, _, n) => ((DatePickerControl)b).SetPicker(p => p.MinimumDate = (DateTime)n));
 
         public static readonly BindableProperty MaximumDateProperty = BindableProperty.Create(
             nameof(MaximumDate), typeof(DateTime), typeof(DatePickerControl), new DateTime(2100, 12, 31),
-            propertyChanged: (b, _, n) => ((DatePickerControl)b)._picker.MaximumDate = (DateTime)n);
+            propertyChanged: (b, _, n) => ((DatePickerControl)b).SetPicker(p => p.MaximumDate = (DateTime)n));
 
         public static readonly BindableProperty FormatProperty = BindableProperty.Create(
             nameof(Format), typeof(string), typeof(DatePickerControl), "d",
@@ -41,7 +46,7 @@ namespace BabySleepTracker.Infrastructure.Controls.Pickers
         // fields
         private readonly DatePicker _picker = new DatePicker();
         private readonly TransparentImageButton _btnClear;
-        private bool _isOpening;
+        private bool _isSettingPicker;
 
         // #### Life circle
 
@@ -102,16 +107,29 @@ namespace BabySleepTracker.Infrastructure.Controls.Pickers
 
         protected override void OpenPicker()
         {
-            // Setting the start value must not count as a pick.
-            _isOpening = true;
-            _picker.Date = SelectedDate ?? DefaultDate;
-            _isOpening = false;
+            ShowStartDate();
             base.OpenPicker();
+        }
+
+        private void ShowStartDate()
+        {
+            SetPicker(p => p.Date = SelectedDate ?? DefaultDate);
+        }
+
+        /// <summary>
+        /// Sets the bounds or the start value of the platform picker; a date that this moves or
+        /// clamps is not the user's pick.
+        /// </summary>
+        private void SetPicker(Action<DatePicker> set)
+        {
+            _isSettingPicker = true;
+            set(_picker);
+            _isSettingPicker = false;
         }
 
         private void OnDateSelected(object sender, DateChangedEventArgs e)
         {
-            if (_isOpening)
+            if (_isSettingPicker)
             {
                 return;
             }

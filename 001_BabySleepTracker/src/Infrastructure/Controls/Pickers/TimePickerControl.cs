@@ -12,10 +12,12 @@ namespace BabySleepTracker.Infrastructure.Controls.Pickers
     public sealed class TimePickerControl : PickerBase
     {
         public static readonly BindableProperty SelectedTimeProperty = BindableProperty.Create(
-            nameof(SelectedTime), typeof(TimeSpan?), typeof(TimePickerControl), null, BindingMode.TwoWay);
+            nameof(SelectedTime), typeof(TimeSpan?), typeof(TimePickerControl), null, BindingMode.TwoWay,
+            propertyChanged: (b, _, _) => ((TimePickerControl)b).ShowStartTime());
 
         public static readonly BindableProperty DefaultTimeProperty = BindableProperty.Create(
-            nameof(DefaultTime), typeof(TimeSpan), typeof(TimePickerControl), TimeSpan.Zero);
+            nameof(DefaultTime), typeof(TimeSpan), typeof(TimePickerControl), TimeSpan.Zero,
+            propertyChanged: (b, _, _) => ((TimePickerControl)b).ShowStartTime());
 
         public static readonly BindableProperty MinimumTimeProperty = BindableProperty.Create(
             nameof(MinimumTime), typeof(TimeSpan?), typeof(TimePickerControl));
@@ -29,7 +31,7 @@ namespace BabySleepTracker.Infrastructure.Controls.Pickers
 
         // fields
         private readonly TimePicker _picker = new TimePicker { Format = "HH:mm" };
-        private bool _isOpening;
+        private bool _isSettingPicker;
 
         // #### Life circle
 
@@ -75,16 +77,24 @@ namespace BabySleepTracker.Infrastructure.Controls.Pickers
 
         protected override void OpenPicker()
         {
-            // Setting the start value must not count as a pick.
-            _isOpening = true;
-            _picker.Time = SelectedTime ?? DefaultTime;
-            _isOpening = false;
+            ShowStartTime();
             base.OpenPicker();
+        }
+
+        /// <summary>
+        /// Keeps the platform picker at SelectedTime (else DefaultTime); setting the start value
+        /// must not count as a pick.
+        /// </summary>
+        private void ShowStartTime()
+        {
+            _isSettingPicker = true;
+            _picker.Time = SelectedTime ?? DefaultTime;
+            _isSettingPicker = false;
         }
 
         private void OnPickerPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (_isOpening || e.PropertyName != TimePicker.TimeProperty.PropertyName)
+            if (_isSettingPicker || e.PropertyName != TimePicker.TimeProperty.PropertyName)
             {
                 return;
             }
