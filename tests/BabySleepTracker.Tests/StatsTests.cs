@@ -64,13 +64,8 @@ public sealed class StatsTests : HostTestBase
 
             Shows("Ночной сон | 10 | Часов | 30 | Минут");
 
-            // The arrows move the whole period by its length.
             var stats = Find<SleepStatsRootWidget>().Single();
-            var (start, end) = (stats.StartDate, stats.EndDate);
-            Session.Tap("[ic_arrow_left]");
-            Assert.True(Session.WaitUntil(() => stats.StartDate == start - (end - start) && stats.EndDate == start));
-            Session.Tap("[ic_arrow_right]");
-            Assert.True(Session.WaitUntil(() => stats.StartDate == start && stats.EndDate == end));
+            ArrowsMoveThePeriod(() => (stats.StartDate, stats.EndDate));
 
             // Two weeks take the short cells; the mode button turns them into bars.
             var startField = Session.Screen().Split('\n').First(x => x.StartsWith("date: "))["date: ".Length..].Split(':')[0];
@@ -101,11 +96,7 @@ public sealed class StatsTests : HostTestBase
             WaitFor<ReportsRootPage>();
             Assert.True(Session.WaitUntil(() => Find<DiagramSegmentWidget>().Any(x => x.NormalColor != Color.Transparent)));
             var diagram = Find<HoursDiagramRootWidget>().Single();
-            var (start, end) = (diagram.StartDate, diagram.EndDate);
-            Session.Tap("[ic_arrow_left]");
-            Assert.True(Session.WaitUntil(() => diagram.StartDate == start - (end - start) && diagram.EndDate == start));
-            Session.Tap("[ic_arrow_right]");
-            Assert.True(Session.WaitUntil(() => diagram.StartDate == start && diagram.EndDate == end));
+            ArrowsMoveThePeriod(() => (diagram.StartDate, diagram.EndDate));
 
             Session.Tap("Плитки");
             Assert.True(Session.WaitUntil(() => Find<DiagramSegmentWidget>().Count > 14));
@@ -271,6 +262,16 @@ public sealed class StatsTests : HostTestBase
     private void Shows(string text) => Assert.True(Session.WaitUntil(() => Session.Screen().Contains(text)), Session.Screen());
 
     /// <summary>The views of type T on the page in front.</summary>
+    /// <summary>The arrows move the whole period by its length, back and forth.</summary>
+    private void ArrowsMoveThePeriod(Func<(DateTime Start, DateTime End)> period)
+    {
+        var (start, end) = period();
+        Session.Tap("[ic_arrow_left]");
+        Assert.True(Session.WaitUntil(() => period() == (start - (end - start), start)));
+        Session.Tap("[ic_arrow_right]");
+        Assert.True(Session.WaitUntil(() => period() == (start, end)));
+    }
+
     private List<T> Find<T>() where T : Element => Session.Dispatcher.RunHere(() =>
     {
         var found = new List<T>();
