@@ -4,9 +4,9 @@
  */
 using System.Reflection;
 using BabySleepTracker.Features.About;
-using BabySleepTracker.Features.AppStartup.Loader;
 using BabySleepTracker.Features.Advisers.Detail;
 using BabySleepTracker.Features.Advisers.List.Pages;
+using BabySleepTracker.Features.AppStartup.Loader;
 using BabySleepTracker.Features.Billing;
 using BabySleepTracker.Features.Children.List;
 using BabySleepTracker.Features.Faq.Pages;

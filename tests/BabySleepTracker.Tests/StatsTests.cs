@@ -6,8 +6,8 @@
 using BabySleepTracker.Features.Norms.NormsEditor;
 using BabySleepTracker.Features.Norms.NormsList;
 using BabySleepTracker.Features.Reports.Controls.Chart;
-using BabySleepTracker.Features.Reports.Controls.Diagrams.Models;
 using BabySleepTracker.Features.Reports.Controls.Diagrams.HoursDiagram;
+using BabySleepTracker.Features.Reports.Controls.Diagrams.Models;
 using BabySleepTracker.Features.Reports.Pages;
 using BabySleepTracker.Features.Settings.SettingsChart;
 using BabySleepTracker.Features.Settings.SettingsNorms;
@@ -261,7 +261,6 @@ public sealed class StatsTests : HostTestBase
     /// <summary>Waits, as a user does, until the screen shows the text (the app may still load off the main thread).</summary>
     private void Shows(string text) => Assert.True(Session.WaitUntil(() => Session.Screen().Contains(text)), Session.Screen());
 
-    /// <summary>The views of type T on the page in front.</summary>
     /// <summary>The arrows move the whole period by its length, back and forth.</summary>
     private void ArrowsMoveThePeriod(Func<(DateTime Start, DateTime End)> period)
     {
@@ -272,6 +271,7 @@ public sealed class StatsTests : HostTestBase
         Assert.True(Session.WaitUntil(() => period() == (start, end)));
     }
 
+    /// <summary>The views of type T on the page in front.</summary>
     private List<T> Find<T>() where T : Element => Session.Dispatcher.RunHere(() =>
     {
         var found = new List<T>();
