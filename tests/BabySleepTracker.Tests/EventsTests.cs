@@ -18,6 +18,7 @@ using BabySleepTracker.Host;
 using BabySleepTracker.Infrastructure;
 using BabySleepTracker.Infrastructure.Data.Repositories.Children;
 using BabySleepTracker.Infrastructure.Data.Repositories.Events;
+using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
 using BabySleepTracker.Infrastructure.Data.Repositories.StatsSettings;
 using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Preferences;
@@ -210,10 +211,27 @@ public sealed class EventsTests : HostTestBase
         {
             HttpClientFacade.SetBaseAddress(server.Urls.First());
             OpenEventList();
+            // A feeding on the day of the first sleep, yesterday; the last sleep report was of today alone.
+            var yesterday = NodaTimeHelper.Today.AddDays(-1);
+            var child = ChildrenRepository.Cache;
+            DependencyContainer.Current.Resolve<ISleepRepository>()
+                .AddOrUpdate(SleepsTests.PastSleep(yesterday.AddHours(8), yesterday.AddHours(9)) with { ChildId = child.DbId, ChildIdForSync = child.SyncId });
+            Events.AddOrUpdate(new EventDto
+            {
+                ChildId = child.DbId,
+                ChildIdForSync = child.SyncId,
+                CategoryId = CategoryId("Кормление"),
+                Start = TimeZoneHelper.FromLocal(yesterday.AddHours(10)),
+                End = TimeZoneHelper.FromLocal(yesterday.AddHours(11))
+            });
+            SleepExcelReportPreferences.ExcelReportLastPeriodInDays = 0;
             Session.Tap("Добавить событие");
             Session.Tap("Перерыв");
             Session.Tap("[ic_share]");
-            WaitFor<EventExcelExportPage>();
+            var export = (EventExcelExportViewModel)WaitFor<EventExcelExportPage>().BindingContext;
+            Assert.True(Session.WaitUntil(() => export.StartDate == NodaTimeHelper.Today));
+            Session.Type("Интервал", yesterday.ToString("yyyy-MM-dd"));
+            Assert.Equal(yesterday, export.StartDate);
             Session.Tap("Создать");
             Session.Tap("Поделиться");
 
@@ -221,6 +239,7 @@ public sealed class EventsTests : HostTestBase
             Assert.True(Session.WaitUntil(() => Directory.Exists(shared) && Directory.GetFiles(shared, "*.xlsx").Any()));
             using var workbook = new XLWorkbook(Directory.GetFiles(shared, "*.xlsx").Single());
             Assert.Contains(workbook.Worksheet(1).CellsUsed(), x => x.GetString().StartsWith("Перерыв"));
+            Assert.Contains(workbook.Worksheet(1).CellsUsed(), x => x.GetString().StartsWith("Кормление"));
             Assert.Empty(Session.Errors);
         }
         finally

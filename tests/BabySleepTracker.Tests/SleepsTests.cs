@@ -175,12 +175,18 @@ public sealed class SleepsTests : HostTestBase
         try
         {
             StartWithChild();
+            var yesterday = NodaTimeHelper.Today.AddDays(-1);
+            var child = ChildrenRepository.Cache;
+            DependencyContainer.Current.Resolve<ISleepRepository>()
+                .AddOrUpdate(PastSleep(yesterday.AddHours(10), yesterday.AddHours(11)) with { ChildId = child.DbId, ChildIdForSync = child.SyncId });
             Session.Tap(LocalizedResources.SleepList_StartSleep);
             Session.Tap(LocalizedResources.SleepList_StopSleep);
             Session.WaitUntil(() => Session.Screen().Contains(LocalizedResources.SleepList_StartSleep));
 
+            // The range opens at the first sleep's day, and the next visit opens there again.
             Session.Tap("[ic_share]");
-            WaitFor<SleepExcelExportPage>();
+            var export = (SleepExcelExportViewModel)WaitFor<SleepExcelExportPage>().BindingContext;
+            Assert.True(Session.WaitUntil(() => export.StartDate == yesterday));
             Session.Tap(LocalizedResources.Create_Verb);
             Session.Tap(LocalizedResources.AnotherOption);
             var shared = Path.Combine(DataDir, "shared");
@@ -189,6 +195,10 @@ public sealed class SleepsTests : HostTestBase
             using var workbook = new XLWorkbook(Directory.GetFiles(shared, "*.xlsx").Single());
             var texts = workbook.Worksheets.Single().CellsUsed().Select(x => x.GetString()).ToList();
             Assert.Contains(texts, x => x.Contains(StringManager.GetSleepTimeString(false)) || x.Contains(StringManager.GetSleepTimeString(true)));
+            Session.Back();
+            Session.Tap("[ic_share]");
+            export = (SleepExcelExportViewModel)WaitFor<SleepExcelExportPage>().BindingContext;
+            Assert.True(Session.WaitUntil(() => export.StartDate == yesterday));
             Assert.Empty(Session.Errors);
         }
         finally

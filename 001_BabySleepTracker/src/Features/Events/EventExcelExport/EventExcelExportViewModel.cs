@@ -365,13 +365,13 @@ namespace BabySleepTracker.Features.Events.EventExcelExport
         }
 
         /// <summary>
-        /// The range starts from the first sleep start date, which is also the picker minimum. The
+        /// The range starts from the first sleep's day, which is also the picker minimum. The
         /// period length is read from the sleep report preferences, not from the
         /// EventsReportLastPeriodInDays value saved by OnExport.
         /// </summary>
         private void LoadDateFromSettings()
         {
-            var birthday = _sleepRepository.GetFirstSleepStartDate();
+            var birthday = _sleepRepository.GetFirstSleepStartDate().Date;
 
             DateTime fromDate;
             // Guards AddDays against going below DateTime.MinValue for a very large stored period.

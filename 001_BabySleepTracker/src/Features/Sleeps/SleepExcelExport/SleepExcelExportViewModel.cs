@@ -504,10 +504,11 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport
 
         private void LoadDateFromSettings()
         {
-            // The earliest selectable date is the start of the first recorded sleep.
+            // The earliest selectable date is the day of the first recorded sleep.
             // LoadDateFromSettings also uses it to clamp the start date.
             MinimumDate = _sleepRepository
-                .GetFirstSleepStartDate();
+                .GetFirstSleepStartDate()
+                .Date;
 
             DateTime initPeriodStart;
             

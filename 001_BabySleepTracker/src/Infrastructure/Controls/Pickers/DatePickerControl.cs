@@ -113,17 +113,18 @@ namespace BabySleepTracker.Infrastructure.Controls.Pickers
 
         private void ShowStartDate()
         {
-            SetPicker(p => p.Date = SelectedDate ?? DefaultDate);
+            SetPicker(null);
         }
 
         /// <summary>
-        /// Sets the bounds or the start value of the platform picker; a date that this moves or
-        /// clamps is not the user's pick.
+        /// Sets a bound of the platform picker, if given, and puts the picker back at the start
+        /// value within its bounds; a date that this moves or clamps is not the user's pick.
         /// </summary>
-        private void SetPicker(Action<DatePicker> set)
+        private void SetPicker(Action<DatePicker> setBound)
         {
             _isSettingPicker = true;
-            set(_picker);
+            setBound?.Invoke(_picker);
+            _picker.Date = SelectedDate ?? DefaultDate;
             _isSettingPicker = false;
         }
 
