@@ -47,7 +47,8 @@ public class EventCategoryService : IEventCategoryService
 
         _eventCategoryRepository.AddOrUpdate(category);
         
-        // Only a new category gets its statistics settings, at lastIndex + 1; an existing one keeps its own.
+        // Only a new category gets its statistics settings, at lastIndex + 1; an existing one keeps
+        // its own.
         if (!isNew)
             return;
 
