@@ -183,10 +183,12 @@ public sealed class SleepsTests : HostTestBase
             Session.Tap(LocalizedResources.SleepList_StopSleep);
             Session.WaitUntil(() => Session.Screen().Contains(LocalizedResources.SleepList_StartSleep));
 
-            // The range opens at the first sleep's day, and the next visit opens there again.
+            // The range opens at the first sleep's day, takes no earlier day, and the next visit opens there again.
             Session.Tap("[ic_share]");
             var export = (SleepExcelExportViewModel)WaitFor<SleepExcelExportPage>().BindingContext;
             Assert.True(Session.WaitUntil(() => export.StartDate == yesterday));
+            Session.Type("Интервал", yesterday.AddDays(-7).ToString("yyyy-MM-dd"));
+            Assert.Equal(yesterday, export.StartDate);
             Session.Tap(LocalizedResources.Create_Verb);
             Session.Tap(LocalizedResources.AnotherOption);
             var shared = Path.Combine(DataDir, "shared");

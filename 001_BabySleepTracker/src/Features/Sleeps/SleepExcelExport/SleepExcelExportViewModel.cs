@@ -71,6 +71,7 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport
             = DependencyContainer.Current.Resolve<IEventStatsRepository>();
         private DateTime _startDate;
         private DateTime _endDate;
+        private DateTime _minimumDate;
 
         public ICommand ShowCalculationTypeCommand
             => CommandHelper.Create(OnShowCalculationType);
@@ -104,8 +105,8 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport
         }
         public DateTime MinimumDate
         {
-            get;
-            set;
+            get => _minimumDate;
+            set => SetProperty(ref _minimumDate, value);
         }
         /// <summary>
         /// Dates later than today cannot be chosen.
@@ -504,6 +505,10 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport
 
         private void LoadDateFromSettings()
         {
+            // The end comes first: it is the start picker's maximum, and a minimum past the
+            // maximum is refused.
+            EndDate = NodaTimeHelper.Today;
+
             // The earliest selectable date is the day of the first recorded sleep.
             // LoadDateFromSettings also uses it to clamp the start date.
             MinimumDate = _sleepRepository
@@ -534,7 +539,6 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport
             }
 
             StartDate = initPeriodStart;
-            EndDate = NodaTimeHelper.Today;
         }
         
         private async Task LoadSleepStatsFromSettings()
