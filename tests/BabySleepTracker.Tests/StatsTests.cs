@@ -65,7 +65,7 @@ public sealed class StatsTests : HostTestBase
             Shows("Ночной сон | 10 | Часов | 30 | Минут");
 
             var stats = Find<SleepStatsRootWidget>().Single();
-            ArrowsMoveThePeriod(() => (stats.StartDate, stats.EndDate));
+            ArrowsMoveThePeriod(() => (stats.StartDate, stats.EndDate), () => stats.IsInProgress);
 
             // Two weeks take the short cells; the mode button turns them into bars.
             var startField = Session.Screen().Split('\n').First(x => x.StartsWith("date: "))["date: ".Length..].Split(':')[0];
@@ -96,7 +96,7 @@ public sealed class StatsTests : HostTestBase
             WaitFor<ReportsRootPage>();
             Assert.True(Session.WaitUntil(() => Find<DiagramSegmentWidget>().Any(x => x.NormalColor != Color.Transparent)));
             var diagram = Find<HoursDiagramRootWidget>().Single();
-            ArrowsMoveThePeriod(() => (diagram.StartDate, diagram.EndDate));
+            ArrowsMoveThePeriod(() => (diagram.StartDate, diagram.EndDate), () => diagram.IsInProgress);
 
             Session.Tap("Плитки");
             Assert.True(Session.WaitUntil(() => Find<DiagramSegmentWidget>().Count > 14));
@@ -261,12 +261,13 @@ public sealed class StatsTests : HostTestBase
     /// <summary>Waits, as a user does, until the screen shows the text (the app may still load off the main thread).</summary>
     private void Shows(string text) => Assert.True(Session.WaitUntil(() => Session.Screen().Contains(text)), Session.Screen());
 
-    /// <summary>The arrows move the whole period by its length, back and forth.</summary>
-    private void ArrowsMoveThePeriod(Func<(DateTime Start, DateTime End)> period)
+    /// <summary>The arrows move the whole period by its length, back and forth (an arrow is ignored while a load runs).</summary>
+    private void ArrowsMoveThePeriod(Func<(DateTime Start, DateTime End)> period, Func<bool> isInProgress)
     {
         var (start, end) = period();
+        Session.WaitUntil(() => !isInProgress());
         Session.Tap("[ic_arrow_left]");
-        Assert.True(Session.WaitUntil(() => period() == (start - (end - start), start)));
+        Assert.True(Session.WaitUntil(() => period() == (start - (end - start), start) && !isInProgress()));
         Session.Tap("[ic_arrow_right]");
         Assert.True(Session.WaitUntil(() => period() == (start, end)));
     }
