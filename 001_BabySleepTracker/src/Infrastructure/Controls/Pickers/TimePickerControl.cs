@@ -83,12 +83,13 @@ namespace BabySleepTracker.Infrastructure.Controls.Pickers
 
         /// <summary>
         /// Keeps the platform picker at SelectedTime (else DefaultTime); setting the start value
-        /// must not count as a pick.
+        /// must not count as a pick. A default may pass midnight (start 23:45 plus 30 minutes), and
+        /// the platform picker takes only a time of day.
         /// </summary>
         private void ShowStartTime()
         {
             _isSettingPicker = true;
-            _picker.Time = SelectedTime ?? DefaultTime;
+            _picker.Time = TimeSpan.FromTicks((SelectedTime ?? DefaultTime).Ticks % TimeSpan.TicksPerDay);
             _isSettingPicker = false;
         }
 
