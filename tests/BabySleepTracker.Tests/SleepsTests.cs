@@ -43,6 +43,9 @@ public sealed class SleepsTests : HostTestBase
         Session.WaitUntil(() => Session.Screen().Contains(LocalizedResources.SleepList_StopSleep));
         var running = sleeps.GetLastActiveSleep(ChildrenRepository.Cache.SyncId);
         running.Start = running.Start.AddMinutes(-5);
+        // Started at night, it is a night sleep, and a night that ends before noon closes the day
+        // before; as a day sleep it stays in the day on screen at any hour.
+        running.IsNight = false;
         sleeps.AddOrUpdate(running);
         Session.Advance(TimeSpan.FromSeconds(2));
         // The running sleep's cell now counts from the earlier start (a minute may have turned meanwhile).
@@ -107,6 +110,25 @@ public sealed class SleepsTests : HostTestBase
         WaitFor<SleepListPage>();
         Session.WaitUntil(() => !Session.Screen().Contains("спала хорошо"));
         Assert.DoesNotContain("спала хорошо", Session.Screen());
+        Assert.Empty(Session.Errors);
+    }
+
+    [Fact]
+    public void SleepEditorOpensASleepWhoseSuggestedEndPassesMidnight()
+    {
+        StartWithChild();
+        var day = NodaTimeHelper.Today.AddDays(-2);
+        var child = ChildrenRepository.Cache;
+        DependencyContainer.Current.Resolve<ISleepRepository>()
+            .AddOrUpdate(PastSleep(day.AddHours(23.75), day.AddHours(24.5), true) with { ChildId = child.DbId, ChildIdForSync = child.SyncId });
+        Session.Tap("[ic_arrow_left]");
+        Session.Tap("[ic_arrow_left]");
+        Session.Tap("45 Минут");
+        Session.Tap(LocalizedResources.Edit_Verb);
+        WaitFor<SleepEditorPage>();
+        // The end picker's suggestion is 24:15; the editor still loads the whole sleep.
+        Assert.True(Session.WaitUntil(() => Session.Screen().Contains($"time: {LocalizedResources.SleepEditor_Time_End}: 00:30")), Session.Screen());
+        Assert.Contains($"date: 00:30: {day.AddDays(1):dd.MM.yyyy}", Session.Screen());
         Assert.Empty(Session.Errors);
     }
 
