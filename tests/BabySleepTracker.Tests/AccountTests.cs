@@ -20,6 +20,7 @@ using BabySleepTracker.Features.Sleeps.SleepList.Pages;
 using BabySleepTracker.Features.UserProfile;
 using BabySleepTracker.Host;
 using BabySleepTracker.Infrastructure.Data.Repositories.Children;
+using BabySleepTracker.Infrastructure.Helpers;
 using BabySleepTracker.Infrastructure.Rest.Infrastructure;
 using BabySleepTracker.Infrastructure.Validation.UserProfile;
 using Microsoft.AspNetCore.Builder;
@@ -168,7 +169,9 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         second.WaitUntil(() => second.App.MainPage is Shell);
         Assert.Equal(sleeps, Items<SleepListPage>(second, "Сны"));
         Assert.Equal(events, Items<EventListPage>(second, "События"));
-        Assert.Contains(sleeps, x => x.Contains("Дневной сон") || x.Contains("Ночной сон"));
+        // A sleep's row; one that ended a night before noon shows, without its name, as the last
+        // row of the day before.
+        Assert.Contains(sleeps, x => x.Contains("[ic_day]") || x.Contains("[ic_night]"));
         Assert.Contains(events, x => x.Contains("Кормление"));
         second.Stop();
         Assert.Empty(Session.Errors.Concat(again.Errors).Concat(second.Errors));
@@ -185,16 +188,16 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         Session.Tap("[ic_plus]");
         WaitFor<ChildEditorPage>();
         Session.Type("Имя", "Боря");
-        Session.Type("Дата рождения", "2025-03-01");
+        Session.Type("Дата рождения", Born(4, 18));
         Session.Tap("Сохранить");
         WaitFor<ChildrenListPage>();
-        Assert.Contains("item: Боря | 1 Год, 9 Месяцев, 17 Дней", Session.Screen());
+        Assert.Contains("item: Боря | 4 Года, 18 Дней", Session.Screen());
 
         Session.Tap("Боря");
         Session.Tap("Редактировать");
         WaitFor<ChildEditorPage>();
         Session.Type("Имя", "Борис");
-        Session.Type("Дата рождения", "2025-02-01");
+        Session.Type("Дата рождения", Born(8, 18));
         var colour = ChildrenRepository.Cache.ColorLight;
         Session.Tap("[#FFF5F5F5]");
         Session.Tap("Цвета");
@@ -202,23 +205,23 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         Session.Tap("Сохранить");
         Session.Tap("Сохранить");
         WaitFor<ChildrenListPage>();
-        Assert.Contains("item: Борис | 1 Год, 10 Месяцев, 17 Дней", Session.Screen());
+        Assert.Contains("item: Борис | 8 Лет, 18 Дней", Session.Screen());
         Assert.DoesNotContain("Боря", Session.Screen());
 
         // Аня is selected; the other tabs follow the child chosen here.
         Session.Tap("Аня");
         Session.Tap("Выбрать");
-        Assert.Contains("item: Аня | 6 Месяцев, 17 Дней | 28 Недель | 28 Недель: [x]", Session.Screen());
+        Assert.Contains("item: Аня | 18 Дней | 2 Недели | 2 Недели: [x]", Session.Screen());
         Session.Tap("Сны");
         WaitFor<SleepListPage>();
-        Assert.Contains("label: 6мес. 17д.", Session.Screen());
+        Assert.Contains("label: 18д.", Session.Screen());
         Session.Tap("Навигация");
         Session.Tap("Борис");
         Session.Tap("Выбрать");
         Assert.NotEqual(colour, ChildrenRepository.Cache.ColorLight);
         Session.Tap("Сны");
         WaitFor<SleepListPage>();
-        Assert.Contains("label: 1г. 10мес. 17д.", Session.Screen());
+        Assert.Contains("label: 8г. 18д.", Session.Screen());
 
         Session.Tap("Навигация");
         Session.Tap("Аня");
@@ -251,8 +254,10 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
     {
         session.Tap(tab);
         session.WaitUntil(() => session.CurrentPage is TPage);
-        // The rows of the day (a time and what it is), without the stats and the running wake.
-        return session.Screen().Split(Environment.NewLine).Where(x => x.StartsWith("item: ") && x.Contains(" | ") && char.IsDigit(x[6])).ToList();
+        // The rows of the day (a time and what it is), without the stats and the running wake, and
+        // without the stop button that a running event shows once it is a minute old.
+        return session.Screen().Split(Environment.NewLine).Where(x => x.StartsWith("item: ") && x.Contains(" | ") && char.IsDigit(x[6]))
+            .Select(x => x.Replace(" | [ic_time_stop]", "")).ToList();
     }
 
     /// <summary>The full version offers the widget after the first entry.</summary>
@@ -289,8 +294,16 @@ public sealed class AccountTests : HostTestBase, IClassFixture<AccountServer>
         Session.Tap("Выбрать");
         WaitFor<StartupChildPage>();
         Session.Type("Имя", "Аня");
-        Session.Type("Дата рождения", "2026-06-01");
+        Session.Type("Дата рождения", Born(0, 18));
         Session.Tap("Сохранить");
         Session.WaitUntil(() => Session.App.MainPage is Shell);
     }
+
+    /// <summary>
+    /// The birthday of a child that is this old today, so that its age reads the same on any day.
+    /// An age with months fails on some days (1 month and 18 days on 18 April would need a birthday
+    /// on 31 February); whole years that four divide keep 29 February.
+    /// </summary>
+    private static string Born(int years, int days) =>
+        NodaTimeHelper.Today.AddDays(-days).AddYears(-years).ToString("yyyy-MM-dd");
 }
