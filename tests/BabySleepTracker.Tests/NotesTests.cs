@@ -173,6 +173,8 @@ public sealed class NotesTests : HostTestBase
         WaitFor<TimeCalcPage>();
         Session.Type("От", "08:30");
         Session.Type("До", "11:15");
+        // До opens two hours after now, on the next day after 22:00; its date field is named by its time.
+        Session.Type("11:15", NodaTimeHelper.Today.ToString("yyyy-MM-dd"));
         Assert.Contains("label: 2 Часа 45 Минут", Session.Screen());
 
         Session.Tap("Дата и время");
