@@ -51,13 +51,13 @@ public sealed class StatsTests : HostTestBase
 
             Session.Tap("Статистика");
             WaitFor<SleepStatsPage>();
-            Session.Tap("Бодрствование");
+            ChooseGroup("Бодрствование");
             // Each past day: wakes of 3 h, 2 h 30 min and 4 h 30 min beside 14 h of sleep.
             Shows("Бодрствование | 10 | Часов | 10 | Часов");
             Shows("Общая продолжительность сна и пробуждений | 24 | Часа | 24 | Часа");
 
             // The night of 10 h 30 min lies within the norm of 10 to 12 h for six months.
-            Session.Tap("Сны #2");
+            ChooseGroup("Сны #2");
             StatsTextCellItem night = null;
             Session.WaitUntil(() => (night = Find<SleepStatsRootWidget>().Single().Items.OfType<StatsTextCellItem>().FirstOrDefault(x => x.StatType == "ss_night_sleep_duration")) != null);
             Assert.Equal(6, night.Data.Count(x => x.NormStatus == NormStatusEnum.Equal));
@@ -183,7 +183,8 @@ public sealed class StatsTests : HostTestBase
         EnterWeek();
 
         Session.Tap("Статистика");
-        Session.Tap("Бодрствование");
+        WaitFor<SleepStatsPage>();
+        ChooseGroup("Бодрствование");
         Shows("Бодрствование | 10 | Часов");
         Shows("min:");
         Session.Tap("ic_settings");
@@ -193,7 +194,9 @@ public sealed class StatsTests : HostTestBase
         WaitFor<SleepStatsPage>();
         Assert.True(Session.WaitUntil(() => !Session.Screen().Contains("min:")));
 
+        // Yesterday is a whole day of the week at any hour; before the night ends today has no sleeps.
         Session.Tap("Сны #1");
+        Session.Tap("[ic_arrow_left]");
         Shows("item: Бодрствование |");
         Session.Tap("Навигация");
         Session.Tap("Настройки");
@@ -203,7 +206,7 @@ public sealed class StatsTests : HostTestBase
         Session.Tap("Бодрствование");
         Session.Tap("Выключить");
         Session.Tap("Сны #1");
-        Assert.True(Session.WaitUntil(() => !Session.Screen().Contains("item: Бодрствование |")));
+        Assert.True(Session.WaitUntil(() => Session.Screen().Contains("item: Статистика") && !Session.Screen().Contains("item: Бодрствование |")));
         Assert.Empty(Session.Errors);
     }
 
@@ -261,15 +264,35 @@ public sealed class StatsTests : HostTestBase
     /// <summary>Waits, as a user does, until the screen shows the text (the app may still load off the main thread).</summary>
     private void Shows(string text) => Assert.True(Session.WaitUntil(() => Session.Screen().Contains(text)), Session.Screen());
 
-    /// <summary>The arrows move the whole period by its length, back and forth (an arrow is ignored while a load runs).</summary>
+    /// <summary>The arrows move the whole period by its length, back and forth.</summary>
     private void ArrowsMoveThePeriod(Func<(DateTime Start, DateTime End)> period, Func<bool> isInProgress)
     {
         var (start, end) = period();
-        Session.WaitUntil(() => !isInProgress());
-        Session.Tap("[ic_arrow_left]");
-        Assert.True(Session.WaitUntil(() => period() == (start - (end - start), start) && !isInProgress()));
-        Session.Tap("[ic_arrow_right]");
-        Assert.True(Session.WaitUntil(() => period() == (start, end)));
+        TapUntil("[ic_arrow_left]", () => period() == (start - (end - start), start), isInProgress);
+        TapUntil("[ic_arrow_right]", () => period() == (start, end), isInProgress);
+    }
+
+    /// <summary>Chooses a group of the stats tab by the text that names it on screen.</summary>
+    private void ChooseGroup(string text)
+    {
+        var stats = Find<SleepStatsRootWidget>().Single();
+        var group = text.Split(" #")[0];
+        TapUntil(text, () => stats.TopFilters.Single(x => x.IsSelected).Text == group, () => stats.IsInProgress);
+    }
+
+    /// <summary>
+    /// Taps as a user does until the screen answers. A tap is ignored while a load runs, and the
+    /// stats tab also reloads on each tick of the app's timer, so an unanswered tap is repeated.
+    /// </summary>
+    private void TapUntil(string text, Func<bool> answered, Func<bool> isInProgress)
+    {
+        for (var i = 0; i < 10 && !Session.Dispatcher.RunHere(answered); i++)
+        {
+            Session.WaitUntil(() => !isInProgress());
+            Session.Tap(text);
+        }
+
+        Assert.True(Session.WaitUntil(() => answered() && !isInProgress()));
     }
 
     /// <summary>The views of type T on the page in front.</summary>
