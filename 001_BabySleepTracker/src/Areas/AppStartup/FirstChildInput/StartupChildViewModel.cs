@@ -63,6 +63,7 @@ namespace BabySleepTracker.Areas.AppStartup.FirstChildInput
             catch (Exception ex)
             {
                 LogService.Current.Error(ex);
+                await PopupManager.ShowErrorAsync(ex.Message);
             }
             HideAnimation();
         }
