@@ -121,7 +121,7 @@ namespace BabySleepTracker.Areas.DayNotes.Editor
             var existNote = await Task.Run(() => _dayNoteRepository.Find(x => x.Date == noteForSave.Date));
             if (existNote != null)
             {
-                if (_original.DbId <= 0)
+                if (existNote.DbId != _original.DbId)
                 {
                     canSave = await PopupManager.ShowConfirmationAsync(LocalizedResources.Warning,
                                                                        LocalizedResources.DayNotesPage_ExistDateWarning);
@@ -136,6 +136,11 @@ namespace BabySleepTracker.Areas.DayNotes.Editor
             if (canSave)
             {
                 await Task.Run(() => _dayNoteRepository.AddOrUpdate(noteForSave));
+                if (_original.DbId > 0 && noteForSave.DbId != _original.DbId)
+                {
+                    await Task.Run(() => _dayNoteRepository.Delete(_original.DbId));
+                    InMemoryCache.DayStatuses.Remove(_original.Date.Date);
+                }
                 InMemoryCache.DayStatuses[noteForSave.Date.Date] = noteForSave.DayStatus;
 
                 NavigationHelper.Add("NotesListPage", NeedRefreshDataKey);
