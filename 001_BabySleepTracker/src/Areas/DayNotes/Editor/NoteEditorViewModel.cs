@@ -73,7 +73,7 @@ namespace BabySleepTracker.Areas.DayNotes.Editor
 			var existNote = await Task.Run(() => _noteRepository.Find(x => x.Date == noteForSave.Date));
 			if (existNote != null)
 			{
-				canSave = _original.DbId > 0
+				canSave = _original.DbId > 0 && existNote.DbId == _original.DbId
 					? canSave = true
 					: await PopupManager.ShowConfirmationAsync(LocalizedResources.Warning, LocalizedResources.DayNotesPage_ExistDateWarning);
 
@@ -84,6 +84,11 @@ namespace BabySleepTracker.Areas.DayNotes.Editor
 			if (canSave)
 			{
 				await Task.Run(() => _noteRepository.AddOrUpdate(noteForSave));
+				if (_original.DbId > 0 && noteForSave.DbId != _original.DbId)
+				{
+					await Task.Run(() => _noteRepository.Delete(_original.DbId));
+					InMemoryCache.DayStatuses.Remove(_original.Date.Date);
+				}
 
 				InMemoryCache.DayStatuses[noteForSave.Date.Date] = new Infrastructure.Controls.LightDarkModel(ColorLight, ColorDark);
 
