@@ -105,6 +105,7 @@ namespace BabySleepTracker.Areas.Events.Editor
             OnPropertyChanged(nameof(EndTime));
             _endDate = null;
             OnPropertyChanged(nameof(EndDate));
+            OnPropertyChanged(nameof(MaximumStartDate));
             _isResetting = false;
         }
 
