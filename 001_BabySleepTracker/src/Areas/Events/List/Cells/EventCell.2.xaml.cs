@@ -189,7 +189,7 @@ namespace BabySleepTracker.Areas.Events.List.Cells
                 LineBreakMode = LineBreakMode.NoWrap,
                 VerticalOptions = LayoutOptions.Center
             };
-            Grid.SetColumn(widthPlaceholderLabel, 1);
+            Grid.SetColumn(widthPlaceholderLabel, 0);
             bottomGrid.Children.Add(widthPlaceholderLabel);
 
             var bottomSeparator = new BoxView
