@@ -174,7 +174,7 @@ namespace BabySleepTracker.Areas.Events.List
                 OnPropertyChanged(nameof(CanGoNext));
                 OnPropertyChanged(nameof(IsBottomButtonVisible));
 
-                _cacheService.SelectedDate = value;
+                _cacheService.SelectedDate = _selectedDate;
             }
         }
 
