@@ -57,6 +57,7 @@ public class EventsListViewModel : ViewModelWithStatsBase, ITimerUpdatable
 	private readonly IEventCategoryRepository _eventCategoryRepository;
 	private readonly ICacheService _cacheService = DependencyContainer.Current.Resolve<ICacheService>();
 	private bool _isFilterActive;
+	private int _initVersion;
 
 	public void InitControl(TimePickerControl timePicker)
 	{
@@ -99,7 +100,7 @@ public class EventsListViewModel : ViewModelWithStatsBase, ITimerUpdatable
 			OnPropertyChanged(nameof(IsBottomButtonVisible));
 
 			//сохраняем в кеш
-			_cacheService.SelectedDate = value;
+			_cacheService.SelectedDate = _selectedDate;
 		}
 	}
 
@@ -151,6 +152,7 @@ public class EventsListViewModel : ViewModelWithStatsBase, ITimerUpdatable
 
 	private async Task InitAsync()
 	{
+		var version = ++_initVersion;
 		var tempItems = new List<CellItemBase>();
 
 		//events
@@ -200,6 +202,11 @@ public class EventsListViewModel : ViewModelWithStatsBase, ITimerUpdatable
 		}
 
 		UiListHelper.SetFirstAndLast(tempItems);
+
+		if (version != _initVersion)
+		{
+			return;
+		}
 
 		Items.ReplaceRange(tempItems);
 	}
