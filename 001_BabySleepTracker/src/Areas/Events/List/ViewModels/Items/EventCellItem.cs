@@ -210,7 +210,7 @@ namespace BabySleepTracker.Areas.Events.List.ViewModels.Items
                 string result = null;
                 if (ParentSleepOrWake != null && EventSettings.ShowTimeFromSleepStartAndEnd)
                 {
-                    result = StringManager.GetHoursAndMinutesString(InnerItem.StartDate.GetDuration(ParentSleepOrWake.Start));
+                    result = StringManager.GetHoursAndMinutesString(ParentSleepOrWake.Start.GetDuration(InnerItem.StartDate));
                 }
 
                 return result;
