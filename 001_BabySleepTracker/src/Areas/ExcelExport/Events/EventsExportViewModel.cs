@@ -260,9 +260,9 @@ namespace BabySleepTracker.Areas.ExcelExport.Events
             var minDate = _sleepDataFacade.GetFirstSleepStartDate();
 
             DateTime startDate;
-            if ((NodaTimeHelper.Today - DateTime.MinValue).TotalDays > SleepReportSettings.ExcelReportLastPeriodInDays)
+            if ((NodaTimeHelper.Today - DateTime.MinValue).TotalDays > EventsReportSettings.EventsReportLastPeriodInDays)
             {
-                startDate = NodaTimeHelper.Today.AddDays((SleepReportSettings.ExcelReportLastPeriodInDays) * -1);
+                startDate = NodaTimeHelper.Today.AddDays((EventsReportSettings.EventsReportLastPeriodInDays) * -1);
                 if (startDate < minDate)
                 {
                     startDate = minDate;
