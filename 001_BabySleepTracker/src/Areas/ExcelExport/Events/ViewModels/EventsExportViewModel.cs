@@ -265,9 +265,9 @@ namespace BabySleepTracker.Areas.ExcelExport.Events.ViewModels
 
             DateTime startDate;
 
-            if ((DateTime.Today - DateTime.MinValue).TotalDays > SleepReportSettings.ExcelReportLastPeriodInDays)
+            if ((DateTime.Today - DateTime.MinValue).TotalDays > EventsReportSettings.EventsReportLastPeriodInDays)
             {
-                startDate = DateTime.Today.AddDays(SleepReportSettings.ExcelReportLastPeriodInDays * -1);
+                startDate = DateTime.Today.AddDays(EventsReportSettings.EventsReportLastPeriodInDays * -1);
 
                 if (startDate < minDate)
                 {
