@@ -12,7 +12,6 @@ using BabySleepTracker.Infrastructure.Pages;
 
 namespace BabySleepTracker.Areas.ExcelExport.Sleeps
 {
-	[Xamarin.Forms.Xaml.XamlFilePath("Areas/ExcelExport/Sleeps/SleepsExportPage.xaml")]
 	public partial class SleepsExportPage : PageWithBanner
 	{
 		public SleepsExportPage() : base("Excel Export - Sleep", true)
