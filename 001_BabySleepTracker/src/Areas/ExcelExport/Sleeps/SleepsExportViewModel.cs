@@ -226,9 +226,12 @@ namespace BabySleepTracker.Areas.ExcelExport.Sleeps
             var popupConfig = new MultiSelectionPopupConfig(LocalizedResources.Event_Type);
             foreach (var item in allSleepStats.OrderBy(x => x.Order))
             {
-                // First throws InvalidOperationException if a statistic's category id has no match
-                // in the category list.
-                var category = allCategories.First(x => x.DbId == item.EventCategoryId);
+                // A statistic whose category id has no match in the category list is skipped.
+                var category = allCategories.FirstOrDefault(x => x.DbId == item.EventCategoryId);
+                if (category == null)
+                {
+                    continue;
+                }
                 var text = LocalizationHelper.GetEventStatsLocalization(item.Type,category.Text);
 
                 popupConfig.Items.Add(new SelectableItem<int>(item.DbId, text)
@@ -255,6 +258,11 @@ namespace BabySleepTracker.Areas.ExcelExport.Sleeps
         private void OnRemoveEventStats(ISelectable<int> item)
         {
             if (item == null)
+            {
+                return;
+            }
+
+            if (InputTransparent)
             {
                 return;
             }
@@ -293,6 +301,8 @@ namespace BabySleepTracker.Areas.ExcelExport.Sleeps
 
             ShowAnimation();
 
+            try
+            {
             // Ids are stored comma-separated, for example chips with ids 3, 5 and 8 give "3,5,8";
             // an empty list stores an empty string.
             SleepReportSettings.LastEventStatsIds = string.Join(",", SelectedEventStats.Select(x => x.Id));
@@ -356,8 +366,11 @@ namespace BabySleepTracker.Areas.ExcelExport.Sleeps
             {
                 await Share.RequestAsync(new ShareFileRequest(new ShareFile(pathToExcel)));
             }
-
-            HideAnimation();
+            }
+            finally
+            {
+                HideAnimation();
+            }
         }
 
         #endregion
