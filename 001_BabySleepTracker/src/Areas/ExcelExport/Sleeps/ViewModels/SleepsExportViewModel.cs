@@ -150,7 +150,7 @@ namespace BabySleepTracker.Areas.ExcelExport.Sleeps.ViewModels
 
             var result = await PopupManager.ShowPopupAsync<SelectableReadonlyCollection>(new MultiSelectionPopup(config));
 
-            if (result is { IsDismissed: false, Result: not null })
+            if (result is { IsConfirmed: true, Result: not null })
             {
                 var selectedItems = result.Result.OfType<ISelectable<int>>().ToArray();
 
