@@ -84,6 +84,7 @@ namespace BabySleepTracker.Areas.Notifications.Editor
 
             var commentEntry = new Entry { FontSize = FontHelper.CaptionFontSize };
             commentEntry.SetBinding(Entry.TextProperty, new Binding("Comment", BindingMode.TwoWay));
+            deleteButton.Clicked += (s, e) => commentEntry.Text = string.Empty;
             commentEntry.SetAppThemeColor(Entry.TextColorProperty,
                 GetResource<Color>("PrimaryTextLight"), GetResource<Color>("PrimaryTextDark"));
             commentEntry.BackgroundColor = Color.Transparent;
