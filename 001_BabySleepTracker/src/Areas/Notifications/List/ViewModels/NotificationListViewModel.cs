@@ -39,9 +39,14 @@ namespace BabySleepTracker.Areas.Notifications.List.ViewModels
                 }
                 InputTransparent = true;
 
-                await MainThread.InvokeOnMainThreadAsync(() => InitAsync());
-
-                InputTransparent = false;
+                try
+                {
+                    await MainThread.InvokeOnMainThreadAsync(() => InitAsync());
+                }
+                finally
+                {
+                    InputTransparent = false;
+                }
             }
             catch (Exception ex)
             {
