@@ -132,7 +132,7 @@ namespace BabySleepTracker.Areas.Reports.Controls.Diagram
                             }
                             else if (j == hourCollection.Length - 1)
                             {
-                                end = hourEnd;
+                                end = hourSegment.End.TimeOfDay > hourEnd ? hourEnd : hourSegment.End.TimeOfDay;
                                 start = hourSegment.Start.TimeOfDay;
                             }
                             else
