@@ -87,7 +87,7 @@ namespace BabySleepTracker.Areas.Reports.Controls
 
             if (System.Math.Round(allDurationInMinutes) < diagramLayout.MaxSegmentMinutes)
             {
-                var percentRequired = diagramLayout.MaxSegmentMinutes - allDurationInMinutes;
+                var percentRequired = (diagramLayout.MaxSegmentMinutes - allDurationInMinutes) / diagramLayout.MaxSegmentMinutes;
                 diagramLayout.RowDefinitions.Add(new RowDefinition
                 {
                     Height = new GridLength(percentRequired, GridUnitType.Star)
