@@ -208,7 +208,9 @@ namespace BabySleepTracker.Areas.Reports.Controls.Tags
 
                 query = query.Where(x => x.Tags.Contains(tagIdString) || x.Tags.Contains(tagIdString2));
 
-                return query.Select(unsafeStorage => _sleepRepository.ToDto(unsafeStorage)).ToArray();
+                return query.ToArray()
+                    .Where(x => x.Tags.Split(new[] { Const.Separator }, StringSplitOptions.None).Contains(tagIdString))
+                    .Select(unsafeStorage => _sleepRepository.ToDto(unsafeStorage)).ToArray();
             });
 
             var tmpItems = new List<TagsReportSleepCellItem>();
