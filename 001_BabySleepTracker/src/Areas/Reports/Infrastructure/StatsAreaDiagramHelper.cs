@@ -45,7 +45,7 @@ namespace BabySleepTracker.Areas.Reports.Infrastructure
 					}
 					else
 					{
-						var newDate = durationItem.Start.AddDays(1);
+						var newDate = durationItem.End;
 						CheckDictionary(result, newDate.Date);
 
 						var newSegment1 = new DiagramDataSegment(segmentType, durationItem.Start, new DateTime(durationItem.Start.Year, durationItem.Start.Month, durationItem.Start.Day, 23, 59, 59))
@@ -64,6 +64,17 @@ namespace BabySleepTracker.Areas.Reports.Infrastructure
 
 						AddSegmentDataToResult(result, durationItem.Start.Date, newSegment1);
 						AddSegmentDataToResult(result, newDate.Date, newSegment2);
+
+						for (var day = durationItem.Start.Date.AddDays(1); day < durationItem.End.Date; day = day.AddDays(1))
+						{
+							CheckDictionary(result, day);
+							AddSegmentDataToResult(result, day, new DiagramDataSegment(segmentType, day, day.AddDays(1).AddSeconds(-1))
+							{
+								ParentId = durationItem.Id,
+								ParentStart = durationItem.Start,
+								ParentEnd = durationItem.End
+							});
+						}
 					}
 				}
 
