@@ -146,7 +146,7 @@ namespace BabySleepTracker.Areas.Reports.ViewModels
 
         public bool IsSettingsVisible => IsChartActive;
 
-        public bool IsSummaryActive => SelectedReport == 4;
+        public bool IsSummaryActive => SelectedReport == 5;
 
         public override Thickness LeftRightPadding => DeviceHelper.IsPhone ? new Thickness(8, 0) : base.LeftRightPadding;
 
