@@ -111,6 +111,8 @@ namespace BabySleepTracker.Areas.Settings.Backup
             
             ShowAnimation();
             
+            try
+            {
             FileHelper.ClearFolderByExtension(FileSystem.CacheDirectory, OtherConstant.BackupExtension);
             FileHelper.ClearFolderByExtension(FileSystem.AppDataDirectory, OtherConstant.BackupExtension);
             bool needCommonShareDialog = true;
@@ -143,7 +145,11 @@ namespace BabySleepTracker.Areas.Settings.Backup
                     File = new ShareFile(pathToFile)
                 });
             }
-            HideAnimation();
+            }
+            finally
+            {
+                HideAnimation();
+            }
         }
 
         private async Task OnLoadLocalBackup()
