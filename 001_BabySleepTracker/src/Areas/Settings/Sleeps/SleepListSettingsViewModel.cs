@@ -37,8 +37,8 @@ public sealed class SleepListSettingsViewModel : ViewModelBase
     public string SelectedDayCalculation => LocalizationHelper.GetDayCalculationLocalization(AppSettings.DayCalculation);
     public FormattedString DayCalculationHint =>
         AppSettings.DayCalculation == DayCalculationEnum.FromMidnight
-            ? GetByDaySleepDescription()
-            : GetByMidnightDescription();
+            ? GetByMidnightDescription()
+            : GetByDaySleepDescription();
 
     public TimeSpan DayTimeStart
     {
