@@ -179,17 +179,18 @@ namespace BabySleepTracker.Areas.Settings.ViewModels
 			ShowAnimation();
 
 			var itemToDecrease = Items[index];
-			itemToDecrease.InnerItem.Order += 1;
 			var itemToIncrease = Items[index + 1];
-			itemToIncrease.InnerItem.Order -= 1;
+			for (var i = 0; i < Items.Count; i++)
+			{
+				Items[i].InnerItem.Order = i;
+			}
+			itemToDecrease.InnerItem.Order = index + 1;
+			itemToIncrease.InnerItem.Order = index;
+			var places = Items.Select(x => x.InnerItem).ToArray();
 
 			await Task.Run(() =>
 			{
-				_sleepPlaceRepository.AddOrUpdate(new[]
-				{
-					itemToDecrease.InnerItem,
-					itemToIncrease.InnerItem,
-				});
+				_sleepPlaceRepository.AddOrUpdate(places);
 			});
 
 			Items.Move(index, index + 1);
