@@ -179,7 +179,7 @@ namespace BabySleepTracker.Areas.Settings.ViewModels
 					}
 				}
 
-				SelectedWidgetCategories.AddRange(listToAdd);
+				SelectedWidgetCategories.ReplaceRange(listToAdd);
 			}
 		}
 
