@@ -193,6 +193,10 @@ namespace BabySleepTracker.Areas.Settings.ViewModels
                 }
                 SelectedSleepStats.ReplaceRange(selected);
                 UpdateSleepWidgetSettings();
+                if (WidgetSettings.IsCustomNotificationEnabled)
+                {
+                    EventAggregator.SendMessage(new UpdateSleepWidgetMessage());
+                }
             }
 
             InputTransparent = false;
@@ -344,7 +348,7 @@ namespace BabySleepTracker.Areas.Settings.ViewModels
                 }
             }
 
-            SelectedWidgetCategories.AddRange(selectedList, NotifyCollectionChangedAction.Add);
+            SelectedWidgetCategories.ReplaceRange(selectedList);
         }
 
         private void InitSleepWidget()
