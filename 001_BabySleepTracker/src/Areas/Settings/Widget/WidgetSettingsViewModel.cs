@@ -98,6 +98,7 @@ namespace BabySleepTracker.Areas.Settings.Widget
             }
 
             OnPropertyChanged(nameof(IsIgnoredBatteryOptimizations));
+            OnPropertyChanged(nameof(BatteryText));
         }
 
         private void OnSelectTab(ISelectable<int> item)
@@ -193,6 +194,11 @@ namespace BabySleepTracker.Areas.Settings.Widget
             SelectedSleepStats.ReplaceRange(newStats);
 
             UpdateSleepWidgetSettings();
+
+            if (WidgetSettings.IsCustomNotificationEnabled)
+            {
+                EventAggregator.SendMessage(new UpdateSleepWidgetMessage());
+            }
 
             InputTransparent = false;
         }
