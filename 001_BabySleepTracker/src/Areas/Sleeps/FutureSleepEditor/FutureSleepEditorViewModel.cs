@@ -303,7 +303,7 @@ namespace BabySleepTracker.Areas.Sleeps.FutureSleepEditor
 
             // Scans every record returned by All() on the calling thread for an exactly equal
             // Start. The offset and child are not compared.
-            var existed = _planningSleepRepository.All().FirstOrDefault(x => x.Start == start);
+            var existed = _planningSleepRepository.All().FirstOrDefault(x => x.Start == start && x.DbId != _sleepId);
 
             if (existed != null)
             {
