@@ -169,7 +169,7 @@ namespace BabySleepTracker.Areas.Sleeps.FutureSleepEditor.ViewModels
 			PlanningSleepDto newItem = new PlanningSleepDto
 			{
 				DbId = _sleepId,
-				Start = Date.Add(Time),
+				Start = GetSleepStart(),
 				ChildId = AppSettings.SelectedChildId,
 				PlaceId = SleepPlace?.Id
 			};
@@ -263,7 +263,7 @@ namespace BabySleepTracker.Areas.Sleeps.FutureSleepEditor.ViewModels
 			string message = string.Empty;
 			DateTime start = GetSleepStart();
 
-			if (_planningSleepRepository.All().FirstOrDefault(x => x.Start == start) != null)
+			if (_planningSleepRepository.All().FirstOrDefault(x => x.Start == start && x.DbId != _sleepId) != null)
 			{
 				message = LocalizedResources.SleepPlanning_Validation_Error3;
 			}
