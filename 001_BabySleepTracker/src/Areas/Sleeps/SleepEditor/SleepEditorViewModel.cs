@@ -225,7 +225,14 @@ namespace BabySleepTracker.Areas.Sleeps.SleepEditor
             {
                 _sleepRepository.AddOrUpdate(newSleep);
             });
-            await _notificationsFacade.CreateAfterSleepStartAsync(start, IsNight);
+            if (newSleep.EndTime.HasValue)
+            {
+                await _notificationsFacade.CreateAfterSleepEndAsync(newSleep.EndTime.Value, IsNight);
+            }
+            else
+            {
+                await _notificationsFacade.CreateAfterSleepStartAsync(start, IsNight);
+            }
         }
         private async Task SaveUpdatedSleepAsync()
         {
@@ -820,6 +827,7 @@ namespace BabySleepTracker.Areas.Sleeps.SleepEditor
             }
 
             DateTime start = StartDate.Add(StartTime);
+            DateTime end = EndTime.HasValue && EndDate.HasValue ? EndDate.Value.Add(EndTime.Value) : NodaTimeHelper.Now;
             
             if (!_nearestSleeps.ContainsKey(start))
             {
@@ -843,7 +851,7 @@ namespace BabySleepTracker.Areas.Sleeps.SleepEditor
                 }
                 _nearestSleeps.Add(start, nearestSleepsForDateStorage);
             }
-            SleepDto currentDream = _nearestSleeps[start].Where(x => x.Key != _sleepId && IsDateInCurrentDream(x.Value, start)).Select(x => x.Value).FirstOrDefault();
+            SleepDto currentDream = _nearestSleeps[start].Where(x => x.Key != _sleepId && (IsDateInCurrentDream(x.Value, start) || (x.Value.StartTime >= start && x.Value.StartTime < end))).Select(x => x.Value).FirstOrDefault();
 
             bool hasCrossing = currentDream != null;
             if (currentDream != null)
