@@ -15,8 +15,8 @@ namespace BabySleepTracker.Areas.Sleeps.SleepList.ViewModels.Items
         }
 
         /// <summary>
-        /// Any offset over 24 hours is shown as the fixed 24:00 label instead of being formatted.
+        /// Any offset of 24 hours or more is shown as the fixed 24:00 label instead of being formatted.
         /// </summary>
-        public string TimeString => _time > TimeSpan.FromHours(24) ? "24:00" : _time.ToString(TimeFormats.HHmmTimeSpan);
+        public string TimeString => _time >= TimeSpan.FromHours(24) ? "24:00" : _time.ToString(TimeFormats.HHmmTimeSpan);
     }
 }
