@@ -171,7 +171,7 @@ namespace BabySleepTracker.Areas.Sleeps.SleepList.ViewModels
 				OnPropertyChanged(nameof(SelectedDate));
 				OnPropertyChanged(nameof(CanGoNext));
 
-				_cacheService.SelectedDate = value;
+				_cacheService.SelectedDate = _selectedDate;
 			}
 		}
 
