@@ -694,9 +694,16 @@ namespace BabySleepTracker.Areas.Stats.Controls
 
         private async void OnTimerTick()
         {
+            if (IsInProgress)
+                return;
+
             var minuteFromLastUpdate = (NodaTimeHelper.Now - _lastUpdate).TotalMinutes;
             if (minuteFromLastUpdate > 1)
+            {
+                IsInProgress = true;
                 await InitAsync();
+                IsInProgress = false;
+            }
         }
 
         protected static ShortReviewCellItemBase CalculateValuesShortReviewCell(string header, IReadOnlyList<IStatsValueBase> values)
