@@ -177,7 +177,7 @@ namespace BabySleepTracker.Areas.Stats.Controls
                         .TextColor(textColorDay, textColorNight));
                 formattedText.Spans.Add(new LineBreak());
                 formattedText.Spans.Add(
-                    new Span().Text(Date.ToString("ddd").Substring(0, 2))
+                    new Span().Text(Date.ToString("ddd").Substring(0, Math.Min(2, Date.ToString("ddd").Length)))
                         .Font(FontHelper.SmallestTextFontSize, FontAttributes.None)
                         .TextColor(textColorDay, textColorNight));
 
