@@ -37,6 +37,11 @@ namespace BabySleepTracker.Areas.TimeCalc.Controls
             EventAggregator.Subscribe<InitTimeCalcControlMessage>(this, () =>
             {
                 Init();
+                foreach (var observableElement in TimeItems.OfType<INotifyPropertyChanged>())
+                {
+                    observableElement.PropertyChanged += OnTimeCalcPropertyChanged;
+                }
+
                 CalculatePeriodBetweenDates();
             });
 
@@ -181,6 +186,10 @@ namespace BabySleepTracker.Areas.TimeCalc.Controls
             if (index > 0)
             {
                 TimeItems.RemoveAt(index - 1);
+            }
+            else if (index == 0 && TimeItems.Count > 1)
+            {
+                TimeItems.RemoveAt(index + 1);
             }
 
             TimeItems.Remove(item);
