@@ -89,12 +89,17 @@ namespace BabySleepTracker.Features.About
             if (InputTransparent)
                 return;
 
-            // The animation covers the await below and is hidden once the launcher returns.
+            // The animation covers the await below and is hidden once the launcher returns or throws.
             ShowAnimation();
 
-            await Launcher.OpenAsync(item.Url);
-
-            HideAnimation();
+            try
+            {
+                await Launcher.OpenAsync(item.Url);
+            }
+            finally
+            {
+                HideAnimation();
+            }
         }
 
         /// <summary>
@@ -107,9 +112,14 @@ namespace BabySleepTracker.Features.About
 
             ShowAnimation();
 
-            await MarketplaceHelper.RateAsync();
-
-            HideAnimation();
+            try
+            {
+                await MarketplaceHelper.RateAsync();
+            }
+            finally
+            {
+                HideAnimation();
+            }
         }
 
         private async Task OnFeedback()
