@@ -66,7 +66,8 @@ namespace BabySleepTracker.Features
         public void OpenHomeScreen()
         {
             // Items[0] is the TabBar, and its Items[0] is the sleeps tab.
-            CurrentItem = (ShellItem)Items[0].Items[0];
+            CurrentItem = Items[0];
+            Items[0].CurrentItem = Items[0].Items[0];
         }
 
         public void UpdateEventsVisible()
