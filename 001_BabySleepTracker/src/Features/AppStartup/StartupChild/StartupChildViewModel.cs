@@ -74,6 +74,8 @@ namespace BabySleepTracker.Features.AppStartup.StartupChild
             catch (Exception e)
             {
                 LogService.Current.Error(e);
+
+                await PopupManager.ShowErrorAsync(LocalizedResources.Error_Common);
             }
 
             // Reached after both success and a logged failure, so the screen never stays blocked.
