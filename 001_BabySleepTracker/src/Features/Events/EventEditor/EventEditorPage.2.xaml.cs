@@ -159,7 +159,7 @@ namespace BabySleepTracker.Features.Events.EventEditor
                                                                         Style = EventEditorPageStyles.SmallLabelStyle,
                                                                         VerticalOptions = LayoutOptions.CenterAndExpand,
                                                                         HorizontalOptions = LayoutOptions.Start,
-                                                                        Text = Strings.EndTimeTitle
+                                                                        Text = Strings.StartTimeTitle
                                                                     },
                                                                     new Button()
                                                                         .StartOffsetButtonStyle()
