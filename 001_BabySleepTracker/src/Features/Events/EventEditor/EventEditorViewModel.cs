@@ -148,6 +148,7 @@ namespace BabySleepTracker.Features.Events.EventEditor
 
             _endDate = null;
             OnPropertyChanged(nameof(EndDate));
+            OnPropertyChanged(nameof(MaximumStartDate));
 
             _isResetting = false;
         }
@@ -249,10 +250,10 @@ namespace BabySleepTracker.Features.Events.EventEditor
             {
                 _eventRepository.AddOrUpdate(eventForSave, true);
 
-                // Only events whose _originalItem.IsNew is true are handled here. When the saved
+                // Only events whose _originalItem.IsNew is false are handled here. When the saved
                 // start falls in a different year and month than the original start, that month's
                 // events key is also queued for sync and migration.
-                if (_originalItem.IsNew && !DateTimeOffsetHelper.IsEqualsByYearAndMonth(eventForSave.Start, _originalItem.Start))
+                if (!_originalItem.IsNew && !DateTimeOffsetHelper.IsEqualsByYearAndMonth(eventForSave.Start, _originalItem.Start))
                 {
                     SyncKeysHelper.AddKey(DataSyncKeys.GetEventsKey(_originalItem.Start));
                     MigrationDataKeysHelper.AddKey(DataSyncKeys.GetEventsKey(_originalItem.Start));
