@@ -630,9 +630,9 @@ namespace BabySleepTracker.Features.Events.EventList
             var statsCell = await Task.Run(() =>
             {
                 var eventsAndGapes = strategy.GetEventsAndGapes(SelectedDate, ChildrenRepository.Cache.SyncId, _categoriesForFilter.ToArray());
-                // Unlike InitAsync, all events are passed to the stats here without the IsPresent
-                // filter.
-                return strategy.GetStatsCell(eventsAndGapes.OfType<IEvent>().ToArray());
+                // As in InitAsync, only events for which IsPresent holds are passed to the stats
+                // here.
+                return strategy.GetStatsCell(eventsAndGapes.OfType<IEvent>().Where(x => x.IsPresent()).ToArray());
             });
 
             SetStatsCommands(statsCell);
