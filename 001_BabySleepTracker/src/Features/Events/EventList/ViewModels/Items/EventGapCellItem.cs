@@ -37,7 +37,7 @@ namespace BabySleepTracker.Features.Events.EventList.ViewModels.Items
 
                     // Gaps under a minute, and zero or negative ones, show a "less than a minute"
                     // text instead of a duration.
-                    if (duration.TotalMinutes > 0)
+                    if (duration.TotalMinutes >= 1)
                     {
                         var durationSpans = StringManager.GetDurationSpans(duration, FontSizes.Hint, FontSizes.Hint);
 
