@@ -178,34 +178,38 @@ namespace BabySleepTracker.Features.Menu
             }
             
             ShowAnimation();
-           
-            // The backup is saved before syncing starts, so a copy exists if the sync alters local
-            // data.
-            await _backupFacade.SaveInSyncBackupAsync();
-            
-            var linkId = await RestConstHelper.GetLinkIdAsync();
+            try
+            {
+                // The backup is saved before syncing starts, so a copy exists if the sync alters local
+                // data.
+                await _backupFacade.SaveInSyncBackupAsync();
 
-            // Keys are read once here; any key added during SyncAsync is still removed by the
-            // Clear below without being sent.
-            var operationKeys = SyncKeysHelper.GetKeys();
-            
-            await _dataSyncFacade.SyncAsync(linkId, operationKeys);
-            
-            // Clearing only after SyncAsync returns means a thrown sync leaves the pending keys in
-            // place for the next attempt, though the animation then stays shown.
-            SyncKeysHelper.Clear();
-            
-            CurrentLocalSyncItems = SyncKeysHelper.GetKeysCount();
-            
-            //needToRefreshData
-            NavigationHelper.Add("SleepListPage", NeedRefreshDataKey);
-            NavigationHelper.Add("EventListPage", NeedRefreshDataKey);
-            NavigationHelper.Add("SleepStatsPage", NeedRefreshDataKey);
-            // Re-sending the child selection message makes listeners reload the current child
-            // after sync.
-            EventAggregator.SendMessage(new ChildSelectionFromListMessage());
+                var linkId = await RestConstHelper.GetLinkIdAsync();
 
-            HideAnimation();
+                // Keys are read once here; any key added during SyncAsync is still removed by the
+                // Clear below without being sent.
+                var operationKeys = SyncKeysHelper.GetKeys();
+
+                await _dataSyncFacade.SyncAsync(linkId, operationKeys);
+
+                // Clearing only after SyncAsync returns means a thrown sync leaves the pending keys in
+                // place for the next attempt, and the animation is still hidden.
+                SyncKeysHelper.Clear();
+
+                CurrentLocalSyncItems = SyncKeysHelper.GetKeysCount();
+
+                //needToRefreshData
+                NavigationHelper.Add("SleepListPage", NeedRefreshDataKey);
+                NavigationHelper.Add("EventListPage", NeedRefreshDataKey);
+                NavigationHelper.Add("SleepStatsPage", NeedRefreshDataKey);
+                // Re-sending the child selection message makes listeners reload the current child
+                // after sync.
+                EventAggregator.SendMessage(new ChildSelectionFromListMessage());
+            }
+            finally
+            {
+                HideAnimation();
+            }
         }
 
         public string CurrentLogin
