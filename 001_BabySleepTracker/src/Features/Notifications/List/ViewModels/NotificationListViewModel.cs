@@ -53,6 +53,7 @@ namespace BabySleepTracker.Features.Notifications.List.ViewModels
             catch (Exception ex)
             {
                 LogService.Current.Error(ex);
+                InputTransparent = false;
             }
         }
         
@@ -70,8 +71,14 @@ namespace BabySleepTracker.Features.Notifications.List.ViewModels
                 // another load.
                 IsInitCompleted = true;
                 ShowAnimation();
-                await InitAsync();
-                HideAnimation();
+                try
+                {
+                    await InitAsync();
+                }
+                finally
+                {
+                    HideAnimation();
+                }
             }
             
             await CheckNotificationsPermissionAsync();
