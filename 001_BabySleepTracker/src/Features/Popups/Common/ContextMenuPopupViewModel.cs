@@ -55,10 +55,10 @@ namespace BabySleepTracker.Features.Popups.Common
             // Tapping a selected entry deselects it, so confirming then yields no entry from the
             // main list.
             item.IsSelected = !item.IsSelected;
-            // Only main-list entries are cleared, matched by Text, so entries sharing the tapped
+            // Entries in both lists are cleared, matched by Text, so entries sharing the tapped
             // entry's Text keep their state.
             foreach (var itemOther in
-                Items.Where(x => x.Text != item.Text))
+                Items.Concat(SecondaryItems).Where(x => x.Text != item.Text))
             {
                 itemOther.IsSelected = false;
             }
