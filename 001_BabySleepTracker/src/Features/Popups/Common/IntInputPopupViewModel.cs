@@ -35,7 +35,10 @@ namespace BabySleepTracker.Features.Popups.Common
 
         private void OnDecrease()
         {
-            var value = int.Parse(Input);
+            if (!int.TryParse(Input, out var value))
+            {
+                return;
+            }
             // A step that would cross the limit leaves the value as it is; for example, with min 0
             // a value of 0 stays 0. Without a limit it always steps.
             if (_min.HasValue && value - 1 >= _min)
@@ -52,7 +55,10 @@ namespace BabySleepTracker.Features.Popups.Common
 
         private void OnIncrease()
         {
-            var value = int.Parse(Input);
+            if (!int.TryParse(Input, out var value))
+            {
+                return;
+            }
             if (_max.HasValue && value + 1 <= _max)
             {
                 value++;
