@@ -59,11 +59,9 @@ namespace BabySleepTracker.Features.Reports.Controls.Chart
             var daysCount = NodaTimeHelper.GetPeriod(StartDate, EndDate, PeriodUnits.Days).Days;
             
             lblHeaderCurrentPeriod.Text = StringManager.GetDatePeriodHeader(StartDate, EndDate);
-            // The previous span is the current one shifted back by daysCount days, not by
-            // daysCount + 1. With 1st–7th it becomes 25th–31st of the month before... actually the
-            // previous span starts daysCount days earlier, so its last day equals the current
-            // span's first day shifted back by daysCount.
-            lblCurrentLastPeriod.Text = StringManager.GetDatePeriodHeader(StartDate.AddDays(-daysCount), EndDate.AddDays(-daysCount));
+            // The previous span is the current one shifted back by daysCount + 1 days, so it ends
+            // the day before StartDate.
+            lblCurrentLastPeriod.Text = StringManager.GetDatePeriodHeader(StartDate.AddDays(-(daysCount + 1)), EndDate.AddDays(-(daysCount + 1)));
 
             // Axis labels: up to 7 days every label stays upright; 8–14 days every label is tilted
             // -45°; over 14 days only every second day is labelled, also tilted.
@@ -103,6 +101,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Chart
             // await finishes.
             var date = StartDate;
             var strategy = SleepListStrategy.Get();
+            var syncId = ChildrenRepository.Cache.SyncId;
             
             // Per-day lookups run off the UI thread. All control and ChartData updates happen
             // after the await so they stay on the calling context.
@@ -113,9 +112,9 @@ namespace BabySleepTracker.Features.Reports.Controls.Chart
                     var item = new ChartDataItem {Date = date};
                     
                     // Sleeps and wakes are read per calendar day for the child from
-                    // ChildrenRepository.Cache.SyncId. That value is read on every pass, so a
-                    // child switch mid-loop would mix children.
-                    var items = strategy.GetSleepsAndWakes(date, ChildrenRepository.Cache.SyncId);
+                    // ChildrenRepository.Cache.SyncId. That value is read once before the loop, so
+                    // every pass uses the same child.
+                    var items = strategy.GetSleepsAndWakes(date, syncId);
             
                     // Only entries passing IsPresent() are counted. Total covers all ISleep
                     // entries, and the true/false third argument splits them into night and day.
@@ -141,9 +140,9 @@ namespace BabySleepTracker.Features.Reports.Controls.Chart
                     // The comparison day sits at the same offset within the previous span. Each
                     // chart point therefore carries both values, and the two series line up day by
                     // day.
-                    var prevDate = date.AddDays(-daysCount);
+                    var prevDate = date.AddDays(-(daysCount + 1));
                     
-                    var itemsPrev = strategy.GetSleepsAndWakes(prevDate, ChildrenRepository.Cache.SyncId);
+                    var itemsPrev = strategy.GetSleepsAndWakes(prevDate, syncId);
             
                     var totalDurationPrev = SleepStatsCalculator.GetDuration(itemsPrev.Where(x => x.IsPresent()), typeof(ISleep));
                     var nightDurationPrev = SleepStatsCalculator.GetDuration(itemsPrev.Where(x => x.IsPresent()), typeof(ISleep), true);
