@@ -27,8 +27,8 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Common
             var dict = new Dictionary<DateTime, IReadOnlyList<ISleepOrWake>>();
             var childId = ChildrenRepository.Cache.SyncId;
             // Copied into a local so the loop inside Task.Run advances its own variable and leaves
-            // the parameter untouched.
-            var date = selectedDate;
+            // StartDate untouched.
+            var date = StartDate;
 
             return await Task.Run(() =>
             {
@@ -37,8 +37,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Common
                 // BuildSegments.
                 LoadFromDb(StartDate.AddDays(-1), childId, dict);
 
-                // Loops from selectedDate, not StartDate, through EndDate inclusive. If
-                // selectedDate equals StartDate minus one day, Add throws on the duplicate key.
+                // Loops from StartDate through EndDate inclusive.
                 while (date <= EndDate)
                 {
                     LoadFromDb(date, childId, dict);
