@@ -161,10 +161,12 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.HoursDiagram
                             }
                             else if (i == hourSegments.Length - 1)
                             {
-                                // The last piece is always stretched to the end of the hour,
-                                // whatever its real end.
-                                innerEnd = hourEnd;
+                                // The last piece is clamped to the end of the hour, and reaches
+                                // it when it ends at the end of the day or runs past midnight.
                                 innerStart = innerSegment.Start.TimeOfDay;
+                                innerEnd = innerSegment.End.TimeOfDay > hourEnd || innerSegment.End.TimeOfDay < innerStart || innerSegment.End.TimeOfDay == OtherConstant.DayEnd
+                                    ? hourEnd
+                                    : innerSegment.End.TimeOfDay;
                             }
                             else
                             {
