@@ -45,6 +45,8 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Models
         {
             RowDefinitions.Clear();
             Children.Clear();
+            RemoveBinding(BackgroundColorProperty);
+            ClearValue(BackgroundColorProperty);
 
             if (Segments is null)
             {
