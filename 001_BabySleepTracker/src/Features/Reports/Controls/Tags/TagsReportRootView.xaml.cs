@@ -37,6 +37,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Tags
 		private DateTime? _start;
 		private DateTime? _end;
 		private SelectableCellWithColorItem _selectedTag;
+		private int _loadVersion;
 		private ObservableCollection<TagsReportSleepCellItem> _items = new ObservableCollection<TagsReportSleepCellItem>();
 		#endregion
 
@@ -148,8 +149,8 @@ namespace BabySleepTracker.Features.Reports.Controls.Tags
 				_start = value;
 				OnPropertyChanged();
 				OnPropertyChanged(nameof(StartString));
-				// Every change to the range reloads without awaiting, so loads can overlap. The
-				// one that finishes last sets Items.
+				// Every change to the range reloads without awaiting, so loads can overlap. Only
+				// the most recently started one sets Items.
 				LoadAsync().FireAndForget();
 			}
 		}
@@ -193,6 +194,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Tags
 
 		private async Task LoadAsync()
 		{
+			var version = ++_loadVersion;
 			// With no tag chosen the list is emptied rather than showing every sleep.
 			if (SelectedTag == null)
 			{
@@ -213,17 +215,24 @@ namespace BabySleepTracker.Features.Reports.Controls.Tags
 
 				if (End.HasValue)
 				{
-					// End is cut to midnight too, so a sleep starting later on the End day has
-					// StartTime greater than End.Date and is left out.
-					query = query.Where(x => x.StartTime <= End.Value.Date);
+					// Sleeps starting any time on the End day are included.
+					var endExclusive = End.Value.Date.AddDays(1);
+					query = query.Where(x => x.StartTime < endExclusive);
 				}
 
 				// A sleep's Tags column is text that holds tag ids, matched here either as the
-				// bare id or as the id followed by the separator. This is substring matching, so
-				// the id text can also match inside longer ids.
+				// bare id or as the id followed by the separator. This substring match narrows
+				// the rows, and the ids are then compared exactly.
 				query = query.Where(x => x.Tags.Contains(tagIdString) || x.Tags.Contains(tagIdString2));
-				return query.Select(x => _sleepRepository.ToDto(x)).ToArray();
+				return query.AsEnumerable()
+					.Where(x => x.Tags.Split(new[] { OtherConstant.Separator }, StringSplitOptions.None).Contains(tagIdString))
+					.Select(x => _sleepRepository.ToDto(x)).ToArray();
 			});
+
+			if (version != _loadVersion)
+			{
+				return;
+			}
 
 			List<TagsReportSleepCellItem> items = new List<TagsReportSleepCellItem>();
 			var month = string.Empty;
