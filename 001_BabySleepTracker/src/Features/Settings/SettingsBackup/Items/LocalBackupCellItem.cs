@@ -31,9 +31,9 @@ public sealed class LocalBackupCellItem : CellItemBase
         }
         else
         {
-            // Truncated to whole days: a file created 3.7 days before Now shows as "-3" plus the
-            // short day suffix.
-            var daysDiffer = (int) (NodaTimeHelper.Now - fileInfo.CreationTime).TotalDays;
+            // Whole calendar days: a file created three calendar days before Today shows as "-3"
+            // plus the short day suffix.
+            var daysDiffer = (int) (NodaTimeHelper.Today - fileInfo.CreationTime.Date).TotalDays;
             Detail = $"-{daysDiffer}{LocalizedResources.Day_Short}";
         }
 
