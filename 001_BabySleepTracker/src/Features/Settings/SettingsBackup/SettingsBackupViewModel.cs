@@ -298,23 +298,41 @@ public sealed class SettingsBackupViewModel : ViewModelBase
                 LocalizedResources.Backup_Restore_Confirmation);
             if (isConfirmed)
             {
+                // Snapshot taken before the connection is closed; if anything in the try block throws,
+                // the catch writes these bytes back to the database path.
+                var currentDbInBytes = await SqlitePlatform.GetDbBytes(DatabaseNames.TrackerDbName);
+
                 if (WidgetPreferences.IsCustomNotificationEnabled || WidgetPreferences.Widget_IsEventsNotificationEnabled)
                     EventAggregator.SendMessage(new AndroidWidgetStopMessage());
 
                 App.DisableTimer();
 
-                // The backup is read from its stored path before the connection is closed;
-                // LoadAsync then receives the bytes.
-                var fileBytes = await File.ReadAllBytesAsync(cellItem.FilePath);
-
                 var dbContext = DependencyContainer.Current.Resolve<DbContextBase>();
-                dbContext.CloseConnection();
+                try
+                {
+                    // The backup is read from its stored path before the connection is closed;
+                    // LoadAsync then receives the bytes.
+                    var fileBytes = await File.ReadAllBytesAsync(cellItem.FilePath);
 
-                await _backupFacade.LoadAsync(fileBytes);
+                    dbContext.CloseConnection();
 
-                if (WidgetPreferences.IsCustomNotificationEnabled || WidgetPreferences.Widget_IsEventsNotificationEnabled)
-                    EventAggregator.SendMessage(new AndroidWidgetStartMessage());
-                App.EnableTimer();
+                    await _backupFacade.LoadAsync(fileBytes);
+                }
+                catch (Exception ex)
+                {
+                    dbContext.CloseConnection();
+                    await File.WriteAllBytesAsync(
+                        SqlitePlatform.GetDbPath(DatabaseNames.TrackerDbName),
+                        currentDbInBytes);
+                    LogService.Current.Error(ex);
+                    await PopupManager.ShowErrorAsync(LocalizedResources.Error_Common);
+                }
+                finally
+                {
+                    if (WidgetPreferences.IsCustomNotificationEnabled || WidgetPreferences.Widget_IsEventsNotificationEnabled)
+                        EventAggregator.SendMessage(new AndroidWidgetStartMessage());
+                    App.EnableTimer();
+                }
             }
         }
         else if (answer == LocalizedResources.Remove_Verb)
