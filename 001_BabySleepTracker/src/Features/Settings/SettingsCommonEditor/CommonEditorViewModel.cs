@@ -70,6 +70,7 @@ namespace BabySleepTracker.Features.Settings.SettingsCommonEditor
                 this.OnPropertyChanged(nameof(this.ColorDark));
 
                 var allItems = ParseNavParameters<IReadOnlyList<CommonEditorDto>>(navParameters, CommonEditorPage.ItemsKey, null);
+                this._allItems.Clear();
                 // Without a list, _allItems stays empty and the duplicate check always passes.
                 if (allItems != null)
                 {
