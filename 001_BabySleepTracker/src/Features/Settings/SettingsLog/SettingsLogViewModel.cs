@@ -74,6 +74,8 @@ namespace BabySleepTracker.Features.Settings.SettingsLog
 
         private async Task InitAsync()
         {
+            var loadVersion = ++_loadVersion;
+
             var allLogFiles = Directory.GetFiles(LogService.LogPath)
                                        .Select(x => new FileInfo(x))
                                        .ToArray();
@@ -127,8 +129,15 @@ namespace BabySleepTracker.Features.Settings.SettingsLog
                 allLogLines.AddRange(list);
             }
 
+            if (loadVersion != _loadVersion)
+            {
+                return;
+            }
+
             Items.ReplaceRange(allLogLines.Select(x => new SystemLogCellItem(x)));
         }
+
+        private int _loadVersion;
 
         private DateTime _selectedDate = NodaTimeHelper.Today;
 
