@@ -342,6 +342,11 @@ namespace BabySleepTracker.Features.Settings.SettingsWidget
                 SelectedSleepStats.ReplaceRange(newStats);
 
                 UpdateSleepWidgetSettings();
+
+                if (WidgetPreferences.IsCustomNotificationEnabled)
+                {
+                    EventAggregator.SendMessage(new UpdateSleepWidgetMessage());
+                }
             }
 
             InputTransparent = false;
