@@ -78,7 +78,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
             // Two days either side are read because a day's group can start on the previous
             // evening and the next group's window reaches into the following evening.
             var queryStart = TimeZoneHelper.FromLocalToUtc(selectedDate.Date.AddDays(-2));
-            var queryEnd = TimeZoneHelper.FromLocalToUtc(selectedDate.Date.AddDays(2));
+            var queryEnd = TimeZoneHelper.FromLocalToUtc(selectedDate.Date.AddDays(3));
             var sleepsFromDb = SleepRepository.Table()
                 .Where(x =>
                     x.ChildIdForSync == childId &&
@@ -251,7 +251,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
             }
 
             var items = new List<ISleep>();
-            var dayEnd = DayTimeHelper.DayEnd(selectedDate);
+            var dayEnd = DayTimeHelper.DayEnd(selectedDate.AddDays(1));
 
             for (var i = 0; i < filteredNow.Count; i++)
             {
