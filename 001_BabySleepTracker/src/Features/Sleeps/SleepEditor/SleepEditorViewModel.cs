@@ -126,14 +126,15 @@ namespace BabySleepTracker.Features.Sleeps.SleepEditor
                     return;
 
                 // Mirror of the EndTime setter: when only the date is picked, the end time
-                // defaults to start plus 30 minutes, but not past the current time of day.
+                // defaults to start plus 30 minutes, but not past the current time of day when
+                // the end date is today.
                 // Example: start 10:00 gives 10:30, unless it is now 10:20, which gives 10:20.
                 if (_endTime == null && !_isResetting)
                 {
                     // The addition can pass 24h (start 23:45 gives 1.00:15:00). Only the clamp to
-                    // the current time of day bounds it.
+                    // the current time of day bounds it, and only when the end date is today.
                     var time = StartTime.Add(TimeSpan.FromMinutes(30));
-                    if (time > NodaTimeHelper.Now.TimeOfDay)
+                    if (_endDate?.Date == NodaTimeHelper.Today && time > NodaTimeHelper.Now.TimeOfDay)
                         time = NodaTimeHelper.Now.TimeOfDay;
 
                     // The field is written directly so the EndTime setter does not run again and
