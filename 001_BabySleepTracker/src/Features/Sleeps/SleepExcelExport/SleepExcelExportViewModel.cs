@@ -417,7 +417,7 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport
             var reportConfig = new SleepReportConfig
             {
                 DayCalculation = _calculationType,
-                FileName = Path.GetTempFileName() + "." + OtherConstant.ExcelExtension,
+                FileName = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + "." + OtherConstant.ExcelExtension,
                 StartDate = StartDate.Date,
                 EndDate = EndDate.Date,
                 WithSleepIndicators = WithSleepIndicators,
@@ -452,44 +452,49 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport
             // Each day-calculation mode has its own strategy for building the request. The request
             // is built on a worker thread to keep the UI responsive.
             var strategy = SleepReportStrategy.Get(_calculationType);
-            var excelWorkbookRequest = await Task
-                .Run(() =>
-                    strategy.CreateRequest(
-                        reportConfig,
-                        ChildrenRepository.Cache));
-
-            ApiResult<HttpContent> apiResponse = await ExcelReportingApi
-                .Current
-                .GenerateReport(excelWorkbookRequest);
-            
-            // Anything other than a successful response with a body shows a generic error, and
-            // nothing is written or shared.
-            if (apiResponse is not null
-                && apiResponse.IsSuccess
-                && apiResponse.Content is not null)
+            try
             {
-                var content = await apiResponse
-                    .Content
-                    .ReadAsByteArrayAsync();
+                var excelWorkbookRequest = await Task
+                    .Run(() =>
+                        strategy.CreateRequest(
+                            reportConfig,
+                            ChildrenRepository.Cache));
+
+                ApiResult<HttpContent> apiResponse = await ExcelReportingApi
+                    .Current
+                    .GenerateReport(excelWorkbookRequest);
                 
-                await File
-                    .WriteAllBytesAsync(
-                        pathToSave,
-                        content);
+                // Anything other than a successful response with a body shows a generic error, and
+                // nothing is written or shared.
+                if (apiResponse is not null
+                    && apiResponse.IsSuccess
+                    && apiResponse.Content is not null)
+                {
+                    var content = await apiResponse
+                        .Content
+                        .ReadAsByteArrayAsync();
+                    
+                    await File
+                        .WriteAllBytesAsync(
+                            pathToSave,
+                            content);
 
-                await ShareHelper
-                    .ShareFileAsync(pathToSave);
+                    await ShareHelper
+                        .ShareFileAsync(pathToSave);
+                }
+                else
+                {
+                    await PopupManager
+                        .ShowErrorAsync(
+                            LocalizedResources.Error_Common);
+                }
             }
-            else
+            finally
             {
-                await PopupManager
-                    .ShowErrorAsync(
-                        LocalizedResources.Error_Common);
+                // Hidden on both the success and the error path, and also when an exception is
+                // thrown.
+                HideAnimation();
             }
-            
-            // Hidden on both the success and the error path. An exception thrown before this line
-            // leaves the animation showing.
-            HideAnimation();
         }
 
         /// <summary>
