@@ -166,7 +166,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
             IReadOnlyList<ISleep> res;
             
             var dbDatePoint = fromDb.Find(x => x.Start.Date == selectedDate.Date && x.IsDay())?.Start;
-            var tomorrowDatePoint = fromDb.Find(x => x.Start.Date == selectedDate.AddDays(1) && x.IsDay())?.Start;
+            var tomorrowDatePoint = fromDb.Find(x => x.Start.Date == selectedDate.Date.AddDays(1) && x.IsDay())?.Start;
 
             if (dbDatePoint != null && tomorrowDatePoint != null)
             {
