@@ -291,7 +291,7 @@ namespace BabySleepTracker.Features.Sleeps.SleepList.ViewModels.Items
                 {
                     // An end after the shown day is capped at midnight so the row ends at the day
                     // boundary.
-                    var timeStringEnd = end.Date <= _currentDate.Date ? I18nHelper.Time(end) : (I18nHelper.Is24Hours ? "24:00" : "12:00 PM");
+                    var timeStringEnd = end.Date <= _currentDate.Date ? I18nHelper.Time(end) : (I18nHelper.Is24Hours ? "24:00" : I18nHelper.Time(TimeSpan.Zero));
                     text.Spans.Add(SpanFactory.Secondary(timeStringEnd, FontSizes.Hint, FontAttributes.Bold));
 
                     if (NeedShowTopUtc())
