@@ -1001,11 +1001,12 @@ public sealed class SleepListViewModel : ListViewModelBase
 				else
 				{
 					// A night sleep that starts at 07:00 or later is shown on its start date; one
-					// that starts before 07:00 is shown on the previous-evening's next day, e.g. a
-					// night sleep starting 02:30 on the 5th selects the 6th.
-					SelectedDate = sleepWithoutEnd.Start.TimeOfDay.Hours >= 7
+					// that starts before 07:00 belongs to the previous evening's day, unless days
+					// are counted from midnight, e.g. a night sleep starting 02:30 on the 5th
+					// selects the 4th.
+					SelectedDate = sleepWithoutEnd.Start.TimeOfDay.Hours >= 7 || AppPreferences.DayCalculation == SleepDayCalculationEnum.Midnight
 						? sleepWithoutEnd.Start.Date
-						: sleepWithoutEnd.Start.AddDays(1).Date;
+						: sleepWithoutEnd.Start.AddDays(-1).Date;
 				}
 
 				await InitAsync(true);
