@@ -27,6 +27,7 @@ namespace BabySleepTracker.Features.Stats.Controls
                 return;
             }
 
+            IsVisible = true;
             var barVal = 0d;
             var barMax = 0d;
 
