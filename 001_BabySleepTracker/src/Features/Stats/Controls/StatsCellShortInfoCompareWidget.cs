@@ -45,7 +45,7 @@ namespace BabySleepTracker.Features.Stats.Controls
             Children.Clear();
             ColumnDefinitions.Clear();
 
-            if (Data is not null && Data.Any(x => x.IsActiveForCompare))
+            if (Data is not null && Data.Any(x => x is not null && x.IsActiveForCompare))
             {
                 IsVisible = true;
 
@@ -64,7 +64,7 @@ namespace BabySleepTracker.Features.Stats.Controls
                     
                     // Inactive entries keep their column slot but draw nothing, so the remaining
                     // labels stay in place.
-                    if (x.IsActiveForCompare)
+                    if (x is not null && x.IsActiveForCompare)
                     {
                         // The negative padding gives the rotated label 20 units of extra room on
                         // every side beyond the 80-high cell. Without it, the turned text would be
