@@ -127,7 +127,7 @@ namespace BabySleepTracker.Features.Stats.Controls
                         darkTextColor),
                     new LineBreak(1),
                     SpanFactory.Default(
-                        _date.ToString("ddd").Substring(0, 2),
+                        new string(_date.ToString("ddd").Take(2).ToArray()),
                         FontSizes.Smallest,
                         FontAttributes.None,
                         lightTextColor,
