@@ -180,11 +180,15 @@ namespace BabySleepTracker.Features.TimeCalc.Controls
 
             // A time entry is removed together with the operation just before it, so the
             // alternation survives. The entry at index 0 has no preceding operation and is removed
-            // alone.
+            // together with the operation just after it.
             var index = TimeItems.IndexOf(item);
             if (index > 0)
             {
                 TimeItems.RemoveAt(index - 1);
+            }
+            else if (index == 0 && TimeItems.Count > 1)
+            {
+                TimeItems.RemoveAt(1);
             }
 
             TimeItems.Remove(item);
