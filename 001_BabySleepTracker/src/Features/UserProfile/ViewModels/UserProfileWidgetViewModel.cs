@@ -124,8 +124,9 @@ namespace BabySleepTracker.Features.UserProfile.ViewModels
                 return;
             }
 
-            // OnSync never sets InputTransparent, so the guard above only blocks it while another
-            // handler holds the flag.
+            // The flag is set only after the free-version and network checks, so an early return
+            // leaves it clear.
+            InputTransparent = true;
             ShowAnimation();
 
             //  Сделаем backup.
@@ -149,6 +150,7 @@ namespace BabySleepTracker.Features.UserProfile.ViewModels
             await _parent.UserProfileWidgetViewModel.InitAsync();
 
             HideAnimation();
+            InputTransparent = false;
         }
 
         private async Task OnShareLinkId()
