@@ -1,6 +1,6 @@
 /*
  * Keeps an Entry's text to digits: on each change it checks the new text and, if any character is
- * not a digit, drops the last character.
+ * not a digit, removes every non-digit character.
  */
 using System.Linq;
 using Xamarin.Forms;
@@ -36,7 +36,7 @@ namespace BabySleepTracker.Infrastructure.Behaviors
                 var listOfDig = args.NewTextValue.ToCharArray().All(char.IsDigit);
                 // Example: typing 'a' after '12' gives '12a', which fails the check and is cut
                 // back to '12'.
-                entry.Text = listOfDig ? args.NewTextValue : args.NewTextValue.Remove(args.NewTextValue.Length - 1);
+                entry.Text = listOfDig ? args.NewTextValue : new string(args.NewTextValue.Where(char.IsDigit).ToArray());
             }
 
             entry.TextChanged += OnEntryTextChanged;
