@@ -28,6 +28,8 @@ namespace BabySleepTracker.Infrastructure.Controls
 			set { SetValue(ChangeOrderCommandProperty, value); }
 		}
 
+		private INotifyCollectionChanged subscribedItems;
+
 		public ChangeOrderLayout()
 		{
 			InitializeComponent();
@@ -49,6 +51,13 @@ namespace BabySleepTracker.Infrastructure.Controls
 		{
 			if (propertyName == nameof(Items))
 			{
+				if (subscribedItems != null)
+				{
+					subscribedItems.CollectionChanged -= CollectionChanged;
+				}
+
+				subscribedItems = Items as INotifyCollectionChanged;
+
 				if (Items is INotifyCollectionChanged notifyCollectionChanged)
 				{
 					notifyCollectionChanged.CollectionChanged -= CollectionChanged;
