@@ -6,6 +6,7 @@ using System;
 using System.Threading.Tasks;
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Infrastructure.Services;
 using Xamarin.Forms;
 
 namespace BabySleepTracker.Infrastructure.Controls.Layouts.Helpers;
@@ -57,11 +58,12 @@ public static class TouchableLayoutHelper
             // absorb quick repeat taps.
             await Task.Delay(100);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            LogService.Current.Error(ex);
         }
 
-        // Any exception is swallowed above, so this line is always reached and the layout never
+        // Any exception is logged above, so this line is always reached and the layout never
         // stays busy.
         layout.IsBusy = false;
     }
