@@ -48,7 +48,7 @@ namespace BabySleepTracker.Infrastructure.Controls.Popups
                         break;
                 }
 
-                animations.Add(page.FadeTo(100, 1));
+                animations.Add(page.FadeTo(1, 100));
 
                 animations.Add(content.TranslateTo(0, 0, DurationIn, EasingIn));
             }
