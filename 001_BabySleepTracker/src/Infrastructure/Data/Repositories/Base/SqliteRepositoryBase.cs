@@ -3,8 +3,8 @@
  * between stored rows and DTOs with the ToDto and ToDb each subclass supplies. Before storing a
  * row, the write paths give it a new GUID SyncId when its own is blank. Methods taking a trigger
  * flag then call the OnAdd, OnUpdate or OnDelete hooks for subclasses to override. Reads return
- * either converted DTOs or raw rows, and exceptions inside the write try blocks are caught and not
- * rethrown.
+ * either converted DTOs or raw rows. Exceptions inside the try block of Add are caught and not
+ * rethrown, so one failing DTO does not stop a batch; the other write paths rethrow them.
  */
 using System;
 using System.Collections.Generic;
@@ -147,6 +147,7 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Base
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -165,6 +166,7 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Base
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -179,6 +181,7 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Base
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -193,6 +196,7 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Base
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
