@@ -4,7 +4,7 @@
  * can also use. Like SqliteRepositoryBase, it offers raw and DTO reads, deletes and after-write
  * hooks, but every write path fills a blank SyncId before storing. It adds InsertOrReplace, batch
  * AddOrUpdate and a lookup by a list of keys. Exceptions in the save paths are logged through
- * LogService.Current, while delete failures are caught without logging.
+ * LogService.Current, while delete failures are caught, and only the delete by key logs them.
  */
 using System;
 using System.Collections.Generic;
@@ -156,8 +156,8 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Base
 
         #region Delete
         /// <summary>
-        /// Each delete calls OnDelete only after the delete succeeds; exceptions are caught here
-        /// without logging.
+        /// Each delete calls OnDelete only after the delete succeeds; exceptions are caught here,
+        /// and only the delete by key logs them.
         /// </summary>
         public void Delete(bool withTrigger = true)
         {
@@ -184,6 +184,7 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Base
             }
             catch (Exception ex)
             {
+                LogService.Current.Error(ex);
             }
         }
 
