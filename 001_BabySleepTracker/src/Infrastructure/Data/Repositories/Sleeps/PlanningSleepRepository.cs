@@ -34,8 +34,9 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Sleeps
 
         public FutureSleepDto GetNearestSleep(string childId)
         {
-            var item = Table().Where(x => x.ChildIdForSync == childId).OrderBy(x => x.Start).FirstOrDefault();
-            return item is null ? null : FutureSleepConverter.ToDto(item);
+            var now = TimeZoneHelper.Now();
+            var item = All(x => x.ChildIdForSync == childId).Where(x => x.Start > now).OrderBy(x => x.Start).FirstOrDefault();
+            return item;
         }
 
         public IReadOnlyList<FutureSleepDto> GetSleepWithNotifications(string childId)
