@@ -24,7 +24,7 @@ public static class DateHelper
         if (!IsIntersected(start1, end1, start2, end2))
             return TimeSpan.Zero;
 
-        var intersection = end1 - start2;
+        var intersection = Min(end1, end2) - Max(start1, start2);
 
         return intersection;
     }
