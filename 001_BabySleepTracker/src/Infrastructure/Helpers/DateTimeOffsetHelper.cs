@@ -44,7 +44,7 @@ public static class DateTimeOffsetHelper
         if (!IsIntersected(start1, end1, start2, end2))
             return TimeSpan.Zero;
 
-        var intersection = end1 - start2;
+        var intersection = (end1 < end2 ? end1 : end2) - (start1 > start2 ? start1 : start2);
 
         return intersection;
     }
