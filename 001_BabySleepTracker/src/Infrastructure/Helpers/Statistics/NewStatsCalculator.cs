@@ -67,7 +67,7 @@ namespace BabySleepTracker.Infrastructure.Helpers.Statistics
             if (lastDayWake != null)
             {
                 var index = input.IndexOf(lastDayWake);
-                if (index > 0 && index < input.Count)
+                if (index > -1 && index < input.Count)
                 {
                     var nextItem = input.ElementAtOrDefault( index+1 );
                     if(nextItem != null && nextItem.IsNight)
@@ -135,6 +135,10 @@ namespace BabySleepTracker.Infrastructure.Helpers.Statistics
                                 // ReSharper disable once ConvertIfStatementToSwitchStatement
                                 if (nextDto != null && nextDto.IsNight == false)
                                 {
+                                }
+                                else if (dto.Start.TimeOfDay > TimeSpan.FromHours(12))
+                                {
+                                    retval = dto.Start.TimeOfDay;
                                 }
                             }
                             else if (i > 0)
