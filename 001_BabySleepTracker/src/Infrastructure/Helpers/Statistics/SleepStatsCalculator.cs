@@ -374,9 +374,9 @@ public static class SleepStatsCalculator
         {
             int index = input.IndexOf(wake);
 
-            // Index 0 is excluded, so a wake that is the first item in the list always yields
-            // zero.
-            if (index > 0 && index < input.Count)
+            // Index 0 is included, so a wake that is the first item in the list is still
+            // counted.
+            if (index > -1 && index < input.Count)
             {
                 ISleepOrWake prevObject = input.ElementAtOrDefault(index + 1);
 
