@@ -122,9 +122,9 @@ public sealed class EventPreferences : PreferencesBase
         ShowSleepEvents = DictionaryEntryParser.Get(dict, nameof(ShowSleepEvents), true);
         EventDayCalculation = (EventDayCalculationEnum)DictionaryEntryParser.Get(dict, nameof(EventDayCalculation), 0);
         LastSelectedEventTypeNew = DictionaryEntryParser.Get(dict, nameof(LastSelectedEventTypeNew), "");
-        // The fallback here is true, while the getter defaults to false. A restore from a
-        // dictionary without this key therefore turns tiles on.
-        ShowStatsAsTiles = DictionaryEntryParser.Get(dict, nameof(ShowStatsAsTiles), true);
+        // The fallback here is false, matching the getter default. A restore from a
+        // dictionary without this key therefore leaves tiles off.
+        ShowStatsAsTiles = DictionaryEntryParser.Get(dict, nameof(ShowStatsAsTiles), false);
         EventNumberingType = (EventNumberingTypeEnum)DictionaryEntryParser.Get(dict, nameof(EventNumberingType), 1);
         ShowLastEventsForYesterday = DictionaryEntryParser.Get(dict, nameof(ShowLastEventsForYesterday), false);
         ShowTimeFromSleepStartAndEnd = DictionaryEntryParser.Get(dict, nameof(ShowTimeFromSleepStartAndEnd), true);
