@@ -28,9 +28,9 @@ public sealed class SleepPreferences : PreferencesBase
         ShowStatsAsTiles = dict.Get(nameof(ShowStatsAsTiles), false);
         SleepNumberingType = (SleepNumberingTypeEnum)dict.Get(nameof(SleepNumberingType), (int)SleepNumberingTypeEnum.EndToEnd);
         ShowLastSleepForYesterday = dict.Get(nameof(ShowLastSleepForYesterday), true);
-        // The import default here is false, while the getter defaults to true; a block without
-        // this key turns the border off.
-        ShowDayBorder = dict.Get(nameof(ShowDayBorder), false);
+        // The import default here matches the getter default of true; a block without
+        // this key keeps the border on.
+        ShowDayBorder = dict.Get(nameof(ShowDayBorder), true);
         SleepList_ShowFirstWakeForTomorrow = dict.Get(nameof(SleepList_ShowFirstWakeForTomorrow), true);
     }
 
@@ -66,7 +66,7 @@ public sealed class SleepPreferences : PreferencesBase
 
     public static bool ShowDayBorder
     {
-        // The getter default of true differs from the import default in OnParseKeys.
+        // The getter default of true matches the import default in OnParseKeys.
         get => Preferences.Get(nameof(ShowDayBorder), true);
         set
         {
