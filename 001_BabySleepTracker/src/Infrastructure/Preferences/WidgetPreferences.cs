@@ -59,15 +59,15 @@ public sealed class WidgetPreferences : PreferencesBase
 
     protected override void OnParseKeys(IDictionary<string, string> dict)
     {
-        WidgetSleepStats = dict.Get(nameof(WidgetSleepStats), string.Empty);
+        WidgetSleepStats = dict.Get(nameof(WidgetSleepStats), "ss_sleep_and_wake_duration");
         WidgetCategoryIdForActionNew = dict.Get(nameof(WidgetCategoryIdForActionNew), "");
         WidgetCategoryIdForAction2New = dict.Get(nameof(WidgetCategoryIdForAction2New), "");
     }
 
     public static string WidgetSleepStats
     {
-        // The default stats key must match the import default, which is string.Empty here, so a
-        // block without this key clears the choice.
+        // The default stats key must match the import default, so a block without this key
+        // restores the default choice.
         get => Preferences.Get(nameof(WidgetSleepStats), "ss_sleep_and_wake_duration");
         set
         {
