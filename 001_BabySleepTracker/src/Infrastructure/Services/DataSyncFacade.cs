@@ -236,9 +236,11 @@ namespace BabySleepTracker.Infrastructure.Services
                             // Choosing the cloud side wipes local data before downloading. If the
                             // cloud turns out to have no keys, ForceDownloadAsync skips the wipe
                             // and the download.
-                            await ForceDownloadAsync(linkId, true);
-                            SyncKeysHelper.Clear();
-                            SyncPreferences.Sync_IsFirstSyncFired = true;
+                            if (await ForceDownloadAsync(linkId, true))
+                            {
+                                SyncKeysHelper.Clear();
+                                SyncPreferences.Sync_IsFirstSyncFired = true;
+                            }
                         }
                     }
                 }
