@@ -31,7 +31,7 @@ namespace BabySleepTracker.Infrastructure.Services.Excel
 
         public string GenerateExcelFile(ReportConfig config, int childId)
         {
-            var workbook = new XLWorkbook();
+            using var workbook = new XLWorkbook();
             var worksheet = workbook.Worksheets.Add(
                 $"{config.StartDate:dd.MM.yy} - {config.EndDate:dd.MM.yy}");
 
