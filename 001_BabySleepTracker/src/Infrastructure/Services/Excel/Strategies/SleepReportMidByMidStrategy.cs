@@ -30,7 +30,7 @@ public sealed class SleepReportMidByMidStrategy : SleepReportStrategyBase
 
 	public override string CreateExcelFile(SleepReportConfig config, ChildDto child)
 	{
-		var workbook = new XLWorkbook();
+		using var workbook = new XLWorkbook();
 
 		var worksheet = workbook.Worksheets.Add($@"{config.StartDate:dd.MM.yy} - {config.EndDate:dd.MM.yy}");
 
@@ -126,8 +126,7 @@ public sealed class SleepReportMidByMidStrategy : SleepReportStrategyBase
 		for (var i = 0; i < daysArray.Count; i++)
 		{
 			var day = daysArray[i].DaySleepsAndWakes
-				.OfType<ISleepDto>()
-				.FirstOrDefault();
+				.FirstOrDefault(x => x is not ISleepDto);
 			if (day is not null)
 			{
 				worksheet.Cell(rowForWrite, 2 + i).Value = day.Start.ToString(TimeFormats.HH_mm);
@@ -352,7 +351,12 @@ public sealed class SleepReportMidByMidStrategy : SleepReportStrategyBase
 
 		foreach (var statsId in config.EventStatsIds)
 		{
-			var settingsItem = eventListSettings.First(x => x.DbId == statsId);
+			var settingsItem = eventListSettings.FirstOrDefault(x => x.DbId == statsId);
+
+			if (settingsItem is null)
+			{
+				continue;
+			}
 
 			currentRow++;
 
