@@ -9,8 +9,8 @@ namespace BabySleepTracker.Infrastructure.Settings
     {
         public static bool ShowStatsAsTiles
         {
-            get => Preferences.Get(nameof(ShowStatsAsTiles), false);
-            set => Preferences.Set(nameof(ShowStatsAsTiles), value);
+            get => Preferences.Get("SleepList_" + nameof(ShowStatsAsTiles), Preferences.Get(nameof(ShowStatsAsTiles), false));
+            set => Preferences.Set("SleepList_" + nameof(ShowStatsAsTiles), value);
         }
 
         public static SleepNumberingTypeEnum SleepNumberingType
