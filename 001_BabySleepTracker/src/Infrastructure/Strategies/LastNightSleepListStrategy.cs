@@ -33,7 +33,7 @@ namespace BabySleepTracker.Infrastructure.Strategies
             // must stay.
             if (sleepsLastDate is not null && sleepsLastDate.Any())
             {
-                var wake = GetWakeFromYesterday(date, sleepsDate, sleepsLastDate);
+                var wake = GetWakeFromYesterday(date, sleeps, sleepsLastDate);
 
                 if (wake is not null)
                 {
