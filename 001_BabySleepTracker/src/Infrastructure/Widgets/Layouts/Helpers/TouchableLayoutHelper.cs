@@ -6,6 +6,7 @@
  */
 using BabySleepTracker.Infrastructure.Extensions;
 using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Infrastructure.Services;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -65,11 +66,12 @@ namespace BabySleepTracker.Infrastructure.Widgets.Layouts.Helpers
                 // We need to give time for the background color to be restored
                 await Task.Delay(100);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogService.Current.Error(ex);
             }
 
-            // Exceptions are swallowed above, so this line still runs and the layout does not stay
+            // Exceptions are logged above, so this line still runs and the layout does not stay
             // busy.
             layout.IsBusy = false;
         }
