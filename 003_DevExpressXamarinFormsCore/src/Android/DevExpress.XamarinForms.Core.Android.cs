@@ -47,7 +47,7 @@ namespace DevExpress.XamarinForms.Core.Android {
 			}
 			if(e.NewElement != null) {
 				wrapper.Initialize(Element, Context);
-				if(Control == null) {
+				if(Control != wrapper.Control) {
 					SetNativeControl(wrapper.Control);
 				}
 				wrapper.Connect();
