@@ -38,6 +38,7 @@ namespace BabySleepTracker.Data.Repositories.Base
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -59,6 +60,7 @@ namespace BabySleepTracker.Data.Repositories.Base
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -88,6 +90,7 @@ namespace BabySleepTracker.Data.Repositories.Base
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -99,6 +102,7 @@ namespace BabySleepTracker.Data.Repositories.Base
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -110,6 +114,7 @@ namespace BabySleepTracker.Data.Repositories.Base
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
