@@ -32,7 +32,8 @@ namespace BabySleepTracker.Data.Repositories.Sleeps
             var query = Table().Where(x => x.ChildId == childId && x.EndTime == null);
             if (date != null)
             {
-                query = query.Where(x => x.StartTime < date);
+                DateTime dateUtc = TimeZoneHelper.DateToUtc(date.Value);
+                query = query.Where(x => x.StartTime < dateUtc);
             }
 
             SleepItemDb db = query.OrderByDescending(x => x.StartTime).FirstOrDefault();
