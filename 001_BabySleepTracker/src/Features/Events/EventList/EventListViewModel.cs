@@ -79,14 +79,13 @@ namespace BabySleepTracker.Features.Events.EventList
                 if (_selectedDate == value)
                     return;
 
-                // Dates after today are clamped to today, but the cache below receives the
-                // unclamped value, so CacheService.SelectedDate can differ from SelectedDate when
-                // a future date is assigned.
+                // Dates after today are clamped to today, and the cache below receives the
+                // clamped value, so CacheService.SelectedDate matches SelectedDate.
                 _selectedDate = value <= TimeZoneHelper.Now().Date ? value : TimeZoneHelper.Now().Date;
                 OnPropertyChanged();
                 OnPropertyChanged(nameof(CanGoNext));
                 OnPropertyChanged(nameof(IsBottomButtonVisible));
-                CacheService.SelectedDate = value;
+                CacheService.SelectedDate = _selectedDate;
             }
         }
         
