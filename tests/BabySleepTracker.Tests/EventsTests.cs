@@ -211,7 +211,7 @@ public sealed class EventsTests : HostTestBase
         {
             HttpClientFacade.SetBaseAddress(server.Urls.First());
             OpenEventList();
-            // A feeding on the day of the first sleep, yesterday; the last sleep report was of today alone.
+            // A feeding on the day of the first sleep, yesterday; the last events report was of today alone.
             var yesterday = NodaTimeHelper.Today.AddDays(-1);
             var child = ChildrenRepository.Cache;
             DependencyContainer.Current.Resolve<ISleepRepository>()
@@ -224,7 +224,7 @@ public sealed class EventsTests : HostTestBase
                 Start = TimeZoneHelper.FromLocal(yesterday.AddHours(10)),
                 End = TimeZoneHelper.FromLocal(yesterday.AddHours(11))
             });
-            SleepExcelReportPreferences.ExcelReportLastPeriodInDays = 0;
+            EventExcelReportPreferences.EventsReportLastPeriodInDays = 0;
             Session.Tap("Добавить событие");
             Session.Tap("Перерыв");
             Session.Tap("[ic_share]");

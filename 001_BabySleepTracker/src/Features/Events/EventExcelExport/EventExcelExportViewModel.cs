@@ -366,8 +366,7 @@ namespace BabySleepTracker.Features.Events.EventExcelExport
 
         /// <summary>
         /// The range starts from the first sleep's day, which is also the picker minimum. The
-        /// period length is read from the sleep report preferences, not from the
-        /// EventsReportLastPeriodInDays value saved by OnExport.
+        /// period length is the EventsReportLastPeriodInDays value saved by OnExport.
         /// </summary>
         private void LoadDateFromSettings()
         {
@@ -376,9 +375,9 @@ namespace BabySleepTracker.Features.Events.EventExcelExport
             DateTime fromDate;
             // Guards AddDays against going below DateTime.MinValue for a very large stored period.
             // In that case the range collapses to today.
-            if ((NodaTimeHelper.Today - DateTime.MinValue).TotalDays > SleepExcelReportPreferences.ExcelReportLastPeriodInDays)
+            if ((NodaTimeHelper.Today - DateTime.MinValue).TotalDays > EventExcelReportPreferences.EventsReportLastPeriodInDays)
             {
-                fromDate = NodaTimeHelper.Today.AddDays(SleepExcelReportPreferences.ExcelReportLastPeriodInDays * -1);
+                fromDate = NodaTimeHelper.Today.AddDays(EventExcelReportPreferences.EventsReportLastPeriodInDays * -1);
                 // The start is clamped so it never falls before the minimum date.
                 fromDate = fromDate < birthday ? birthday : fromDate;
             }
