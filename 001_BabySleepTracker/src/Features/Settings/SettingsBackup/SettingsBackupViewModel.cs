@@ -142,53 +142,59 @@ public sealed class SettingsBackupViewModel : ViewModelBase
 
         ShowAnimation();
 
-        // Earlier export copies with the backup extension are removed from both folders so they do
-        // not pile up.
-        FileSystemHelper.ClearFolderByExtension(FileSystem.CacheDirectory, OtherConstant.BackupExtension);
-        FileSystemHelper.ClearFolderByExtension(FileSystem.AppDataDirectory, OtherConstant.BackupExtension);
-
-        // Stays true unless an Android user picks downloads; choosing the other option or
-        // dismissing the menu falls through to the share sheet.
-        var needCommonShareDialog = true;
-        if (DeviceHelper.IsAndroid)
+        try
         {
-            var answer = await PopupManager.ShowContextMenu(
-                new ContextMenuPopupConfig(LocalizedResources.SaveFile)
-                {
-                    Items =
-                    {
-                        new ContextMenuSelectableItem(LocalizedResources.SaveFile_InDownloads),
-                        new ContextMenuSelectableItem(LocalizedResources.AnotherOption)
-                    }
-                });
+            // Earlier export copies with the backup extension are removed from both folders so they
+            // do not pile up.
+            FileSystemHelper.ClearFolderByExtension(FileSystem.CacheDirectory, OtherConstant.BackupExtension);
+            FileSystemHelper.ClearFolderByExtension(FileSystem.AppDataDirectory, OtherConstant.BackupExtension);
 
-            if (answer == LocalizedResources.SaveFile_InDownloads)
+            // Stays true unless an Android user picks downloads; choosing the other option or
+            // dismissing the menu falls through to the share sheet.
+            var needCommonShareDialog = true;
+            if (DeviceHelper.IsAndroid)
             {
-                needCommonShareDialog = false;
+                var answer = await PopupManager.ShowContextMenu(
+                    new ContextMenuPopupConfig(LocalizedResources.SaveFile)
+                    {
+                        Items =
+                        {
+                            new ContextMenuSelectableItem(LocalizedResources.SaveFile_InDownloads),
+                            new ContextMenuSelectableItem(LocalizedResources.AnotherOption)
+                        }
+                    });
 
-                // The live database file is read as bytes and written to downloads under the
-                // backup file name.
-                var dbInBytes = await SqlitePlatform.GetDbBytes(DatabaseNames.TrackerDbName);
-                await FileHelper.SaveFileInDroidAsync(dbInBytes, FileSystemHelper.BackupFileName);
+                if (answer == LocalizedResources.SaveFile_InDownloads)
+                {
+                    needCommonShareDialog = false;
+
+                    // The live database file is read as bytes and written to downloads under the
+                    // backup file name.
+                    var dbInBytes = await SqlitePlatform.GetDbBytes(DatabaseNames.TrackerDbName);
+                    await FileHelper.SaveFileInDroidAsync(dbInBytes, FileSystemHelper.BackupFileName);
+                }
+            }
+
+            if (needCommonShareDialog)
+            {
+                // The share sheet needs a file path, so a copy of the database is written into the
+                // cache folder and its path returned.
+                var dbCopyFilePath =
+                    await BackupHelper.SaveDbAsBytesAsync(FileSystem.CacheDirectory, FileSystemHelper.BackupFileName);
+
+                var request = new ShareFileRequest
+                {
+                    Title = LocalizedResources.AppTitle,
+                    File = new ShareFile(dbCopyFilePath)
+                };
+                await Share.RequestAsync(request);
             }
         }
-
-        if (needCommonShareDialog)
+        finally
         {
-            // The share sheet needs a file path, so a copy of the database is written into the
-            // cache folder and its path returned.
-            var dbCopyFilePath =
-                await BackupHelper.SaveDbAsBytesAsync(FileSystem.CacheDirectory, FileSystemHelper.BackupFileName);
-
-            var request = new ShareFileRequest
-            {
-                Title = LocalizedResources.AppTitle,
-                File = new ShareFile(dbCopyFilePath)
-            };
-            await Share.RequestAsync(request);
+            // Reached even when saving or sharing throws, so the page takes input again.
+            HideAnimation();
         }
-
-        HideAnimation();
     }
 
     private async Task OnSelectFromDevice()
