@@ -23,8 +23,10 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Sleeps
             var item = Table().Where(x => x.ChildIdForSync == childId && x.EndTime == null);
             if (date.HasValue)
             {
-                // Only sleeps that started strictly before the given date are considered.
-                item = item.Where(x => x.StartTime < date);
+                // Only sleeps that started strictly before the given local date are considered; it
+                // is converted to UTC to match the stored StartTime.
+                var dateUtc = TimeZoneHelper.FromLocalToUtc(date.Value);
+                item = item.Where(x => x.StartTime < dateUtc);
             }
             item = item.OrderByDescending(x => x.StartTime);
             return item.FirstOrDefault() is SleepItemDb db ? SleepConverter.ToDto(db) : null;
