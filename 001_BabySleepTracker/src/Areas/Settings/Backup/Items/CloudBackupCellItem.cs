@@ -29,7 +29,7 @@ namespace BabySleepTracker.Areas.Settings.Backup.Items
                 Detail = LocalizedResources.Common_Yesterday;
             else
             {
-                int days = (int) (NodaTimeHelper.Now - localDate).TotalDays;
+                int days = (int) (NodaTimeHelper.Today - localDate.Date).TotalDays;
                 Detail = days +" "+StringManager.GetDaysDurationNominative(days)+" назад";
             }
         }
