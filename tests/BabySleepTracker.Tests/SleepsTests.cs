@@ -13,10 +13,13 @@ using BabySleepTracker.Features.Sleeps.Infrastructure;
 using BabySleepTracker.Features.Sleeps.SleepEditor;
 using BabySleepTracker.Features.Sleeps.SleepExcelExport;
 using BabySleepTracker.Features.Sleeps.SleepList.Pages;
+using BabySleepTracker.Features.Sleeps.SleepList.ViewModels;
+using BabySleepTracker.Features.Sleeps.SleepList.ViewModels.Items;
 using BabySleepTracker.Infrastructure;
 using BabySleepTracker.Infrastructure.Data.Repositories.Children;
 using BabySleepTracker.Infrastructure.Data.Repositories.Sleeps;
 using BabySleepTracker.Infrastructure.Helpers;
+using BabySleepTracker.Infrastructure.Preferences;
 using BabySleepTracker.Infrastructure.Rest.Infrastructure;
 using BabySleepTracker.Infrastructure.ViewModels.Items.Base;
 using BabySleepTracker.Models.Dto.Sleep;
@@ -129,6 +132,24 @@ public sealed class SleepsTests : HostTestBase
         // The end picker's suggestion is 24:15; the editor still loads the whole sleep.
         Assert.True(Session.WaitUntil(() => Session.Screen().Contains($"time: {LocalizedResources.SleepEditor_Time_End}: 00:30")), Session.Screen());
         Assert.Contains($"date: 00:30: {day.AddDays(1):dd.MM.yyyy}", Session.Screen());
+        Assert.Empty(Session.Errors);
+    }
+
+    [Fact]
+    public void StartingASleepWhileANightSleepRunsShowsTheDayThatHoldsIt()
+    {
+        StartWithChild();
+        var day = NodaTimeHelper.Today.AddDays(-3);
+        var child = ChildrenRepository.Cache;
+        var running = new SleepDto { ChildId = child.DbId, ChildIdForSync = child.SyncId, IsNight = true, Start = TimeZoneHelper.FromLocal(day.AddHours(2.5)) };
+        DependencyContainer.Current.Resolve<ISleepRepository>().AddOrUpdate(running);
+
+        Session.Tap(LocalizedResources.SleepList_StartSleep);
+        Session.Tap(LocalizedResources.Show);
+        var list = (SleepListViewModel)WaitFor<SleepListPage>().BindingContext;
+        // A night past midnight belongs to the day before, unless days are counted from midnight.
+        var shown = AppPreferences.DayCalculation == SleepDayCalculationEnum.Midnight ? day : day.AddDays(-1);
+        Assert.True(Session.WaitUntil(() => list.SelectedDate.Date == shown && list.Items.OfType<SleepCellItem>().Any(x => x.IsPresent && x.Start == running.Start)), Session.Screen());
         Assert.Empty(Session.Errors);
     }
 
