@@ -187,14 +187,13 @@ public sealed class SleepListViewModel : ListViewModelBase
 			{
 				return;
 			}
-			// Dates later than tomorrow are clamped to tomorrow, but the cache below still
-			// receives the unclamped value's date, so CacheService.SelectedDate can differ from
-			// SelectedDate for a value beyond tomorrow.
+			// Dates later than tomorrow are clamped to tomorrow, and the cache below receives the
+			// clamped date.
 			_selectedDate = value <= NodaTimeHelper.Today.AddDays(1) ? value : NodaTimeHelper.Today.AddDays(1);
 			OnPropertyChanged(nameof(SelectedDate));
 			OnPropertyChanged(nameof(CanGoNext));
 
-			CacheService.SelectedDate = value.Date;
+			CacheService.SelectedDate = _selectedDate.Date;
 		}
 	}
 
