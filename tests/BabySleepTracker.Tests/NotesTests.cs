@@ -196,6 +196,24 @@ public sealed class NotesTests : HostTestBase
         Assert.Contains("label: 5 Часов", Session.Screen());
         Assert.Empty(Session.Errors);
     }
+
+    [Fact]
+    public void TimeCalculatorRemovingFirstTimeKeepsTheRest()
+    {
+        StartWithChild();
+        Session.Tap("Навигация");
+        Session.Tap("Таймер");
+        WaitFor<TimeCalcPage>();
+        Session.Tap("Сумма");
+        Session.Tap("[ic_plus]");
+        Assert.Contains("label: 4 Часа", Session.Screen());
+
+        // 6 h − 2 h without its first time is 2 h, not the minus applied to 2 h.
+        Session.Tap("[ic_delete]");
+        Assert.Contains("label: 2 Часа", Session.Screen());
+        Assert.DoesNotContain("[ic_minus]", Session.Screen());
+        Assert.Empty(Session.Errors);
+    }
 }
 
 /// <summary>
