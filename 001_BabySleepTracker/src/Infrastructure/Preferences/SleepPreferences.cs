@@ -36,10 +36,10 @@ public sealed class SleepPreferences : PreferencesBase
 
     public static bool ShowStatsAsTiles
     {
-        get => Preferences.Get(nameof(ShowStatsAsTiles), false);
+        get => Preferences.Get("SleepList_" + nameof(ShowStatsAsTiles), Preferences.Get(nameof(ShowStatsAsTiles), false));
         set
         {
-            Preferences.Set(nameof(ShowStatsAsTiles), value);
+            Preferences.Set("SleepList_" + nameof(ShowStatsAsTiles), value);
             UpdateSettingsEntry();
         }
     }

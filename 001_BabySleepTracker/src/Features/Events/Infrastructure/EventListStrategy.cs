@@ -346,7 +346,7 @@ public abstract class EventListStrategy
         result.Add(new MultiStatsCellItem(cellsGroup));
       }
     }
-    else if (SleepPreferences.ShowStatsAsTiles)
+    else if (EventPreferences.ShowStatsAsTiles)
     {
       for (int groupIndex = 0; groupIndex < input.Count; groupIndex += 2)
       {
