@@ -156,9 +156,9 @@ namespace BabySleepTracker.Features.Notes.Editor
             var existNote = await Task.Run(() => this._noteRepository.Find(x => x.Date == noteForSave.Date.Date));
             if (existNote != null)
             {
-                // An existing note (DbId > 0) that now lands on another day's date takes that row
-                // over without asking; only a brand-new note prompts before replacing.
-                var confirm = this._original.DbId > 0;
+                // Only the note being edited saves over its own row without asking; replacing
+                // another note on that date needs the user's confirmation.
+                var confirm = existNote.DbId == this._original.DbId;
                 if (!confirm)
                 {
                     confirm = await PopupManager.ShowConfirmationAsync(LocalizedResources.Warning, LocalizedResources.DayNotesPage_ExistDateWarning);
@@ -178,6 +178,11 @@ namespace BabySleepTracker.Features.Notes.Editor
             if (canSave)
             {
                 this._noteRepository.AddOrUpdate(noteForSave, true);
+                // A note moved onto another note's row leaves its old day.
+                if (this._original.DbId > 0 && noteForSave.DbId != this._original.DbId)
+                {
+                    this._noteRepository.Delete(this._original.DbId, true);
+                }
                 // The day-colour cache is written directly so screens that read it show the new
                 // colours without reloading from the database.
                 NoteRepository.DayStatusesCache[noteForSave.Date.Date] = new LightDarkModel(this.ColorLight, this.ColorDark);
