@@ -222,6 +222,8 @@ namespace BabySleepTracker.Features.Children.ChildEditor
             catch (Exception e)
             {
                 LogService.Current.Error(e);
+
+                await PopupManager.ShowErrorAsync(LocalizedResources.Error_Common);
             }
 
             HideAnimation();
