@@ -361,6 +361,9 @@ namespace BabySleepTracker.Features.Sleeps.SleepExcelExport
             if (item is null)
                 return;
 
+            if (InputTransparent)
+                return;
+
             ShowAnimation();
 
             SelectedEventStats.Remove(item);
