@@ -153,7 +153,7 @@ namespace BabySleepTracker.Features.Events.EventExcelExport
             // pathToSave below.
             var reportConfig = new ExcelReportConfig
             {
-                FileName = Path.GetTempFileName() + "." + OtherConstant.ExcelExtension,
+                FileName = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + "." + OtherConstant.ExcelExtension,
                 StartDate = StartDate.Date,
                 EndDate = EndDate.Date,
                 WithGaps = WithGaps,
@@ -176,22 +176,27 @@ namespace BabySleepTracker.Features.Events.EventExcelExport
 
             // Building the request queries repositories for each day of the range, so it runs off
             // the UI thread.
-            var request = await Task.Run(() => strategy.GetRequest(reportConfig, ChildrenRepository.Cache.SyncId));
-            var response = await ExcelReportingApi.Current.GenerateReport(request);
-            // A failed call or empty content shows the generic error. In both branches the
-            // animation is then hidden.
-            if (response.IsSuccess && response.Content != null)
+            try
             {
-                var bytes = await response.Content.ReadAsByteArrayAsync();
-                await File.WriteAllBytesAsync(pathToSave, bytes);
-                await ShareHelper.ShareFileAsync(pathToSave);
+                var request = await Task.Run(() => strategy.GetRequest(reportConfig, ChildrenRepository.Cache.SyncId));
+                var response = await ExcelReportingApi.Current.GenerateReport(request);
+                // A failed call or empty content shows the generic error. In both branches, and
+                // when an exception is thrown, the animation is then hidden.
+                if (response.IsSuccess && response.Content != null)
+                {
+                    var bytes = await response.Content.ReadAsByteArrayAsync();
+                    await File.WriteAllBytesAsync(pathToSave, bytes);
+                    await ShareHelper.ShareFileAsync(pathToSave);
+                }
+                else
+                {
+                    await PopupManager.ShowErrorAsync(LocalizedResources.Error_Common);
+                }
             }
-            else
+            finally
             {
-                await PopupManager.ShowErrorAsync(LocalizedResources.Error_Common);
+                HideAnimation();
             }
-
-            HideAnimation();
         }
 
         private async Task OnSelectEventsStats()
@@ -245,12 +250,16 @@ namespace BabySleepTracker.Features.Events.EventExcelExport
         }
 
         /// <summary>
-        /// This one is not guarded by InputTransparent. It removes by reference from the current
-        /// collection, which the UI observes.
+        /// It removes by reference from the current collection, which the UI observes.
         /// </summary>
         private void OnRemoveEventStats(ISelectable<int>? item)
         {
             if (item == null)
+            {
+                return;
+            }
+
+            if (InputTransparent)
             {
                 return;
             }
