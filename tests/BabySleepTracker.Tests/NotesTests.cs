@@ -65,6 +65,38 @@ public sealed class NotesTests : HostTestBase
     }
 
     [Fact]
+    public void NoteMovedOntoAnotherDaysNoteAsksAndLeavesItsOldDay()
+    {
+        StartWithChild();
+        Session.Tap("Навигация");
+        Session.Tap("Заметки");
+        WaitFor<NotesListPage>();
+        Session.Tap("[ic_plus]");
+        WaitFor<NoteEditorPage>();
+        Session.Type("Есть комментарий", "Первая");
+        Session.Tap("Сохранить");
+        WaitFor<NotesListPage>();
+        Session.Tap("[ic_plus]");
+        WaitFor<NoteEditorPage>();
+        Session.Type("Дата", NodaTimeHelper.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+        Session.Type("Есть комментарий", "Вторая");
+        Session.Tap("Сохранить");
+        WaitFor<NotesListPage>();
+
+        Session.Tap("Вторая");
+        Session.Tap("Редактировать");
+        WaitFor<NoteEditorPage>();
+        Session.Type("Дата", NodaTimeHelper.Today.ToString("yyyy-MM-dd"));
+        Session.Tap("Сохранить");
+        Session.Tap("Да");
+        WaitFor<NotesListPage>();
+        var screen = Session.Screen();
+        Assert.DoesNotContain("Первая", screen);
+        Assert.Single(screen.Split('\n'), l => l.Contains("Вторая"));
+        Assert.Empty(Session.Errors);
+    }
+
+    [Fact]
     public void ReminderRuleSchedulesFromTheRunningSleepAndRemovingItCancels()
     {
         StartWithChild();
