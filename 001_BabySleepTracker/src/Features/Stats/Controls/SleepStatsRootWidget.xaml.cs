@@ -871,10 +871,12 @@ namespace BabySleepTracker.Features.Stats.Controls
 
             var timeSpan = now - _lastUpdate;
             // On a tick, the list reloads only if more than one minute has passed since the last
-            // load. No IsInProgress guard is taken here.
-            if (timeSpan.TotalMinutes > FreeForUpdatesMinutes)
+            // load and no other load runs; the reload holds IsInProgress like the others.
+            if (timeSpan.TotalMinutes > FreeForUpdatesMinutes && !IsInProgress)
             {
+                IsInProgress = true;
                 await InitAsync();
+                IsInProgress = false;
             }
         }
 
