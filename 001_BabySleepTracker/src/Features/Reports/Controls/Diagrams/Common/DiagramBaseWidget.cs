@@ -95,28 +95,36 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Common
                     }
                     else
                     {
-                        // The first part ends one second before midnight of the end day. For
+                        // The first part ends one second before midnight of the start day. For
                         // example, 21:00 to 06:00 yields 21:00–23:59:59 on the start day.
                         var segment01 = new DiagramSegmentData(
                             wakeOrSleepSegmentType,
                             sleepOrWake.Start.DateTime,
-                            sleepOrWake.EndOrNow().Date.AddSeconds(-1))
+                            sleepOrWake.Start.Date.AddDays(1).AddSeconds(-1))
                         {
                             Parent = sleepOrWake
                         };
 
                         AddSegmentToDict(result, sleepOrWake.Start.DateTime, segment01);
 
-                        // The second part runs from midnight to the end on the next day. This
-                        // assumes a crossing spans at most one midnight.
+                        // Each day between the start day and the end day is covered whole.
+                        for (var day = sleepOrWake.Start.Date.AddDays(1); day < sleepOrWake.EndOrNow().Date; day = day.AddDays(1))
+                        {
+                            AddSegmentToDict(result, day, new DiagramSegmentData(wakeOrSleepSegmentType, day, day.AddDays(1).AddSeconds(-1))
+                            {
+                                Parent = sleepOrWake
+                            });
+                        }
+
+                        // The last part runs from midnight to the end on the end day.
                         var segment02 = new DiagramSegmentData(wakeOrSleepSegmentType, sleepOrWake.EndOrNow().Date, sleepOrWake.EndOrNow().DateTime)
                         {
                             Parent = sleepOrWake
                         };
 
-                        // Filed under start date plus one; AddDateToDict normalises to the date,
-                        // so the time part is ignored.
-                        AddSegmentToDict(result, sleepOrWake.Start.AddDays(1).DateTime, segment02);
+                        // Filed under the end date; AddDateToDict normalises to the date, so the
+                        // time part is ignored.
+                        AddSegmentToDict(result, sleepOrWake.EndOrNow().DateTime, segment02);
                     }
                 }
             }
