@@ -48,8 +48,8 @@ namespace BabySleepTracker.Areas.Reports.Controls.Chart
 
 			lblHeaderCurrentPeriod.Text = StringManager.GetDatePeriodHeader(StartDate, EndDate);
 			lblCurrentLastPeriod.Text = StringManager.GetDatePeriodHeader(
-				StartDate.AddDays(-daysCount),
-				EndDate.AddDays(-daysCount));
+				StartDate.AddDays(-(daysCount + 1)),
+				EndDate.AddDays(-(daysCount + 1)));
 
 			if (daysCount <= 7)
 			{
@@ -124,7 +124,7 @@ namespace BabySleepTracker.Areas.Reports.Controls.Chart
 					dayDurations.Add(dayDuration);
 					wakeDurations.Add(wakeDuration);
 
-					var dayInLastPeriod = day.AddDays(-daysCount);
+					var dayInLastPeriod = day.AddDays(-(daysCount + 1));
 					var listPrev = SleepService.GetSleepsAndWakesList(dayInLastPeriod, childId);
 
 					var totalDurationPrev = NewStatsCalculator.GetDuration(
