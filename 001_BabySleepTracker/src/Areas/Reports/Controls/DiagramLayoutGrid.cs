@@ -31,6 +31,8 @@ namespace BabySleepTracker.Areas.Reports.Controls
             var diagramLayout = (DiagramLayoutGrid)bindable;
             diagramLayout.RowDefinitions.Clear();
             diagramLayout.Children.Clear();
+            diagramLayout.RemoveBinding(BackgroundColorProperty);
+            diagramLayout.ClearValue(BackgroundColorProperty);
 
             if (newValue is null)
                 return;
