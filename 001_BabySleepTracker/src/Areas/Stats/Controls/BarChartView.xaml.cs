@@ -14,6 +14,8 @@ public partial class BarChartView : Grid
     {
         if (data?.IsActive == true)
         {
+            IsVisible = true;
+
             double valueProgress = 0;
             double dataProgress = 0;
 
