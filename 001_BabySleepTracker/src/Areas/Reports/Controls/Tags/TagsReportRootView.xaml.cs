@@ -50,6 +50,7 @@ namespace BabySleepTracker.Areas.Reports.Controls.Tags
         private readonly ISleepRepository _sleepRepository = DependencyContainer.Current.Resolve<ISleepRepository>();
         private readonly ICacheService _cacheService = DependencyContainer.Current.Resolve<ICacheService>();
         private bool _isBusy;
+        private int _loadVersion;
 
         #endregion
 
@@ -186,6 +187,7 @@ namespace BabySleepTracker.Areas.Reports.Controls.Tags
 
         private async Task LoadAsync()
         {
+            var version = ++_loadVersion;
             if (SelectedTag == null)
             {
                 Items = new ObservableCollection<TagsReportSleepCellItem>();
@@ -212,6 +214,9 @@ namespace BabySleepTracker.Areas.Reports.Controls.Tags
                     .Where(x => x.Tags.Split(new[] { Const.Separator }, StringSplitOptions.None).Contains(tagIdString))
                     .Select(unsafeStorage => _sleepRepository.ToDto(unsafeStorage)).ToArray();
             });
+
+            if (version != _loadVersion)
+                return;
 
             var tmpItems = new List<TagsReportSleepCellItem>();
             var tmpMonthYear = string.Empty;
