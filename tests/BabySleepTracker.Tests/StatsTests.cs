@@ -120,6 +120,10 @@ public sealed class StatsTests : HostTestBase
             Session.Tap("Метка, по которой будет проанализировано среднесуточное время событий.");
             Session.Tap(_tag);
             Shows("Кол-во снов\nlabel: 7");
+            // The range ends two days ago and keeps that day's tagged sleep.
+            var to = Session.Screen().Split('\n').Last(x => x.StartsWith("date: "))["date: ".Length..].Split(':')[0];
+            Session.Type(to, DateTime.Today.AddDays(-2).ToString("yyyy-MM-dd"));
+            Shows("Кол-во снов\nlabel: 6");
 
             Session.Tap("Отчет");
             Shows("Всего: | 21");
