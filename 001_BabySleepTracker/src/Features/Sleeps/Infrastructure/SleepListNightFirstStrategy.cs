@@ -154,7 +154,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
         /// <summary>
         /// A day starts at the end of the last day-sleep that began on that date and runs until the
         /// end of the last day-sleep that began the next date. Missing anchors fall back to fixed
-        /// clock bounds in FilterImpl2 to FilterImpl4.
+        /// clock bounds in FilterWithNextAnchor, FilterWithThisAnchor and FilterWithoutAnchors.
         /// </summary>
         static IReadOnlyList<ISleep> Filter(List<SleepDto> fromDb, DateTime selectedDate, IReadOnlyList<int> ids = null)
         {
@@ -164,19 +164,19 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
             IReadOnlyList<ISleep> items;
             if (dayOnSelectedDateEndNullable.HasValue && dayOnNextDateEndNullable.HasValue)
             {
-                items = FilterImpl1(dayOnSelectedDateEndNullable.Value, dayOnNextDateEndNullable.Value, fromDb);
+                items = FilterBetweenAnchors(dayOnSelectedDateEndNullable.Value, dayOnNextDateEndNullable.Value, fromDb);
             }
             else if (dayOnNextDateEndNullable.HasValue)
             {
-                items = FilterImpl2(selectedDate, dayOnNextDateEndNullable.Value, fromDb);
+                items = FilterWithNextAnchor(selectedDate, dayOnNextDateEndNullable.Value, fromDb);
             }
             else if (dayOnSelectedDateEndNullable.HasValue)
             {
-                items = FilterImpl3(selectedDate, dayOnSelectedDateEndNullable.Value, fromDb);
+                items = FilterWithThisAnchor(selectedDate, dayOnSelectedDateEndNullable.Value, fromDb);
             }
             else
             {
-                items = FilterImpl4(selectedDate, fromDb);
+                items = FilterWithoutAnchors(selectedDate, fromDb);
             }
 
             // A null or empty ids list returns the grouped items unfiltered.
@@ -190,7 +190,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
             return resultItems;
         }
 
-        static IReadOnlyList<ISleep> FilterImpl1(DateTimeOffset startNow, DateTimeOffset startNext, IReadOnlyList<ISleep> fromDb)
+        static IReadOnlyList<ISleep> FilterBetweenAnchors(DateTimeOffset startNow, DateTimeOffset startNext, IReadOnlyList<ISleep> fromDb)
         {
             var items = new List<ISleep>();
 
@@ -209,7 +209,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
         /// Only the next date has a day-sleep: the window opens at 18:00 on the selected date, and
         /// day-sleeps that start before DayEnd of the selected date are dropped.
         /// </summary>
-        static IReadOnlyList<ISleep> FilterImpl2(DateTime selectedDate, DateTimeOffset startNext, IReadOnlyList<ISleep> fromDb)
+        static IReadOnlyList<ISleep> FilterWithNextAnchor(DateTime selectedDate, DateTimeOffset startNext, IReadOnlyList<ISleep> fromDb)
         {
             var dayNow = selectedDate.Date.Add(TimeSpan.FromHours(18));
             var filteredNow = new List<ISleep>(fromDb.Count);
@@ -238,7 +238,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
         /// Only the selected date has a day-sleep: the window runs from the end of that sleep to
         /// 18:00 on the next date.
         /// </summary>
-        static IReadOnlyList<ISleep> FilterImpl3(DateTime selectedDate, DateTimeOffset startNow, IReadOnlyList<ISleep> fromDb)
+        static IReadOnlyList<ISleep> FilterWithThisAnchor(DateTime selectedDate, DateTimeOffset startNow, IReadOnlyList<ISleep> fromDb)
         {
             var dayNext = selectedDate.AddDays(1).Date.Add(TimeSpan.FromHours(18));
             var filteredNow = new List<ISleep>();
@@ -297,7 +297,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
         /// No day-sleep on either date: night sleeps are taken between DayEnd of the selected date
         /// and DayEnd of the next date, and day-sleeps only if they start on the next date.
         /// </summary>
-        static IReadOnlyList<ISleep> FilterImpl4(DateTime selectedDate, IReadOnlyList<ISleep> fromDb)
+        static IReadOnlyList<ISleep> FilterWithoutAnchors(DateTime selectedDate, IReadOnlyList<ISleep> fromDb)
         {
             var dayStart = DayTimeHelper.DayEnd(selectedDate);
             var dayEnd = DayTimeHelper.DayEnd(selectedDate.AddDays(1));

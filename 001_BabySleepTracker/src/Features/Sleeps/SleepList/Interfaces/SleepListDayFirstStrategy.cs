@@ -170,19 +170,19 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
 
             if (dbDatePoint != null && tomorrowDatePoint != null)
             {
-                res = FilterImpl1(dbDatePoint.Value, tomorrowDatePoint.Value, fromDb);
+                res = FilterBetweenAnchors(dbDatePoint.Value, tomorrowDatePoint.Value, fromDb);
             }
             else if (tomorrowDatePoint != null)
             {
-                res = FilterImpl2(selectedDate, tomorrowDatePoint.Value, fromDb);
+                res = FilterWithNextAnchor(selectedDate, tomorrowDatePoint.Value, fromDb);
             }
             else if (dbDatePoint != null)
             {
-                res = FilterImpl3(selectedDate, dbDatePoint.Value, fromDb);
+                res = FilterWithThisAnchor(selectedDate, dbDatePoint.Value, fromDb);
             }
             else
             {
-                res = FilterImpl4(selectedDate, fromDb);
+                res = FilterWithoutAnchors(selectedDate, fromDb);
             }
 
             if (ids?.Any() == true)
@@ -199,7 +199,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
         /// Both anchors known: the day runs from this day's first day sleep up to, but not
         /// including, the next day's.
         /// </summary>
-        private static IReadOnlyList<ISleep> FilterImpl1(DateTimeOffset startNow, DateTimeOffset startNext, IReadOnlyList<ISleep> fromDb)
+        private static IReadOnlyList<ISleep> FilterBetweenAnchors(DateTimeOffset startNow, DateTimeOffset startNext, IReadOnlyList<ISleep> fromDb)
         {
             var result = new List<ISleep>();
             
@@ -216,7 +216,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
         /// Without this day's anchor the window opens at 06:00; night sleeps that start before the
         /// day start are left for the previous day.
         /// </summary>
-        private static IReadOnlyList<ISleep> FilterImpl2(DateTime selectedDate, DateTimeOffset startNext, IReadOnlyList<ISleep> fromDb)
+        private static IReadOnlyList<ISleep> FilterWithNextAnchor(DateTime selectedDate, DateTimeOffset startNext, IReadOnlyList<ISleep> fromDb)
         {
             var startNow = selectedDate.Date.Add(TimeSpan.FromHours(6));
             var range1 = new List<ISleep>(fromDb.Count);
@@ -245,7 +245,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
         /// <summary>
         /// Without the next day's anchor the window closes at 12:00 the next day.
         /// </summary>
-        private static IReadOnlyList<ISleep> FilterImpl3(DateTime selectedDate, DateTimeOffset startNow, IReadOnlyList<ISleep> fromDb)
+        private static IReadOnlyList<ISleep> FilterWithThisAnchor(DateTime selectedDate, DateTimeOffset startNow, IReadOnlyList<ISleep> fromDb)
         {
             var nextDate = selectedDate.AddDays(1);
             var startNext = nextDate.Date.Add(TimeSpan.FromHours(12));
@@ -313,7 +313,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
         /// No anchors: day sleeps must start on the date; night sleeps may start from 06:00 up to
         /// 12:00 the next day.
         /// </summary>
-        private static IReadOnlyList<ISleep> FilterImpl4(DateTime selectedDate, IReadOnlyList<ISleep> fromDb)
+        private static IReadOnlyList<ISleep> FilterWithoutAnchors(DateTime selectedDate, IReadOnlyList<ISleep> fromDb)
         {
             var startNow = selectedDate.Date.Add(TimeSpan.FromHours(6));
             var startNext = selectedDate.AddDays(1).Date.Add(TimeSpan.FromHours(12)); 
