@@ -115,9 +115,9 @@ namespace BabySleepTracker.Features.Events.EventExcelExport.Infrastructure
                         string categoryName = "";
                         // An unknown category id leaves the text empty, and WriteEventRow then
                         // omits the category line.
-                        if (EventCategoryRepository.Cache.TryGetValue(eventDto.CategoryId, out var result1))
+                        if (EventCategoryRepository.Cache.TryGetValue(eventDto.CategoryId, out var category))
                         {
-                            categoryName = result1.Text;
+                            categoryName = category.Text;
                         }
                         
                         currentMaxRow = WriteEventRow(worksheet, currentMaxRow, currentColumn, eventDto, config.WithComments, categoryName);
