@@ -185,9 +185,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
                 return items;
             }
 
-            var resultItems = items.Where(sleep => !ids.Contains(sleep.DbId)).ToArray();
-
-            return resultItems;
+            return items.Where(sleep => !ids.Contains(sleep.DbId)).ToArray();
         }
 
         static IReadOnlyList<ISleep> FilterBetweenAnchors(DateTimeOffset startNow, DateTimeOffset startNext, IReadOnlyList<ISleep> fromDb)

@@ -187,9 +187,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
 
             if (ids?.Any() == true)
             {
-                var res1 = res.Where(sleep => !ids.Contains(sleep.DbId)).ToArray();
-            
-                return res1;
+                return res.Where(sleep => !ids.Contains(sleep.DbId)).ToArray();
             }
 
             return res;
