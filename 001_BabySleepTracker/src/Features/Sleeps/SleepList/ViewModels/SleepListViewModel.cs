@@ -805,16 +805,16 @@ public sealed class SleepListViewModel : ListViewModelBase
 			return;
 		}
 
-		if (statsData is TimeSpanStatsWithNormBase s1)
+		if (statsData is TimeSpanStatsWithNormBase timeSpanStats)
 		{
-			if (!s1.IsActive)
+			if (!timeSpanStats.IsActive)
 			{
 				return;
 			}
 		}
-		else if (statsData is IntStatsWithNormBase s2)
+		else if (statsData is IntStatsWithNormBase intStats)
 		{
-			if (!s2.IsActive)
+			if (!intStats.IsActive)
 			{
 				return;
 			}
@@ -1220,43 +1220,43 @@ public sealed class SleepListViewModel : ListViewModelBase
 		(bool isConfirmed, string result) = await PopupManager.ShowPlacesPopupAsync(selectedItemId);
 		if (isConfirmed)
 		{
-			string? p0 = null;
+			string? firstPlace = null;
 			if (sleep.Places.Count > 0)
 			{
-				p0 = sleep.Places.ElementAt(0);
+				firstPlace = sleep.Places.ElementAt(0);
 			}
-			string? p1 = null;
+			string? secondPlace = null;
 			if (sleep.Places.Count > 1)
 			{
-				p1 = sleep.Places.ElementAt(1);
+				secondPlace = sleep.Places.ElementAt(1);
 			}
 
 			if (placeNumber == 1)
 			{
-				p0 = result;
+				firstPlace = result;
 			}
 			else
 			{
-				p1 = result;
+				secondPlace = result;
 			}
 
 			// A duplicate second place is dropped, e.g. choosing the same id for both slots keeps
 			// only the first.
-			if (p0 == p1)
+			if (firstPlace == secondPlace)
 			{
-				p1 = null;
+				secondPlace = null;
 			}
 
 			// Places are rebuilt in order from the two slots; blank slots are skipped, so clearing
 			// the first place moves the second into first position.
 			sleep.Places.Clear();
-			if (!string.IsNullOrWhiteSpace(p0))
+			if (!string.IsNullOrWhiteSpace(firstPlace))
 			{
-				sleep.Places.Add(p0);
+				sleep.Places.Add(firstPlace);
 			}
-			if (!string.IsNullOrWhiteSpace(p1))
+			if (!string.IsNullOrWhiteSpace(secondPlace))
 			{
-				sleep.Places.Add(p1);
+				sleep.Places.Add(secondPlace);
 			}
 
 			_sleepRepository.AddOrUpdate(sleep);
