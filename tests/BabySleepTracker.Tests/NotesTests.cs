@@ -267,7 +267,7 @@ public sealed class NotificationRuleTests : IDisposable
         _sleep = new SleepDto { DbId = 1, Start = new DateTimeOffset(now.AddMinutes(-20), TimeSpan.Zero) };
         _sleeps = Repositories.Of<ISleepRepository>(_sleep);
         _plannedSleep = new FutureSleepDto { Start = new DateTimeOffset(now.AddHours(2), TimeSpan.Zero) };
-        _facade = new NotificationsFacade((ISleepRepository)(object)_sleeps, (IPlanningSleepRepository)(object)Repositories.Of<IPlanningSleepRepository>(_plannedSleep));
+        _facade = new NotificationsFacade((ISleepRepository)_sleeps, (IPlanningSleepRepository)Repositories.Of<IPlanningSleepRepository>(_plannedSleep));
     }
 
     public void Dispose() =>

@@ -159,7 +159,7 @@ namespace BabySleepTracker.Features.Settings.SettingsEventsStats
 
         private async Task OnEnableDisable(StatsSettingsItemViewModel item)
         {
-            var setting = (EventStatsDto)(object)item.InnerItem;
+            var setting = (EventStatsDto)item.InnerItem;
             setting.IsEnabled = !setting.IsEnabled;
 
             await Task.Run(() =>

@@ -16,14 +16,14 @@ public sealed class BottomSheetHeaderWidget : ContentView
         nameof(Text),
         typeof(string),
         typeof(BottomSheetHeaderWidget),
-        (string) null,
+        null,
         BindingMode.TwoWay);
 
     public static readonly BindableProperty DetailProperty = BindableProperty.Create(
         nameof(Detail),
         typeof(string),
         typeof(BottomSheetHeaderWidget),
-        (string) null,
+        null,
         BindingMode.TwoWay);
 
     private readonly Label _lbl;
