@@ -46,7 +46,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.HoursDiagram
                 // date and within TimeSpanHelper's hour range.
                 if (hour == 23)
                 {
-                    hourTimeEnd = new TimeSpan(23, 59, 59);
+                    hourTimeEnd = OtherConstant.DayEnd;
                 }
 
                 var hourStart = date.Date.Add(hourTimeStart);
