@@ -177,6 +177,8 @@ public sealed class EventsTests : HostTestBase
         Session.Back();
         Session.Back();
         var list = (EventListViewModel)WaitFor<EventListPage>().BindingContext;
+        // The list reloads for the changed categories and takes no tap until it is done.
+        Assert.True(Session.WaitUntil(() => !list.InputTransparent));
         Session.Tap("Добавить событие");
         Session.Tap("Кормление");
         Assert.True(Session.WaitUntil(() => list.Items.OfType<EventCellItem>().Any()));
