@@ -34,9 +34,7 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Sleeps
 
         public FutureSleepDto GetNearestSleep(string childId)
         {
-            var now = TimeZoneHelper.Now();
-            var item = All(x => x.ChildIdForSync == childId).Where(x => x.Start > now).OrderBy(x => x.Start).FirstOrDefault();
-            return item;
+            return GetFutureSleeps(childId).OrderBy(x => x.Start).FirstOrDefault();
         }
 
         public IReadOnlyList<FutureSleepDto> GetSleepWithNotifications(string childId)
