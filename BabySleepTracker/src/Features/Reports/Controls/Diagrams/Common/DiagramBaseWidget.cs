@@ -22,7 +22,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Common
         /// Returns one segment collection per day, keyed by date. Events are attached only when at
         /// least one category is passed.
         /// </summary>
-        protected async Task<IDictionary<DateTime, SleepDayDiagramSegmentsCollection>> GetDiagramSegments(DateTime selectedDate, params string[] categories)
+        protected async Task<IDictionary<DateTime, SleepDayDiagramSegmentsCollection>> GetDiagramSegments(params string[] categories)
         {
             var dict = new Dictionary<DateTime, IReadOnlyList<ISleepOrWake>>();
             var childId = ChildrenRepository.Cache.SyncId;

@@ -118,7 +118,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.DaysDiagram
 
             // The segments are only fetched from StartDate, so the days after EndDate are dropped
             // here and one bar is drawn per day in the range.
-            var diagramData = (await GetDiagramSegments(StartDate, _categoriesForFilter.ToArray()))
+            var diagramData = (await GetDiagramSegments(_categoriesForFilter.ToArray()))
                 .Where(kvp => DateHelper.In(StartDate, EndDate, kvp.Key, true))
                 .Select(x => x.Value).ToArray();
 

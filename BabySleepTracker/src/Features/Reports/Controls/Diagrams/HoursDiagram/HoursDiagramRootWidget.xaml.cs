@@ -56,7 +56,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.HoursDiagram
 			IsInProgress = true;
 
 			SleepDayDiagramSegmentsCollection[] segmentsDataCollection =
-				(await GetDiagramSegments(StartDate)).Where(kvp => DateHelper.In(StartDate, EndDate, kvp.Key))
+				(await GetDiagramSegments()).Where(kvp => DateHelper.In(StartDate, EndDate, kvp.Key))
 					.Select(x => x.Value).ToArray();
 
 			grdContent.Children.Clear();
