@@ -124,9 +124,8 @@ namespace BabySleepTracker.Features.UserProfile.ViewModels
                 return;
             }
 
-            // The flag is set only after the free-version and network checks, so an early return
-            // leaves it clear.
-            InputTransparent = true;
+            // ShowAnimation sets the flag only after the free-version and network checks, so an
+            // early return leaves it clear.
             ShowAnimation();
 
             //  Сделаем backup.
@@ -150,7 +149,6 @@ namespace BabySleepTracker.Features.UserProfile.ViewModels
             await _parent.UserProfileWidgetViewModel.InitAsync();
 
             HideAnimation();
-            InputTransparent = false;
         }
 
         private async Task OnShareLinkId()
