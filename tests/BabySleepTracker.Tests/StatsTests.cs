@@ -127,6 +127,17 @@ public sealed class StatsTests : HostTestBase
 
             Session.Tap("Отчет");
             Shows("Всего: | 21");
+
+            // A night of 20 h in the week before the chart's: the axis keeps an hour above that line too.
+            var child = ChildrenRepository.Cache;
+            var start = new DateTimeOffset(DateTime.Today.AddDays(-10).AddHours(20), TimeZoneInfo.Local.GetUtcOffset(DateTime.Now));
+            var longNight = new SleepDto { ChildId = child.DbId, ChildIdForSync = child.SyncId, Start = start, End = start.AddHours(20), IsNight = true };
+            Session.Dispatcher.RunHere(() => DependencyContainer.Current.Resolve<ISleepFacade>().AddSleepAsync(longNight));
+            Session.RunUntilIdle();
+
+            Session.Tap("График");
+            ArrowsMoveThePeriod(() => (chart.StartDate, chart.EndDate), () => chart.IsInProgress);
+            Assert.True(Session.Dispatcher.RunHere(() => ((NumericalAxis)Find<SfChart>().Single().SecondaryAxis).Maximum) >= 1200 + 60);
             Assert.Empty(Session.Errors);
         }
         finally

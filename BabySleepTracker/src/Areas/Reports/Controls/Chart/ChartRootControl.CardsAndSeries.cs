@@ -1,7 +1,7 @@
 /*
  * Sets the reports chart's display from saved chart settings and shows its numbers as durations.
- * GetMaximumValue scans ChartData for the largest total, night, day or wake value in minutes and
- * adds headroom to give a ceiling. CheckSeriesVisibility shows or hides the eight series, for the
+ * GetMaximumValue scans ChartData for the largest total, night, day or wake value in minutes, of
+ * either period, and adds headroom to give a ceiling. CheckSeriesVisibility shows or hides the eight series, for the
  * current and previous periods. CheckCardState and CheckCardStateLast read the same ChartSettings
  * flags to tint each summary card, so a line and its card follow one flag. The two label handlers
  * turn the minute counts the chart produces into hours-and-minutes text.
@@ -49,17 +49,17 @@ namespace BabySleepTracker.Areas.Reports.Controls.Chart
                 // Total maximum of the current period
                 int currentMax = Math.Max(totalMax ?? 0, Math.Max(wakeMax ?? 0, Math.Max(nightMax ?? 0, dayMax ?? 0)));
 
-                totalMax = ChartData.Any(x => x.TotalSleepMinutes != null) ?
-                    ChartData.Where(x => x.TotalSleepMinutes != null).Max(x => x.TotalSleepMinutes) : null;
+                totalMax = ChartData.Any(x => x.TotalSleepMinutesPrev != null) ?
+                    ChartData.Where(x => x.TotalSleepMinutesPrev != null).Max(x => x.TotalSleepMinutesPrev) : null;
 
-                nightMax = ChartData.Any(x => x.NightSleepMinutes != null) ?
-                    ChartData.Where(x => x.NightSleepMinutes != null).Max(x => x.NightSleepMinutes) : null;
+                nightMax = ChartData.Any(x => x.NightSleepMinutesPrev != null) ?
+                    ChartData.Where(x => x.NightSleepMinutesPrev != null).Max(x => x.NightSleepMinutesPrev) : null;
 
-                dayMax = ChartData.Any(x => x.DaySleepMinutes != null) ?
-                    ChartData.Where(x => x.DaySleepMinutes != null).Max(x => x.DaySleepMinutes) : null;
+                dayMax = ChartData.Any(x => x.DaySleepMinutesPrev != null) ?
+                    ChartData.Where(x => x.DaySleepMinutesPrev != null).Max(x => x.DaySleepMinutesPrev) : null;
 
-                wakeMax = ChartData.Any(x => x.WakeMinutes != null) ?
-                    ChartData.Where(x => x.WakeMinutes != null).Max(x => x.WakeMinutes) : null;
+                wakeMax = ChartData.Any(x => x.WakeMinutesPrev != null) ?
+                    ChartData.Where(x => x.WakeMinutesPrev != null).Max(x => x.WakeMinutesPrev) : null;
 
                 int prevMax = Math.Max(totalMax ?? 0, Math.Max(wakeMax ?? 0, Math.Max(nightMax ?? 0, dayMax ?? 0)));
 

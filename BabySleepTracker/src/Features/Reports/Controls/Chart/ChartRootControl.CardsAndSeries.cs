@@ -14,7 +14,7 @@ namespace BabySleepTracker.Features.Reports.Controls.Chart
         #region Events
         /// <summary>
         /// Returns the chart's upper bound in minutes: the largest total, night, day or wake value
-        /// plus 60, so the tallest point keeps an hour of headroom. Returns null when ChartData is
+        /// of either period plus 60, so the tallest point keeps an hour of headroom. Returns null when ChartData is
         /// empty.
         /// </summary>
         private int? GetMaximumValue()
@@ -53,33 +53,32 @@ namespace BabySleepTracker.Features.Reports.Controls.Chart
                 // added the maximum becomes 780 (13 hours).
                 var currentMax = Math.Max(maxTotalSleepValue.GetValueOrDefault(), Math.Max(maxWakeValue.GetValueOrDefault(), Math.Max(maxNightSleepValue.GetValueOrDefault(), maxDaySleepValue.GetValueOrDefault())));
 
-                // The second pass reads the same ChartData and the same properties as the first,
-                // so previousMax always equals currentMax here.
+                // The second pass reads the previous-period values, so their lines stay under the
+                // ceiling too.
                 maxTotalSleepValue = default;
                 maxNightSleepValue = default;
                 maxDaySleepValue = default;
                 maxWakeValue = default;
 
-                if (ChartData.Any(x => x.TotalSleepMinutes.HasValue))
+                if (ChartData.Any(x => x.TotalSleepMinutesPrev.HasValue))
                 {
-                    maxTotalSleepValue = ChartData.Where(x => x.TotalSleepMinutes.HasValue).Max(x => x.TotalSleepMinutes.Value);
+                    maxTotalSleepValue = ChartData.Where(x => x.TotalSleepMinutesPrev.HasValue).Max(x => x.TotalSleepMinutesPrev.Value);
                 }
-                if (ChartData.Any(x => x.NightSleepMinutes.HasValue))
+                if (ChartData.Any(x => x.NightSleepMinutesPrev.HasValue))
                 {
-                    maxNightSleepValue = ChartData.Where(x => x.NightSleepMinutes.HasValue).Max(x => x.NightSleepMinutes.Value);
+                    maxNightSleepValue = ChartData.Where(x => x.NightSleepMinutesPrev.HasValue).Max(x => x.NightSleepMinutesPrev.Value);
                 }
-                if (ChartData.Any(x => x.DaySleepMinutes.HasValue))
+                if (ChartData.Any(x => x.DaySleepMinutesPrev.HasValue))
                 {
-                    maxDaySleepValue = ChartData.Where(x => x.DaySleepMinutes.HasValue).Max(x => x.DaySleepMinutes.Value);
+                    maxDaySleepValue = ChartData.Where(x => x.DaySleepMinutesPrev.HasValue).Max(x => x.DaySleepMinutesPrev.Value);
                 }
-                if (ChartData.Any(x => x.WakeMinutes.HasValue))
+                if (ChartData.Any(x => x.WakeMinutesPrev.HasValue))
                 {
-                    maxWakeValue = ChartData.Where(x => x.WakeMinutes.HasValue).Max(x => x.WakeMinutes.Value);
+                    maxWakeValue = ChartData.Where(x => x.WakeMinutesPrev.HasValue).Max(x => x.WakeMinutesPrev.Value);
                 }
 
                 var previousMax = Math.Max(maxTotalSleepValue.GetValueOrDefault(), Math.Max(maxWakeValue.GetValueOrDefault(), Math.Max(maxNightSleepValue.GetValueOrDefault(), maxDaySleepValue.GetValueOrDefault())));
-                // Math.Max of two equal values leaves the result unchanged; the hour of headroom
-                // is added once, after the comparison.
+                // The hour of headroom is added once, after the comparison.
                 maxValue = Math.Max(previousMax, currentMax) + 60;
             }
 
