@@ -24,6 +24,7 @@ using BabySleepTracker.Infrastructure.Rest.Infrastructure;
 using BabySleepTracker.Infrastructure.ViewModels.Items.Base;
 using BabySleepTracker.Models.Dto.Sleep;
 using BabySleepTracker.Models.Enums;
+using BabySleepTracker.Models.Extensions;
 using BabySleepTracker.Resources;
 using ClosedXML.Excel;
 using Xunit;
@@ -151,6 +152,34 @@ public sealed class SleepsTests : HostTestBase
         var shown = AppPreferences.DayCalculation == SleepDayCalculationEnum.Midnight ? day : day.AddDays(-1);
         Assert.True(Session.WaitUntil(() => list.SelectedDate.Date == shown && list.Items.OfType<SleepCellItem>().Any(x => x.IsPresent && x.Start == running.Start)), Session.Screen());
         Assert.Empty(Session.Errors);
+    }
+
+    [Fact]
+    public void InTheEveningYesterdaysSleepsStayDatedYesterdayWhileTodayHasNone()
+    {
+        StartWithChild();
+        // A manual zone puts the local time at 20:xx, whatever the hour that the test runs.
+        DateAndTimePreferences.TimeZone_TimeZoneMode = TimeZoneModeEnum.Manual;
+        TimeZoneHelper.SelectedOffset = TimeSpan.FromHours((20 - DateTime.UtcNow.Hour + 36) % 24 - 12);
+        var yesterday = NodaTimeHelper.Today.AddDays(-1);
+        var child = ChildrenRepository.Cache;
+        var sleeps = DependencyContainer.Current.Resolve<ISleepRepository>();
+        void Add(double start, double end, bool isNight) => sleeps.AddOrUpdate(PastSleep(yesterday.AddHours(start), yesterday.AddHours(end), isNight) with { ChildId = child.DbId, ChildIdForSync = child.SyncId });
+        void DatedYesterday(SleepDayCalculationEnum calculation)
+        {
+            AppPreferences.DayCalculation = calculation;
+            var present = SleepListStrategy.Get().GetSleepsAndWakes(yesterday, child.SyncId).Where(x => x.IsPresent()).ToList();
+            Assert.NotEmpty(present);
+            Assert.All(present, x => Assert.Equal(yesterday, x.InputDate));
+        }
+
+        // Days from the first day sleep: yesterday's nap is the last sleep so far.
+        Add(10, 11, false);
+        DatedYesterday(SleepDayCalculationEnum.DayFirst);
+        // Days from the night: last night and this morning's nap.
+        Add(20, 30.5, true);
+        Add(34, 35, false);
+        DatedYesterday(SleepDayCalculationEnum.NightFirst);
     }
 
     [Fact]

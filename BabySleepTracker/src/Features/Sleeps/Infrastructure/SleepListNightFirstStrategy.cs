@@ -120,7 +120,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
                      !itemsNext.Any())
             {
                 needSetTimeState = true;
-                inputDate = selectedDate.AddDays(-1);
+                inputDate = selectedDate;
             }
 
             resultItems.AddRange(GetLastWakeFromBefore(itemsBefore, itemsNow));

@@ -124,7 +124,7 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
             {
                 onePastMode = true;
 
-                newSelectedDate = selectedDate.AddDays(-1);
+                newSelectedDate = selectedDate;
             }
             
             result.AddRange(GetLastSleepBeforeAndFirstWake(sleepsBefore, sleepsNow));
