@@ -194,7 +194,7 @@ namespace BabySleepTracker.Areas.Reports.Controls
 					prevEnd = segment.End.TimeOfDay;
 				}
 
-				if (i == segments.Length - 1)
+				if (segments.Skip(i + 1).All(x => x.Type == DiagramSegmentTypeEnum.Undefined))
 				{
 					if (segment.End.TimeOfDay != OtherConstant.DayEnd)
 					{

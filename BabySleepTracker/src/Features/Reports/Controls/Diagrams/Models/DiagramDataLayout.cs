@@ -145,9 +145,10 @@ namespace BabySleepTracker.Features.Reports.Controls.Diagrams.Models
                     lastEnd = item.End.TimeOfDay;
                 }
 
-                // After the last segment, pad up to the end of day, so the column always spans the
-                // whole day and stays on the same scale as the event overlay.
-                if (i == segments.Length - 1)
+                // After the last segment with data, pad up to the end of day, so the column always
+                // spans the whole day and stays on the same scale as the event overlay. Trailing None
+                // segments are absorbed into this row.
+                if (segments.Skip(i + 1).All(x => x.SegmentType == DiagramSegmentTypeEnum.None))
                 {
                     if (item.End.TimeOfDay != OtherConstant.DayEnd)
                     {
