@@ -36,10 +36,10 @@ public abstract class PreferencesBase
             dict = new Dictionary<string, string>();
 
         OnParseKeys(dict);
-        // This runs while marking is still off, so it adds no key; turning it back on comes
-        // afterwards. An exception in parsing leaves marking off.
-        UpdateSettingsEntry();
+        // Marking is turned back on first, so the one mark below queues the imported settings. An
+        // exception in parsing leaves marking off.
         _isUpdatingEnabled = true;
+        UpdateSettingsEntry();
     }
 
     protected static void UpdateSettingsEntry()
