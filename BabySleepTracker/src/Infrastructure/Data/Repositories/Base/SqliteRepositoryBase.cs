@@ -3,8 +3,8 @@
  * between stored rows and DTOs with the ToDto and ToDb each subclass supplies. Before storing a
  * row, the write paths give it a new GUID SyncId when its own is blank. Methods taking a trigger
  * flag then call the OnAdd, OnUpdate or OnDelete hooks for subclasses to override. Reads return
- * either converted DTOs or raw rows. Exceptions inside the try block of Add are caught and not
- * rethrown, so one failing DTO does not stop a batch; the other write paths rethrow them.
+ * either converted DTOs or raw rows. Exceptions inside the try block of Add are caught, logged and
+ * not rethrown, so one failing DTO does not stop a batch; the other write paths rethrow them.
  */
 using System;
 using System.Collections.Generic;
@@ -13,6 +13,7 @@ using System.Linq.Expressions;
 
 using SQLite;
 
+using BabySleepTracker.Infrastructure.Services;
 using BabySleepTracker.Models.Dto;
 using BabySleepTracker.Models.Db.Base;
 
@@ -94,6 +95,7 @@ namespace BabySleepTracker.Infrastructure.Data.Repositories.Base
             }
             catch (Exception ex)
             {
+                LogService.Current.Error(ex);
             }
         }
 
