@@ -75,7 +75,7 @@ namespace BabySleepTracker.Infrastructure.Factories
                 {
                     switch (t)
                     {
-                        case ShortReviewStatsTypeEnum.SleepCount when true:
+                        case ShortReviewStatsTypeEnum.TotalSleepAndWake:
                             var totalDuration = NewStatsCalculator.GetDuration(sleepsAndWakes, StatsQueryTypeEnum.Both, StatsQueryTimeOfDayEnum.Both);
                             stat = new TotalSleepAndWakeStats(totalDuration, date);
                             break;
