@@ -5,6 +5,7 @@
  */
 using BabySleepTracker.Data.Infrastructure.Helpers;
 using BabySleepTracker.Data.Models.Db.Base;
+using BabySleepTracker.Models.Db.ReleaseNotes;
 using System;
 
 namespace BabySleepTracker.Data.Models.Db.ReleaseNotes
@@ -17,9 +18,9 @@ namespace BabySleepTracker.Data.Models.Db.ReleaseNotes
             // Created takes NodaTimeHelper.Today rather than DateTime.UtcNow, which the sleep and
             // event rows use for their times.
             Created = NodaTimeHelper.Today;
-            // ContentType stores the ReleaseNoteContentType enum as an int, so values are cast
+            // ContentType stores the ReleaseNoteContentTypeEnum as an int, so values are cast
             // when written and must be cast back to the enum when read.
-            ContentType = (int) ReleaseNoteContentType.Text;
+            ContentType = (int) ReleaseNoteContentTypeEnum.Text;
         }
 
         /// <summary>
