@@ -63,6 +63,7 @@ namespace BabySleepTracker.Areas.Notifications.NotificationEditor.Pages
                 BackgroundColor = Color.Transparent
             };
             commentEntry.SetBinding(Entry.TextProperty, new Binding("Comment", BindingMode.TwoWay));
+            deleteButton.Clicked += (s, e) => commentEntry.Text = string.Empty;
             commentEntry.SetOnAppTheme(Entry.TextColorProperty,
                 GetResource<Color>("PrimaryTextLight"),
                 GetResource<Color>("PrimaryTextDark"));
