@@ -1,5 +1,5 @@
 /*
- * Backs the main menu screen. The page only loads its XAML, while the view model fills display
+ * Backs the main menu screen. The page loads its XAML, while the view model fills display
  * values when the page appears and exposes one navigation command per section. On appearing it
  * checks the stored token to choose between the saved login and a no-user label. It then counts
  * the release notes that are not closed for the selected language and store, and raises change
@@ -24,11 +24,6 @@ using Xamarin.Forms;
 
 namespace BabySleepTracker.Areas.SystemMenu
 {
-    public partial class SystemMenuPage : PageWithBanner
-    {
-        public SystemMenuPage() => InitializeComponent();
-    }
-
     public sealed class SystemMenuViewModel : ViewModelBase
     {
         readonly IReleaseNotesRepository _releaseNotesRepository;

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BabySleepTracker.Areas.Notifications.NotificationList.Controls
 {
-    [XamlFilePath("Areas/Notifications/List/Controls/NotificationsManagerControl.xaml")]
     public partial class NotificationsManagerControl : ContentView
     {
         void __InitComponentRuntime() => global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::BabySleepTracker.Areas.Notifications.NotificationList.Controls.NotificationsManagerControl));
