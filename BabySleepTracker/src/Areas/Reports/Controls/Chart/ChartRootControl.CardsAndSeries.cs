@@ -1,8 +1,8 @@
 /*
  * Sets the reports chart's display from saved chart settings and shows its numbers as durations.
  * GetMaximumValue scans ChartData for the largest total, night, day or wake value in minutes, of
- * either period, and adds headroom to give a ceiling. CheckSeriesVisibility shows or hides the eight series, for the
- * current and previous periods. CheckCardState and CheckCardStateLast read the same ChartSettings
+ * either period, and adds headroom to give a ceiling. CheckSeriesVisibility shows or hides the
+ * eight series, for the current and previous periods. CheckCardState and CheckCardStateLast read the same ChartSettings
  * flags to tint each summary card, so a line and its card follow one flag. The two label handlers
  * turn the minute counts the chart produces into hours-and-minutes text.
  */

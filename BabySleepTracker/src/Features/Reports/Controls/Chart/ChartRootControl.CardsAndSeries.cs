@@ -14,8 +14,8 @@ namespace BabySleepTracker.Features.Reports.Controls.Chart
         #region Events
         /// <summary>
         /// Returns the chart's upper bound in minutes: the largest total, night, day or wake value
-        /// of either period plus 60, so the tallest point keeps an hour of headroom. Returns null when ChartData is
-        /// empty.
+        /// of either period plus 60, so the tallest point keeps an hour of headroom. Returns null
+        /// when ChartData is empty.
         /// </summary>
         private int? GetMaximumValue()
         {
