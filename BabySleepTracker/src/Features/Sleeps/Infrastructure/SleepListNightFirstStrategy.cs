@@ -120,7 +120,6 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
                      !itemsNext.Any())
             {
                 needSetTimeState = true;
-                inputDate = selectedDate;
             }
 
             resultItems.AddRange(GetLastWakeFromBefore(itemsBefore, itemsNow));

@@ -123,8 +123,6 @@ namespace BabySleepTracker.Features.Sleeps.Infrastructure
                      && point.TimeOfDay > TimeSpan.FromHours(18))
             {
                 onePastMode = true;
-
-                newSelectedDate = selectedDate;
             }
             
             result.AddRange(GetLastSleepBeforeAndFirstWake(sleepsBefore, sleepsNow));
